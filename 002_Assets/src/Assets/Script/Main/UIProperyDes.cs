@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIProperyDes : MonoBehaviour
+{
+		public UIEventListener TutorialAction;
+		public UILabel DesInfo;
+		public GameObject DesPanel;
+
+}

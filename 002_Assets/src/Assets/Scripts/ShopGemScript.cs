@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class ShopGemScript : MonoBehaviour {
+	
+	
+	public void setgemInfo(ShopStructData.Gem gem)
+	{
+	}
+	
+}
