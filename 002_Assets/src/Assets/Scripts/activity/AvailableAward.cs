@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using StructData;
+using static StructData;
 public class AvailableAward : MonoBehaviour {
 
     public UIEventListener[] Butns;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using StructData;
+using static StructData;
 
 public class DailyScript : MonoBehaviour {
 

@@ -1,0 +1,97 @@
+// The start: where Unity would load the first scene, this starts the server stand-in, registers the scene and prefab
+// tables, loads "Login" (or the scene named on the command line) and runs frames in real time, reading typed commands.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        var server = new GameServer.Server();
+        server.Start(int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "17171"));
+        Scenes.Register();
+        Application.LoadLevel(args.Length > 0 ? args[0] : "Login");
+
+        var commands = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) commands.Add(l); commands.Add("quit"); }) { IsBackground = true }.Start();
+
+        var clock = Stopwatch.StartNew();
+        double last = 0;
+        Action frame = () =>
+        {
+            Thread.Sleep(15);
+            double now = clock.Elapsed.TotalSeconds;
+            Engine.Frame((float)Math.Min(now - last, 0.1));
+            last = now;
+        };
+        while (!Application.quitRequested)
+        {
+            frame();
+            if (!commands.TryTake(out string line)) continue;
+            string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            try
+            {
+                switch (w[0])
+                {
+                    case "quit": server.Stop(); return 0;
+                    case "show": Show(); break;
+                    case "click": Find(w[1])?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+                    case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; break;
+                    case "wait":
+                        double until = clock.Elapsed.TotalSeconds + double.Parse(w[1], CultureInfo.InvariantCulture);
+                        while (clock.Elapsed.TotalSeconds < until) frame();
+                        break;
+                    case "message":
+                        string[] m = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+                        Find(m[1])?.SendMessage(m[2], m.Length > 3 ? m[3] : null, SendMessageOptions.DontRequireReceiver);
+                        break;
+                    default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, message OBJECT METHOD [ARG], quit"); break;
+                }
+            }
+            catch (Exception e) { Console.WriteLine(w[0] + ": " + e.Message); }
+        }
+        server.Stop();
+        return 0;
+    }
+
+    static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null) Console.WriteLine("no active object " + path);
+        return go;
+    }
+
+    static T First<T>(T[] found) where T : Component { return found.Length > 0 ? found[0] : null; }
+
+    // The active objects by path, with each label's text, input's value, toggle's value and sprite's name.
+    static void Show()
+    {
+        Console.WriteLine("scene " + Application.loadedLevelName);
+        foreach (GameObject root in Engine.Roots()) Show(root, root.name);
+    }
+
+    static void Show(GameObject go, string path)
+    {
+        if (!go.activeSelf) return;
+        string line = path;
+        UILabel label = First(go.GetComponents<UILabel>());
+        if (label != null && label.enabled) line += "  label=\"" + label.text + "\"";
+        UIInput input = First(go.GetComponents<UIInput>());
+        if (input != null) line += "  input=\"" + input.value + "\"";
+        UIToggle toggle = First(go.GetComponents<UIToggle>());
+        if (toggle != null) line += "  toggle=" + toggle.value;
+        UISprite sprite = First(go.GetComponents<UISprite>());
+        if (sprite != null && sprite.enabled) line += "  sprite=" + sprite.spriteName;
+        Console.WriteLine(line);
+        for (int i = 0; i < go.transform.childCount; i++)
+        {
+            Transform c = go.transform.GetChild(i);
+            Show(c.gameObject, path + "/" + c.name);
+        }
+    }
+}
