@@ -2,6 +2,9 @@
 // tables, loads "Login" (or the scene named on the command line) and runs frames in real time, reading typed commands.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
@@ -59,11 +62,21 @@ public static class Program
         return 0;
     }
 
+    // An active object by its path as `show` prints it; "name[2]" is the third active child of that name.
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
-        if (go == null) Console.WriteLine("no active object " + path);
-        return go;
+        GameObject found = null;
+        IEnumerable<Transform> level = Engine.Roots().Select(r => r.transform);
+        foreach (string part in path.Split('/'))
+        {
+            var m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+            string name = m.Success ? m.Groups[1].Value : part;
+            found = level.Where(t => t.name == name && t.gameObject.activeSelf).Select(t => t.gameObject).ElementAtOrDefault(m.Success ? int.Parse(m.Groups[2].Value) : 0);
+            if (found == null) break;
+            level = found.transform.Cast<Transform>();
+        }
+        if (found == null) Console.WriteLine("no active object " + path);
+        return found;
     }
 
     static T First<T>(T[] found) where T : Component { return found.Length > 0 ? found[0] : null; }
@@ -88,10 +101,12 @@ public static class Program
         UISprite sprite = First(go.GetComponents<UISprite>());
         if (sprite != null && sprite.enabled) line += "  sprite=" + sprite.spriteName;
         Console.WriteLine(line);
-        for (int i = 0; i < go.transform.childCount; i++)
+        var seen = new Dictionary<string, int>();
+        foreach (Transform c in go.transform)
         {
-            Transform c = go.transform.GetChild(i);
-            Show(c.gameObject, path + "/" + c.name);
+            if (!c.gameObject.activeSelf) continue;
+            seen[c.name] = seen.TryGetValue(c.name, out int n) ? n + 1 : 0;
+            Show(c.gameObject, path + "/" + c.name + (seen[c.name] > 0 ? "[" + seen[c.name] + "]" : ""));
         }
     }
 }

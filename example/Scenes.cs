@@ -7,13 +7,18 @@ public static class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Login",
-            new SceneObject("UI Root", "UIParent"),
+            new SceneObject("UIRoot", "UIParent", typeof(LoginController)),
+            new SceneObject("UIGlobleController", "UIGlobleController"),
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Main",
-            new SceneObject("UI Root", "UIParent"),
+            new SceneObject("UIRoot", "UIParent"),
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Fight",
-            new SceneObject("UI Root", "UIParent"),
+            new SceneObject("UIRoot", "UIParent"),
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
+
+        Engine.RegisterPrefab("Music", typeof(MusicController));
+        Engine.RegisterPrefab("UILoadingClose", typeof(UILoading));
+        Engine.RegisterPrefab("NetError", typeof(WebError));
     }
 }

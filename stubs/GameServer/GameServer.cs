@@ -1,5 +1,5 @@
 // Stand-in for the game's HTTP server: an HttpListener on a loopback port that routes each posted request by its
-// path to a handler and answers with the handler's JSON. Routes, state and system data come with the jobs that need them.
+// path to a handler and answers with the handler's JSON; the routes, state and system data are in Routes.cs and Store.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +22,9 @@ namespace GameServer
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Func<Request, string>> routes = new Dictionary<string, Func<Request, string>>();
         readonly List<Request> received = new List<Request>();
+
+        // The game's routes (Routes.cs), over the accounts and system data in data/, are there from the start.
+        public Server() { Routes.Register(this); }
 
         public int Port { get; private set; }
         public string Url { get { return "http://127.0.0.1:" + Port; } }

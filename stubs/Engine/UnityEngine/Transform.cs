@@ -37,7 +37,12 @@ namespace UnityEngine
 
         public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        // Under a placeholder, a missing child stands for prefab contents that are not here: it is added.
+        public Transform GetChild(int index)
+        {
+            while (gameObject.placeholder && children.Count <= index) Engine.PlaceholderChild(gameObject, "child" + children.Count);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position

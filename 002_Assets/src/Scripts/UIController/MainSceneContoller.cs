@@ -1257,7 +1257,7 @@ public class MainSceneContoller : MonoBehaviour
         if (state)
         {
             Invoke("CreateMsg", 2f);
-            UIEventListener.Get(noticeParent).onClick = openWebView;
+            UIEventListener.Get(noticeParent).onClick = go => openWebView(go);
         }
 
     }
@@ -1472,7 +1472,7 @@ public class MainSceneContoller : MonoBehaviour
         string requsetText = string.Empty;
         yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame[0], value => requsetText = value, HttpParame[1]));
         JSONObject getBackJson = HttpClass.WebReturnDelegate(requsetText, this, "BuyBagServer");
-        UIClass.Yululu("Enlarge >>>>>> " + requsetText);
+        UIClass.Nornetro("Enlarge >>>>>> " + requsetText);
         if (getBackJson == null)
         {
             yield break;

@@ -335,7 +335,7 @@ public class LoginController : MonoBehaviour {
 		MusicCtrl.PlayEffect("button");
 		Debug.Log("ForgotPassWord ");
 		NGUITools.SetActive(UILogin,false);
-		UIForgotPassword = UIClass.GenerateCurrentObj("UIForgotPassword",transform.gameObject.transform);
+		UIForgotPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIForgotPassword"),transform.gameObject.transform);
 		uiforgotpassword = UIForgotPassword.GetComponent<UIForgotPassword>();
 		uiforgotpassword.btnCancel.onClick = CancelUIForgotPassword;
 		uiforgotpassword.btnOK.onClick = ShowResetPWDPanel;
@@ -352,7 +352,7 @@ public class LoginController : MonoBehaviour {
 	{
 		MusicCtrl.PlayEffect("button");
 		NGUITools.SetActive(UIForgotPassword,false);
-		UIResetPassword = UIClass.GenerateCurrentObj("UIResetPassWord",transform.gameObject.transform);
+		UIResetPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIResetPassWord"),transform.gameObject.transform);
 		uiresetPanelscript = UIResetPassword.GetComponent<UIResetPanelScript>();
 		uiresetPanelscript.btnCancel.onClick = CancelResetPWD;
 		uiresetPanelscript.btnResetPWD.onClick = ResetPasswordReLogin;
@@ -1193,7 +1193,7 @@ public class LoginController : MonoBehaviour {
 			httpString[0],
 			(string value) => { requsetText = value;}, httpString[1]	
 		));
-		JSONObject getBackJson = HttpClass.WebReturnDelegate(requsetText,this,"OnRegister");
+		JSONObject getBackJson = HttpClass.WebReturnDelegate(requsetText,this,"RushRegister");
 		if(getBackJson == null){
 			yield break;
 		}

@@ -22,6 +22,7 @@ public class UIForgotPassword : MonoBehaviour {
          MusicCtrl.PlayEffect("button");
         second = 60;
         NGUITools.SetActive(this.lblTime.gameObject, true);
+        CancelInvoke("DaoJiShi");
         InvokeRepeating("DaoJiShi", 1, 1);
     }
 

@@ -1,0 +1,197 @@
+using System;
+
+/// <summary>
+/// 系统数据的结构：服务器下发的配置表，由 LoadData 解析到 SystemConfig
+/// </summary>
+namespace SystemStruct
+{
+    //服务器列表的一项（结构体：未选服时 currentsl.Sid 为空）
+    [Serializable]
+    public struct ServerList
+    {
+        public string Sid;
+        //显示的区号
+        public string Index;
+        public string Name;
+        //"0"新区 "1"爆满 "2"一般 "3"空闲 "4"未开服 "5"已停服（ChineseConfig.ServerState）
+        public string State;
+        //该服务器接口的地址
+        public string Host;
+    }
+
+    //战姬
+    public class Pet
+    {
+        public string pet_id;
+        public string pet_name;
+        //属性 1..5
+        public string main_property;
+        public string pet_star;
+        public string pet_model;
+        public string attack_times;
+        public string leadership;
+        //主动技能 → SkillTable
+        public string main_skill;
+        //队长技能 → StateTable
+        public string passive_skill;
+        //"1" 飞行
+        public string is_flyer;
+        //移动方向（8方向的位掩码）
+        public string move_direction;
+        public string speed_move_direction;
+        //生命、攻击 = PlayerConfig.CaculateValue(a, b, c, 等级)
+        public string hp_factor_a;
+        public string hp_factor_b;
+        public string hp_factor_c;
+        public string attack_factor_a;
+        public string attack_factor_b;
+        public string attack_factor_c;
+    }
+
+    //技能
+    public class SkillProperty
+    {
+        public string skill_id;
+        public string skill_name;
+        public string skill_desc;
+        //冷却回合
+        public string froze_time;
+    }
+
+    //状态（队长技能）
+    public class StateProperty
+    {
+        public string state_id;
+        public string state_name;
+        public string state_desc;
+    }
+
+    //玩家等级
+    public class UserLevelProperty
+    {
+        public string user_level;
+        public string MaxEnergy;
+    }
+
+    //世界地图
+    public class World
+    {
+        public string map_id;
+        public string map_name;
+        //"5" Boss地图
+        public string map_type;
+    }
+
+    //关卡（SystemConfig.StageTable 按地图分组）
+    public class Stage
+    {
+        public string stage_id;
+        public string map_id;
+        public string stage_name;
+    }
+
+    //资源（物品、战姬的图标）
+    public class ResourceType
+    {
+        public string res_id;
+        public string Icon;
+    }
+
+    //改装件
+    public class RefitParts
+    {
+        public string part_id;
+        //"0" 没有附加属性
+        public string additional_property_id;
+    }
+
+    //附加属性
+    public class PropertyAddition
+    {
+        public string additional_property_id;
+        //"1" 数值加成
+        public string additional_type;
+        //加成的种类，见 UIClass.GetPetRefitPart
+        public string param_1;
+        public string param_value_1;
+    }
+
+    //天梯等级
+    public class PvpLevel
+    {
+        public string limit;
+    }
+
+    //VIP等级
+    public class VIP
+    {
+        public string rmb_cost;
+    }
+
+    //公告
+    public class News
+    {
+        public string news_id;
+        public string news_type;
+        public string title;
+        public string content;
+        public string remarks;
+        public string roll_show;
+    }
+
+    //常量配置
+    public class ConfigInfo
+    {
+        //体力恢复一点的秒数
+        public int energy_auto_add_times;
+    }
+
+    //魔石消费配置
+    public class ChargesInfo
+    {
+        //背包扩展5格的魔石
+        public string BagExpansion;
+    }
+
+    //关卡地图的配置（成员随读取它的页面加入）
+    public class StageMapConfig
+    {
+    }
+
+    //竞技场奖励（成员随读取它的页面加入）
+    public class PVEAward
+    {
+    }
+
+    //新手引导的步骤
+    public enum NewbieState
+    {
+        PlayMovie,
+        SelectSex,
+        StartStage1,
+        SelectCaptain,
+        OpenMap,
+        OpenAct,
+        OpenGenaku,
+        ChangePageToPetList,
+        ForcedPressCaptainAvatar,
+        ForcedChangeMember,
+        ForcedExitGenaku,
+        OpenAward,
+        CloseAward,
+        ForcedExitAward,
+        OpenLottery,
+        BuyEnery
+    }
+
+    //战斗方式
+    public enum GameMethod
+    {
+        Stage,
+        Boss,
+        BossAndRandom,
+        FightET,
+        QuickFightET,
+        Pvp
+    }
+}

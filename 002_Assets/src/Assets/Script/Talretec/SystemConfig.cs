@@ -1,0 +1,47 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// 系统数据：服务器列表与配置表（LoadData 填写）
+/// </summary>
+public static class SystemConfig
+{
+    //服务器列表
+    public static List<SystemStruct.ServerList> ServerList = new List<SystemStruct.ServerList>();
+
+    //pet_id → SystemStruct.Pet
+    public static Hashtable PetTable = new Hashtable();
+    //skill_id → SkillProperty
+    public static Hashtable SkillTable = new Hashtable();
+    //state_id → StateProperty
+    public static Hashtable StateTable = new Hashtable();
+    //user_level → UserLevelProperty
+    public static Hashtable PlayerLevelTable = new Hashtable();
+    //map_id → World
+    public static Hashtable WorldTable = new Hashtable();
+    //map_id → List<Stage>
+    public static Hashtable StageTable = new Hashtable();
+    //res_id → ResourceType
+    public static Hashtable ResTable = new Hashtable();
+    //part_id → RefitParts
+    public static Hashtable RefitPartsTable = new Hashtable();
+    //additional_property_id → PropertyAddition
+    public static Hashtable AdditionalPropertyTable = new Hashtable();
+    //VIP等级(int) → VIP
+    public static Hashtable VipTable = new Hashtable();
+    //天梯等级，按 limit 从小到大
+    public static List<SystemStruct.PvpLevel> PvpTable = new List<SystemStruct.PvpLevel>();
+
+    //新手可选的队长 [petID, 等级, 展示模型的petID]
+    public static List<string[]> SelectCaptainList = new List<string[]>();
+
+    //随机昵称
+    public static List<string> MaleNicknameList = new List<string>();
+    public static List<string> FemaleNicknameList = new List<string>();
+
+    //公告
+    public static List<SystemStruct.News> NewsList = new List<SystemStruct.News>();
+
+    public static SystemStruct.ConfigInfo ConfigInfo = new SystemStruct.ConfigInfo();
+    public static SystemStruct.ChargesInfo ChargesInfo = new SystemStruct.ChargesInfo();
+}
