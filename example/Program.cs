@@ -43,15 +43,15 @@ public static class Program
                 {
                     case "quit": server.Stop(); return 0;
                     case "show": Show(); break;
-                    case "click": Find(w[1])?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
-                    case "type": Find(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; break;
+                    case "click": Found(w[1])?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+                    case "type": Found(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; break;
                     case "wait":
                         double until = clock.Elapsed.TotalSeconds + double.Parse(w[1], CultureInfo.InvariantCulture);
                         while (clock.Elapsed.TotalSeconds < until) frame();
                         break;
                     case "message":
                         string[] m = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
-                        Find(m[1])?.SendMessage(m[2], m.Length > 3 ? m[3] : null, SendMessageOptions.DontRequireReceiver);
+                        Found(m[1])?.SendMessage(m[2], m.Length > 3 ? m[3] : null, SendMessageOptions.DontRequireReceiver);
                         break;
                     default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, message OBJECT METHOD [ARG], quit"); break;
                 }
@@ -63,7 +63,7 @@ public static class Program
     }
 
     // An active object by its path as `show` prints it; "name[2]" is the third active child of that name.
-    static GameObject Find(string path)
+    public static GameObject Find(string path)
     {
         GameObject found = null;
         IEnumerable<Transform> level = Engine.Roots().Select(r => r.transform);
@@ -75,8 +75,14 @@ public static class Program
             if (found == null) break;
             level = found.transform.Cast<Transform>();
         }
-        if (found == null) Console.WriteLine("no active object " + path);
         return found;
+    }
+
+    static GameObject Found(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) Console.WriteLine("no active object " + path);
+        return go;
     }
 
     static T First<T>(T[] found) where T : Component { return found.Length > 0 ? found[0] : null; }

@@ -13,6 +13,8 @@ public abstract class Play : IDisposable
 
     protected Play()
     {
+        // the test's thread waits on frames; the game's web requests and the server need pool threads beside it
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
         Engine.Reset();
         Scenes.Register();
@@ -47,5 +49,74 @@ public abstract class Play : IDisposable
         var go = new GameObject(name);
         go.transform.parent = parent.transform;
         return go;
+    }
+}
+
+// A test of the game as the example joins it: the server stand-in on a free port, the login server pointed at it,
+// the game's own logout reset, then the Login scene.
+public abstract class GameTest : Play
+{
+    protected readonly GameServer.Server server = new GameServer.Server();
+
+    protected GameTest()
+    {
+        server.Start(0);
+        BasicConfig.LoginDomain = server.Url;
+        UIClass.resetAllParams();
+        UIClass.ErrorCode = 0;
+        InitSystemData.startStep = 0;
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        server.Stop();
+    }
+
+    protected void LoadLogin()
+    {
+        Application.LoadLevel("Login");
+        RunUntil(() => Application.loadedLevelName == "Login" && MusicController.Instance != null);
+        Engine.Frame(FrameTime);
+    }
+
+    protected static GameObject Find(string path) { return Program.Find(path); }
+    protected static void Click(string path) { Find(path).SendMessage("OnClick"); }
+    protected static void Type(string path, string text) { Find(path).GetComponent<UIInput>().value = text; }
+    protected static string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
+    protected static bool Shown(string path) { return Program.Find(path) != null; }
+
+    // Waits until the object shows, then one frame more (its scripts start, as before a player's tap).
+    protected static void WaitFor(string path, float maxSeconds = 10f)
+    {
+        RunUntil(() => Shown(path), maxSeconds);
+        Engine.Frame(FrameTime);
+    }
+
+    // The one-button alert's text, and closes it.
+    protected static string TakeAlert()
+    {
+        string text = Label("UIRoot/AlertOneBtn(Clone)/lblInfo");
+        Click("UIRoot/AlertOneBtn(Clone)/Panel/btnOK");
+        Engine.Frame(FrameTime);
+        return text;
+    }
+
+    protected System.Collections.Generic.List<string> Paths() { return server.Received.ConvertAll(r => r.Path); }
+
+    // Posts to the server as the client does (test setup of an account's state).
+    protected string Post(string path, string form)
+    {
+        using var http = new System.Net.Http.HttpClient();
+        var content = new System.Net.Http.StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
+        return http.PostAsync(server.Url + path, content).Result.Content.ReadAsStringAsync().Result;
+    }
+
+    protected void LogIn(string name, string password)
+    {
+        Type("UIRoot/UILogin/txtUserName", name);
+        Type("UIRoot/UILogin/txtPassword", password);
+        Click("UIRoot/UILogin/btnLogin");
+        WaitFor("UIRoot/UIWelcome(Clone)");
     }
 }
