@@ -11,7 +11,10 @@ public static class Scenes
             new SceneObject("UIGlobleController", "UIGlobleController"),
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Main",
-            new SceneObject("UIRoot", "UIParent"),
+            new SceneObject("UIRoot", "UIParent", typeof(MainSceneContoller))
+            {
+                Names = { ["btnNiudan"] = "btnNiuDan", ["btnactivity"] = "btnActivity", ["currentPanel"] = null, ["UniWebViewObject"] = null }
+            },
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Fight",
             new SceneObject("UIRoot", "UIParent"),
@@ -20,5 +23,7 @@ public static class Scenes
         Engine.RegisterPrefab("Music", typeof(MusicController));
         Engine.RegisterPrefab("UILoadingClose", typeof(UILoading));
         Engine.RegisterPrefab("NetError", typeof(WebError));
+        Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
+        Engine.RegisterPrefab("Shop", typeof(Shop));
     }
 }

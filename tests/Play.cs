@@ -64,6 +64,8 @@ public abstract class GameTest : Play
         BasicConfig.LoginDomain = server.Url;
         UIClass.resetAllParams();
         UIClass.ErrorCode = 0;
+        UIClass.AddVal = 0;
+        SystemConfig.NewsList.Clear();
         InitSystemData.startStep = 0;
     }
 

@@ -26,6 +26,9 @@ namespace GameServer
         // The game's routes (Routes.cs), over the accounts and system data in data/, are there from the start.
         public Server() { Routes.Register(this); }
 
+        // The server's local time: the free-stamina hours and the day's counters follow it (a test may set it).
+        public Func<DateTime> Clock = () => DateTime.Now;
+
         public int Port { get; private set; }
         public string Url { get { return "http://127.0.0.1:" + Port; } }
 

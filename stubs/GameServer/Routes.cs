@@ -8,8 +8,9 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-    // Every reply is a JSON object with "error": 0 on success, else one of these with a "msg".
-    // (4 is the client's own "no network"; it never comes from here.)
+    // Every reply is a JSON object with "error": 0 on success ("0" where the client reads it as text), else one of
+    // these with a "msg". (4 is the client's own "no network"; it never comes from here.)
+    // /system/news answers a bare array and the asset bundles their list of assets.
     public static class Errors
     {
         public const int WrongPassword = 1;   // /user/login: no such account or a wrong password
@@ -17,6 +18,9 @@ namespace GameServer
         public const int UnknownUser = 3;     // /client/...: no such userid (or /serversel: a wrong key)
         public const int BadNickname = 5;     // /client/user/nickname: empty or taken
         public const int BadRequest = 6;      // a field missing or out of range
+        public const int NoDiamonds = 7;      // a purchase: too few diamonds (magic stones)
+        public const int Used = 8;            // a bonus taken already, or the day's buys used up
+        public const int NotNow = 9;          // a bonus outside its hours, or not the current online-time reward
     }
 
     public class Routes
@@ -35,9 +39,13 @@ namespace GameServer
         };
 
         readonly Server server;
-        readonly Store store = new Store();
+        readonly Store store;
 
-        Routes(Server server) { this.server = server; }
+        Routes(Server server)
+        {
+            this.server = server;
+            store = new Store(() => server.Clock());
+        }
 
         public static void Register(Server server)
         {
@@ -57,12 +65,32 @@ namespace GameServer
             server.Route("/client/user/choose", r.Client(r.Choose));
             server.Route("/client/user/newbie", r.Client(r.Newbie));
             server.Route("/client/activity/signinfo", r.Client(r.SignInfo));
+            server.Route("/client/activity/bonus", r.Client(r.ActivityBonus));
+            server.Route("/client/activity/onlinetime", r.Client(r.OnlineTime));
             server.Route("/client/stage/entry", r.Client(r.Entry));
+            server.Route("/client/bag/buy", r.Client(r.BagBuy));
+            server.Route("/client/shop/coin", r.Client((req, a) => r.Buy(a, "coin")));
+            server.Route("/client/shop/energy", r.Client((req, a) => r.Buy(a, "energy")));
+            server.Route("/client/task/activity", r.Client(r.TaskActivity));
+            server.Route("/client/task/activitybonus", r.Client(r.TaskActivityBonus));
+            server.Route("/client/charge/chargeback", r.Client(r.ChargeBack));
+            server.Route("/pvp/match", r.Client(r.Match));
+            server.Route("/pvp/out", r.Client(r.Out));
+            server.Route("/user/sdklogin", r.SdkLogin);
+            server.Route("/user/bindfacebook", r.Client(r.BindFacebook));
+            server.Route("/facebook/bindfacebook", r.Client(r.BindFacebook));
+            server.Route("/facebook/invite", r.Client(r.Invite));
             server.Route("/system/config", r.SystemConfig);
             server.Route("/system/news", r.News);
-            // blank asset bundles for NetworkResources
-            foreach (string bundle in new[] { "/res1/Music.assetbundle", "/res1/Model.assetbundle", "/res2/Scenes.unity3d" })
-                server.Route(bundle, _ => "");
+            // blank asset bundles for NetworkResources: a bundle's body lists its assets, one file name a line
+            var bundles = new Dictionary<string, string>
+            {
+                ["/res1/Music.assetbundle"] = "stage.ogg\nboss.ogg\nlogin.ogg\n",
+                ["/res1/Model.assetbundle"] = "",
+                ["/res2/Scenes.unity3d"] = "",
+            };
+            foreach (KeyValuePair<string, string> bundle in bundles)
+                server.Route(bundle.Key, _ => bundle.Value);
         }
 
         #region replies
@@ -71,19 +99,27 @@ namespace GameServer
 
         static JsonObject Ok() { return new JsonObject { ["error"] = 0 }; }
 
+        // for the routes whose reply the client checks as text (json["error"].Str == "0")
+        static JsonObject OkText() { return new JsonObject { ["error"] = "0" }; }
+
+        static JsonObject Refused(int code, string msg) { return new JsonObject { ["error"] = code, ["msg"] = msg }; }
+
         static string Error(int code, string msg) { return Reply(new JsonObject { ["error"] = code, ["msg"] = msg }); }
 
         static JsonArray Row(IEnumerable<string> row) { return new JsonArray(row.Select(v => (JsonNode)JsonValue.Create(v)).ToArray()); }
 
         static JsonArray Rows(IEnumerable<string[]> rows) { return new JsonArray(rows.Select(r => (JsonNode)Row(r)).ToArray()); }
 
-        // A /client/... route: the handler gets the account of the posted userid; an unknown one is refused.
+        // A /client/... route (and /pvp, the Facebook binds): the handler gets the account of the posted userid, its day's counters turned over
+        // on a new day; an unknown one is refused.
         Func<Request, string> Client(Func<Request, Account, string> handler)
         {
             return req =>
             {
                 Account a = store.ById(req["userid"]);
-                return a == null ? Error(Errors.UnknownUser, "user info verification failed") : handler(req, a);
+                if (a == null) return Error(Errors.UnknownUser, "user info verification failed");
+                store.TurnDay(a);
+                return handler(req, a);
             };
         }
 
@@ -101,8 +137,8 @@ namespace GameServer
             return Row(new[]
             {
                 a.UserID, a.Nickname, a.Sex, a.Level, a.Exp, a.Coins, a.Diamond, a.Energy,
-                full ? "0" : store.EnergyAutoAddTimes(), a.Vip, "0",
-                a.Mails.Count(m => m[4] == "0").ToString(), "0"
+                full ? "0" : store.EnergyAutoAddTimes(), a.Vip, a.Awards,
+                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a)
             });
         }
 
@@ -159,6 +195,7 @@ namespace GameServer
             Account a = store.ById(req["userid"]);
             if (a == null || a.Key != req["key"]) return Error(Errors.UnknownUser, "user info verification failed");
             if (!Servers.Any(s => s[0] == req["sid"])) return Error(Errors.BadRequest, "no such server");
+            store.TurnDay(a);
             a.LastSid = req["sid"];
             JsonObject o = Ok();
             o["basic"] = Basic(a);
@@ -316,6 +353,268 @@ namespace GameServer
             o["monster"] = stage["monster"].DeepClone();
             o["drop"] = stage["drop"].DeepClone();
             return Reply(o);
+        }
+
+        #endregion
+
+        #region rewards
+
+        // The reply to a reward taken: basic, pet [[AutoPetID, PetID, level]] (the new pets, when some),
+        // item [[ItemID, amount now]] (when some), and the rewards as rows [res_id, amount] under rowsName.
+        JsonObject Rewarded(Account a, IEnumerable<Reward> rewards, string rowsName)
+        {
+            var pets = new List<string[]>();
+            var items = new List<string[]>();
+            foreach (Reward r in rewards) store.Give(a, r, pets, items);
+            JsonObject o = Ok();
+            o["basic"] = Basic(a);
+            if (pets.Count > 0) o["pet"] = Rows(pets);
+            if (items.Count > 0) o["item"] = Rows(items);
+            o[rowsName] = Rows(rewards.Select(r => new[] { r.res_id, r.amount }));
+            return o;
+        }
+
+        // aid, condition → aid 6: the newbie gift, once; 21: the free stamina at 12 h / 18 h; 13: the online-time reward
+        string ActivityBonus(Request req, Account a)
+        {
+            switch (req["aid"])
+            {
+                case "6": return NewbieGift(a);
+                case "21": return FreeEnergy(a);
+                case "13": return OnlineBonus(req, a);
+            }
+            return Error(Errors.BadRequest, "no such activity");
+        }
+
+        // → basic, pet, item, get_bonus; marks the gift taken (newer_bonus "1")
+        string NewbieGift(Account a)
+        {
+            if (a.NewerBonus != "0") return Error(Errors.Used, "the newbie gift is taken already");
+            a.NewerBonus = "1";
+            return Reply(Rewarded(a, store.Bonus.NewbieGift, "get_bonus"));
+        }
+
+        // → basic, energy_get ("12" or "18": the hour taken), get_items [["3", energy]]; once an hour a day,
+        // at 12:00-14:00 and 18:00-20:00 of the server's time
+        string FreeEnergy(Account a)
+        {
+            int hour = store.Hour();
+            string slot = hour >= 12 && hour < 14 ? "12" : hour >= 18 && hour < 20 ? "18" : null;
+            if (slot == null) return Error(Errors.NotNow, "free stamina is given at 12:00-14:00 and 18:00-20:00");
+            if (a.EnergyGet.Contains(slot)) return Error(Errors.Used, "this free stamina is taken already");
+            a.EnergyGet.Add(slot);
+            JsonObject o = Rewarded(a, new[] { new Reward { res_id = "3", amount = store.Bonus.FreeEnergy } }, "get_items");
+            o["energy_get"] = slot;
+            return Reply(o);
+        }
+
+        // condition (the minutes of the current reward, the client counts the time online) → basic, pet, item,
+        // get_bonus, online_time_bonus (the minutes of the next reward, "0" when today's are all taken).
+        // Refused (with basic and online_time_bonus, the current one) when all are taken or condition is not the current one.
+        string OnlineBonus(Request req, Account a)
+        {
+            int i = store.Bonus.Online.FindIndex(r => r.minutes == a.Online);
+            if (a.Online == "0" || i < 0 || req["condition"] != a.Online)
+            {
+                JsonObject e = a.Online == "0" || i < 0
+                    ? Refused(Errors.Used, "today's online rewards are all taken")
+                    : Refused(Errors.NotNow, "not the current online reward");
+                e["basic"] = Basic(a);
+                e["online_time_bonus"] = a.Online;
+                return Reply(e);
+            }
+            a.Online = i + 1 < store.Bonus.Online.Count ? store.Bonus.Online[i + 1].minutes : "0";
+            JsonObject o = Rewarded(a, new Reward[] { store.Bonus.Online[i] }, "get_bonus");
+            o["online_time_bonus"] = a.Online;
+            return Reply(o);
+        }
+
+        // → bonus [[minutes, res_id, amount]]: today's online-time rewards, in order
+        string OnlineTime(Request req, Account a)
+        {
+            JsonObject o = Ok();
+            o["bonus"] = Rows(store.Bonus.Online.Select(r => new[] { r.minutes, r.res_id, r.amount }));
+            return Reply(o);
+        }
+
+        #endregion
+
+        #region purchases
+
+        // → basic; BagExpansion (ChargesInfo) diamonds for Store.BagExpansionSlots more places
+        string BagBuy(Request req, Account a)
+        {
+            if (!store.Spend(a, store.Charge("BagExpansion"))) return Error(Errors.NoDiamonds, "not enough magic stones");
+            a.BagSlots += Store.BagExpansionSlots;
+            JsonObject o = Ok();
+            o["basic"] = Basic(a);
+            return Reply(o);
+        }
+
+        // kind "coin" / "energy" → basic, buy_<kind>_times (today's buys). A buy costs <kind>_buy_cost diamonds for
+        // <kind>_buy_amount coins / energy (ConfigInfo), at most buy_times_limit a day. A refusal carries basic and the
+        // count too (the client reads them whatever the error).
+        string Buy(Account a, string kind)
+        {
+            int times = kind == "coin" ? a.BuyCoinTimes : a.BuyEnergyTimes;
+            int cost = store.Config(kind + "_buy_cost");
+            JsonObject o;
+            if (times >= store.Config("buy_times_limit")) o = Refused(Errors.Used, "no more buys today");
+            else if (!store.Spend(a, cost)) o = Refused(Errors.NoDiamonds, "not enough magic stones");
+            else
+            {
+                int amount = store.Config(kind + "_buy_amount");
+                if (kind == "coin") { a.Coins = (Store.Num(a.Coins) + amount).ToString(); a.BuyCoinTimes = ++times; }
+                else { a.Energy = (Store.Num(a.Energy) + amount).ToString(); a.BuyEnergyTimes = ++times; }
+                o = Ok();
+            }
+            o["basic"] = Basic(a);
+            o["buy_" + kind + "_times"] = times.ToString();
+            return Reply(o);
+        }
+
+        // pt → error "0", basic, total_charge. Payment is a stand-in that never completes: the total stays.
+        string ChargeBack(Request req, Account a)
+        {
+            JsonObject o = OkText();
+            o["basic"] = Basic(a);
+            o["total_charge"] = a.ChargeMoney;
+            return Reply(o);
+        }
+
+        #endregion
+
+        #region activities
+
+        // → list [[Id, activityId, allNums, WentId, type, des, danwei, nowNums, isfinish, CanGetaward (taken)]],
+        // bonus [[Id, res_id, amount]], info [a, b], exists "1" when the account has activities, else "0"
+        string TaskActivity(Request req, Account a)
+        {
+            var rows = a.Activities.Select(x => new { row = x, act = store.ActivityOf(x[0]) }).Where(x => x.act != null).ToList();
+            JsonObject o = Ok();
+            o["list"] = Rows(rows.Select(x => new[]
+            {
+                x.act.id, x.act.activity_id, x.act.all, x.act.went, x.act.type, x.act.des, x.act.unit, x.row[1],
+                Store.Num(x.row[1]) >= Store.Num(x.act.all) ? "1" : "0", x.row[2]
+            }));
+            o["bonus"] = Rows(rows.SelectMany(x => x.act.bonus.Select(b => new[] { x.act.id, b.res_id, b.amount })));
+            o["info"] = Row(store.Bonus.ActivityInfo);
+            o["exists"] = rows.Count > 0 ? "1" : "0";
+            return Reply(o);
+        }
+
+        // id → basic, pet, item, get_bonus: a finished activity's reward, once (ActivityShowItem.GetAward)
+        string TaskActivityBonus(Request req, Account a)
+        {
+            string[] row = a.Activities.FirstOrDefault(x => x[0] == req["id"]);
+            Activity act = row == null ? null : store.ActivityOf(row[0]);
+            if (act == null) return Error(Errors.BadRequest, "no such activity");
+            if (row[2] == "1") return Error(Errors.Used, "the reward is taken already");
+            if (Store.Num(row[1]) < Store.Num(act.all)) return Error(Errors.NotNow, "the activity is not finished");
+            row[2] = "1";
+            return Reply(Rewarded(a, act.bonus, "get_bonus"));
+        }
+
+        #endregion
+
+        #region the ladder
+
+        // team → state "wait" (with first_connect on the first call of a wait) until an opponent is found, on the
+        // second call; then state "join", pvpid, role, ahead, opponent [user_id, nickname, level, sex, vip],
+        // rate (the player's chance in percent, by the teams' levels), rand (30 numbers 0..99 for the fight),
+        // pet_team [[AutoPetID, PetID, level, leader]] (the opponent's team "1"), refit_part {AutoPetID: [PartID]}
+        string Match(Request req, Account a)
+        {
+            List<string[]> team;
+            if (req["team"] == null || !a.Teams.TryGetValue(req["team"], out team) || team.Count == 0)
+                return Error(Errors.BadRequest, "no such team");
+            a.PvpCalls++;
+            Account b = store.Opponent(a);
+            JsonObject o = Ok();
+            if (a.PvpCalls < 2 || b == null)
+            {
+                o["state"] = "wait";
+                if (a.PvpCalls == 1) o["first_connect"] = "1";
+                return Reply(o);
+            }
+            a.PvpCalls = 0;
+            int pvpid = store.NextPvpID();
+            List<string[]> theirs = b.Teams["1"];
+            int mine = TeamLevels(a, team), their = TeamLevels(b, theirs);
+            var rand = new Random(pvpid);
+            o["state"] = "join";
+            o["pvpid"] = pvpid.ToString();
+            o["role"] = "1";
+            o["ahead"] = mine >= their ? "1" : "0";
+            o["opponent"] = Row(new[] { b.UserID, b.Nickname, b.Level, b.Sex, b.Vip });
+            o["rate"] = (100 * mine / Math.Max(1, mine + their)).ToString();
+            o["rand"] = Row(Enumerable.Range(0, 30).Select(_ => rand.Next(100).ToString()));
+            o["pet_team"] = Rows(theirs.Select(m =>
+            {
+                string[] pet = b.Pets.First(p => p[0] == m[0]);
+                return new[] { pet[0], pet[1], pet[2], m[2] };
+            }));
+            var refits = new JsonObject();
+            foreach (string[] m in theirs)
+            {
+                string[] parts = b.Refits.Where(r => r[0] == m[0]).Select(r => r[1]).ToArray();
+                if (parts.Length > 0) refits[m[0]] = Row(parts);
+            }
+            o["refit_part"] = refits;
+            return Reply(o);
+        }
+
+        static int TeamLevels(Account a, List<string[]> team)
+        {
+            return team.Sum(m => Store.Num(a.Pets.First(p => p[0] == m[0])[2]));
+        }
+
+        // → error 0; leaves the queue
+        string Out(Request req, Account a)
+        {
+            a.PvpCalls = 0;
+            return Reply(Ok());
+        }
+
+        #endregion
+
+        #region device sign-in and Facebook
+
+        // uid, uname ("guest", "facebook"), pt → error "0", userid, key, server_list. The device's account is found by
+        // its uid, or made on first sight like a guest's registration (newbie_state 0).
+        string SdkLogin(Request req)
+        {
+            string uid = req["uid"];
+            if (string.IsNullOrEmpty(uid)) return Error(Errors.BadRequest, "no uid");
+            Account a = store.BySdkUid(uid);
+            if (a == null)
+            {
+                a = store.Register("", null);
+                a.SdkUid = uid;
+            }
+            a.SdkName = req["uname"] ?? "";
+            a.Key = store.RandomText(16);
+            JsonObject o = OkText();
+            o["userid"] = a.UserID;
+            o["key"] = a.Key;
+            o["server_list"] = ServerList();
+            return Reply(o);
+        }
+
+        // uname[, sid], pt → error "0"; the Facebook name is bound to the account
+        string BindFacebook(Request req, Account a)
+        {
+            if (string.IsNullOrEmpty(req["uname"])) return Error(Errors.BadRequest, "no name");
+            a.FbName = req["uname"];
+            return Reply(OkText());
+        }
+
+        // friends (separated by ",") → error "0"; the friends are recorded as invited
+        string Invite(Request req, Account a)
+        {
+            foreach (string f in (req["friends"] ?? "").Split(','))
+                if (f.Trim() != "" && !a.Invited.Contains(f.Trim())) a.Invited.Add(f.Trim());
+            return Reply(OkText());
         }
 
         #endregion

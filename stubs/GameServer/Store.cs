@@ -28,6 +28,7 @@ namespace GameServer
         public string Diamond = "0";
         public string Energy = "60";
         public string Vip = "0";
+        public string Awards = "0";        // awards waiting to be taken (basic's NewBonus)
         public int Newbie;
         public int BuyEnergyTimes;
         public int BuyCoinTimes;
@@ -35,6 +36,13 @@ namespace GameServer
         public string ChargeMoney = "0";   // payment always answers unpaid, so the first-charge gift stays open
         public string Online = "5";        // minutes of the next online-time bonus
         public List<string> EnergyGet = new List<string>();   // the free-stamina hours ("12", "18") taken today
+        public string Day = "";            // the day (yyyyMMdd) the day's counters are of; "" a new account's first day
+        public int BagSlots = 50;          // bag places; each expansion adds Store.BagExpansionSlots
+        public string SdkUid = "";         // the device account's uid (/user/sdklogin), "" for a named account
+        public string SdkName = "";        // the name the SDK gave with it ("guest", "facebook")
+        public string FbName = "";         // the Facebook name bound to the account
+        public List<string> Invited = new List<string>();     // the Facebook friends invited
+        public int PvpCalls;               // /pvp/match calls since joining the ladder queue (0: not queued)
 
         public List<string[]> Pets = new List<string[]>();     // [AutoPetID, PetID, level]
         public Dictionary<string, List<string[]>> Teams = new Dictionary<string, List<string[]>>();  // team id → [AutoPetID, order, leader "1"/"0"]
@@ -45,6 +53,7 @@ namespace GameServer
         public List<string[]> Raids = new List<string[]>();    // [stage_id, raids today]
         public List<string[]> Tujian = new List<string[]>();   // [PetID, times got]
         public List<string[]> Mails = new List<string[]>();    // [mail_id, title, content, time, read "1"/"0"]
+        public List<string[]> Activities = new List<string[]>();   // [id of bonus.json's Activities, progress, taken "1"/"0"]
 
         // sign-in: seven-day (signed today "1"/"0", days signed) and monthly (signed today, days signed this month)
         public string Signed = "0";
@@ -53,6 +62,41 @@ namespace GameServer
         public string MonthDays = "0";
 
         public int NextAutoID = 1;
+    }
+
+    // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id
+    // that many new pets, anything else that many of the item).
+    public class Reward
+    {
+        public string res_id;
+        public string amount;
+    }
+
+    public class OnlineReward : Reward
+    {
+        public string minutes;   // online since the last one was taken
+    }
+
+    public class Activity
+    {
+        public string id;
+        public string activity_id;
+        public string all;       // the progress that finishes it
+        public string went;      // where its "go" button leads (ActivityShowItem.WentToDo)
+        public string type;
+        public string des;
+        public string unit;
+        public List<Reward> bonus = new List<Reward>();
+    }
+
+    // The rewards the server gives (data/bonus.json); the client learns them only from the replies.
+    public class Bonus
+    {
+        public List<Reward> NewbieGift = new List<Reward>();
+        public List<OnlineReward> Online = new List<OnlineReward>();   // the day's online-time rewards, by minutes
+        public string FreeEnergy = "0";                                // energy of the 12 h / 18 h gift
+        public List<Activity> Activities = new List<Activity>();
+        public string[] ActivityInfo = new string[0];                  // [a, b], shown as "a:b"
     }
 
     public class Store
@@ -66,25 +110,37 @@ namespace GameServer
         static readonly JsonSerializerOptions WriteOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
         static readonly JsonDocumentOptions DocOptions = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 
+        public const int BagExpansionSlots = 5;
+
         public readonly List<Account> Accounts;
+        public readonly Bonus Bonus;
         // the system data, one table a line as /system/config serves it
         public readonly List<string> SystemLines = new List<string>();
         readonly Dictionary<string, JsonObject> tables = new Dictionary<string, JsonObject>();
         // gender "1"/"2" → the names /nickname act=rand draws from
         readonly Dictionary<string, List<string>> nicknames;
         readonly Random random = new Random();
+        readonly Func<DateTime> clock;
         int nextUserID = 100001;
+        int nextPvpID = 1;
 
-        public Store()
+        // clock: the server's local time (the day's counters turn over with its date)
+        public Store(Func<DateTime> clock)
         {
+            this.clock = clock;
             Accounts = JsonSerializer.Deserialize<List<Account>>(Read("accounts.json"), Options);
+            Bonus = JsonSerializer.Deserialize<Bonus>(Read("bonus.json"), Options);
             nicknames = JsonSerializer.Deserialize<Dictionary<string, List<string>>>(Read("nicknames.json"), Options);
             foreach (JsonNode table in JsonNode.Parse(Read("system.json"), null, DocOptions).AsArray())
             {
                 tables[(string)table["table"]] = table.AsObject();
                 SystemLines.Add(table.ToJsonString(WriteOptions));
             }
-            foreach (Account a in Accounts) nextUserID = Math.Max(nextUserID, int.Parse(a.UserID) + 1);
+            foreach (Account a in Accounts)
+            {
+                nextUserID = Math.Max(nextUserID, int.Parse(a.UserID) + 1);
+                if (a.Day == "") a.Day = Today();   // the accounts of accounts.json start with today's state as written
+            }
         }
 
         static string Read(string name)
@@ -95,6 +151,8 @@ namespace GameServer
         public Account ByName(string name) { return Accounts.FirstOrDefault(a => a.UserName == name); }
 
         public Account ById(string id) { return id == null ? null : Accounts.FirstOrDefault(a => a.UserID == id); }
+
+        public Account BySdkUid(string uid) { return Accounts.FirstOrDefault(a => a.SdkUid == uid); }
 
         // A new account: no sex, no pets, newbie_state 0, a welcome mail. An empty name is a guest, named after its id.
         public Account Register(string name, string pwd)
@@ -147,5 +205,99 @@ namespace GameServer
         }
 
         public string EnergyAutoAddTimes() { return (string)Rows("ConfigInfo")[0]["energy_auto_add_times"]; }
+
+        // a number of the system data's ConfigInfo / ChargesInfo (the prices the client shows)
+        public int Config(string field) { return int.Parse((string)Rows("ConfigInfo")[0][field]); }
+
+        public int Charge(string field) { return int.Parse((string)Rows("ChargesInfo")[0][field]); }
+
+        #region the day
+
+        public string Today() { return clock().ToString("yyyyMMdd"); }
+
+        public int Hour() { return clock().Hour; }
+
+        // On the first request of a new day: the day's buys, free stamina, raids and sign-ins start again, and the
+        // online-time rewards from the first.
+        public void TurnDay(Account a)
+        {
+            string today = Today();
+            if (a.Day == today) return;
+            a.Day = today;
+            a.BuyCoinTimes = 0;
+            a.BuyEnergyTimes = 0;
+            a.EnergyGet.Clear();
+            a.Raids.Clear();
+            a.Signed = "0";
+            a.CountSigned = "0";
+            a.Online = Bonus.Online.Count > 0 ? Bonus.Online[0].minutes : "0";
+        }
+
+        #endregion
+
+        #region rewards and purchases
+
+        public static int Num(string s) { return int.Parse(s); }
+
+        // Takes diamonds; false (nothing taken) when the account has fewer.
+        public bool Spend(Account a, int diamonds)
+        {
+            if (Num(a.Diamond) < diamonds) return false;
+            a.Diamond = (Num(a.Diamond) - diamonds).ToString();
+            return true;
+        }
+
+        // Gives a reward; a new pet row goes to pets ([AutoPetID, PetID, level]), an item's row with its new amount
+        // to items ([ItemID, amount]).
+        public void Give(Account a, Reward r, List<string[]> pets, List<string[]> items)
+        {
+            int amount = Num(r.amount);
+            switch (r.res_id)
+            {
+                case "1": a.Coins = (Num(a.Coins) + amount).ToString(); return;
+                case "2": a.Diamond = (Num(a.Diamond) + amount).ToString(); return;
+                case "3": a.Energy = (Num(a.Energy) + amount).ToString(); return;
+            }
+            if (Rows("PetTable").Any(p => (string)p["pet_id"] == r.res_id))
+            {
+                for (int i = 0; i < amount; i++)
+                {
+                    string[] pet = { (a.NextAutoID++).ToString(), r.res_id, "1" };
+                    a.Pets.Add(pet);
+                    pets.Add(pet);
+                }
+                string[] got = a.Tujian.FirstOrDefault(t => t[0] == r.res_id);
+                if (got == null) a.Tujian.Add(new[] { r.res_id, amount.ToString() });
+                else got[1] = (Num(got[1]) + amount).ToString();
+                return;
+            }
+            string[] item = a.Items.FirstOrDefault(t => t[0] == r.res_id);
+            if (item == null) a.Items.Add(item = new[] { r.res_id, "0" });
+            item[1] = (Num(item[1]) + amount).ToString();
+            items.RemoveAll(t => t[0] == item[0]);
+            items.Add(new[] { item[0], item[1] });
+        }
+
+        public Activity ActivityOf(string id) { return Bonus.Activities.FirstOrDefault(x => x.id == id); }
+
+        // "1" when one of the account's activities is finished and its reward not taken (basic's activity bonus)
+        public string ActivityBonus(Account a)
+        {
+            return a.Activities.Any(x => x[2] == "0" && ActivityOf(x[0]) != null && Num(x[1]) >= Num(ActivityOf(x[0]).all)) ? "1" : "0";
+        }
+
+        #endregion
+
+        #region the ladder
+
+        public int NextPvpID() { return nextPvpID++; }
+
+        // The ladder opponent: another player with a team "1" of pets.
+        public Account Opponent(Account a)
+        {
+            return Accounts.FirstOrDefault(x => x != a && x.Teams.ContainsKey("1") && x.Teams["1"].Count > 0);
+        }
+
+        #endregion
     }
 }

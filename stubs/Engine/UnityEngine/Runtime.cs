@@ -140,11 +140,17 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    // An asset bundle: every asset asked of it is a blank placeholder named after the asset.
+    // An asset bundle: every asset asked of it is a blank placeholder named after the asset. A blank bundle's body may
+    // list its assets, a file name a line; a listed asset's type follows its file's extension.
     public class AssetBundle : Object
     {
-        public Object Load(string name) { return Engine.LoadAsset(this.name + "/" + name, null); }
-        public Object Load(string name, Type type) { return Engine.LoadAsset(this.name + "/" + name, type); }
+        internal string[] files = new string[0];
+        public Object Load(string name) { return Load(name, null); }
+        public Object Load(string name, Type type)
+        {
+            string file = Array.Find(files, f => Path.GetFileNameWithoutExtension(f) == name);
+            return Engine.LoadAsset(this.name + "/" + name, type ?? (file != null ? Engine.AssetType(file) : null));
+        }
         public T LoadAsset<T>(string name) where T : Object { return Engine.LoadAsset(this.name + "/" + name, typeof(T)) as T; }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
@@ -282,7 +288,9 @@ namespace UnityEngine
             get
             {
                 if (!isDone || errorText != null) return null;
-                if (bundle == null) bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(address.Split('?')[0]) };
+                if (bundle == null)
+                    bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(address.Split('?')[0]),
+                                               files = text.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries) };
                 return bundle;
             }
         }

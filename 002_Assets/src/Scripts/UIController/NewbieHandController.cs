@@ -8,19 +8,10 @@ public class NewbieHandController : MonoBehaviour
     public delegate void NewbieDelegate();
 
     public NewbieDelegate onTap;
-    //手是否旋转、是否显示遮罩
-    public bool isRotate;
-    public bool isMask;
 
-    public void Bind(NewbieDelegate tap, bool rotate, bool mask)
+    public void Bind(NewbieDelegate tap)
     {
         onTap = tap;
-        isRotate = rotate;
-        isMask = mask;
-        if (isRotate)
-        {
-            transform.localEulerAngles = new Vector3(0, 0, 180);
-        }
         UIEventListener.Get(gameObject).onClick = Tap;
     }
 

@@ -13,10 +13,10 @@ public class Shop : MonoBehaviour
         InitVip();
     }
 
+    //充值后刷新VIP
     public void InitVip()
     {
-        float charged = string.IsNullOrEmpty(PlayerConfig.UserBasic.TotleRMB) ? 0 : float.Parse(PlayerConfig.UserBasic.TotleRMB);
-        lblVip.text = "VIP" + UIClass.GetCurrentViprLevel((int)charged);
-        lblTotalCharge.text = charged.ToString();
+        lblVip.text = "VIP" + PlayerConfig.UserBasic.vip_level;
+        lblTotalCharge.text = PlayerConfig.UserBasic.TotleRMB;
     }
 }

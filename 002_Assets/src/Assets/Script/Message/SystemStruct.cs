@@ -144,6 +144,14 @@ namespace SystemStruct
     {
         //体力恢复一点的秒数
         public int energy_auto_add_times;
+        //用魔石买金币：一次得到的金币、花的魔石
+        public int coin_buy_amount;
+        public int coin_buy_cost;
+        //用魔石买体力：一次得到的体力、花的魔石
+        public int energy_buy_amount;
+        public int energy_buy_cost;
+        //金币、体力每天各可购买的次数
+        public int buy_times_limit;
     }
 
     //魔石消费配置

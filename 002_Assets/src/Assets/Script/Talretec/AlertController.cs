@@ -50,11 +50,25 @@ public static class AlertController
     }
 
     /// <summary>
-    /// 购买金币或体力的确认框
+    /// 购买金币或体力的确认框；魔石不足或今天的次数用完时，确定去商城
     /// </summary>
     public static GameObject BuyEventConfirm(string kind, UIEventListener.VoidDelegate buy, UIEventListener.VoidDelegate toShop, UIEventListener.VoidDelegate cancel)
     {
-        return ErrorTwoBtn(ChineseConfig.AlertTitle[UIClass.LanguangType][kind == "coin" ? 13 : 0], buy, cancel);
+        SystemStruct.ConfigInfo config = SystemConfig.ConfigInfo;
+        bool coin = kind == "coin";
+        int cost = coin ? config.coin_buy_cost : config.energy_buy_cost;
+        int timesLeft = config.buy_times_limit - (coin ? PlayerConfig.UserBasic.buy_coin_times : PlayerConfig.UserBasic.buy_energy_times);
+        if (timesLeft <= 0)
+        {
+            return ErrorTwoBtn(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][7], toShop, cancel);
+        }
+        if (int.Parse(PlayerConfig.UserBasic.user_diamond) < cost)
+        {
+            return ErrorTwoBtn(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][2], toShop, cancel);
+        }
+        string info = string.Format(ChineseConfig.AlertTwoBtn[UIClass.LanguangType][coin ? 6 : 1],
+            coin ? config.coin_buy_amount : config.energy_buy_amount, cost, PlayerConfig.UserBasic.vip_level, timesLeft);
+        return ErrorTwoBtn(info, buy, cancel);
     }
 
     /// <summary>
@@ -75,14 +89,14 @@ public static class AlertController
     }
 
     /// <summary>
-    /// 新手引导的手，点击后执行引导委托
+    /// 新手引导的手，点击后执行引导委托（手是否翻转、是否带遮罩是预设的美术）
     /// </summary>
-    public static NewbieHandController NewbieHand(Vector3 pos, bool isRotate, bool isMask, GameObject parent, NewbieHandController.NewbieDelegate onTap)
+    public static NewbieHandController NewbieHand(Vector3 pos, bool flip, bool mask, GameObject parent, NewbieHandController.NewbieDelegate onTap)
     {
         GameObject hand = NGUITools.AddChild(parent ?? GameObject.FindWithTag("UIParent"), Resources.Load("Prefabs/Newbie/NewbieHand") as GameObject);
         hand.transform.position = pos;
         NewbieHandController controller = hand.GetComponent<NewbieHandController>();
-        controller.Bind(onTap, isRotate, isMask);
+        controller.Bind(onTap);
         return controller;
     }
 }

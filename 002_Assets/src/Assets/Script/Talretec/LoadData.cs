@@ -17,6 +17,7 @@ public static class LoadData
     /// 解析系统数据的一行：一行一张表
     /// {"table":"PetTable","type":"Pet","key":"pet_id","rows":[{...}]}  Hashtable：key 字段 → SystemStruct.type
     /// 加 "group":"1" 时 key 字段 → List&lt;type&gt;（如 StageTable 按地图分组）
+    /// 加 "keytype":"int" 时 key 为 int（如 VipTable）
     /// {"table":"SelectCaptainList","rows":[["10001","5","10001"]]}    List&lt;string[]&gt;
     /// {"table":"PvpTable","rows":[{...}]}                             List&lt;T&gt;
     /// {"table":"ConfigInfo","rows":[{...}]}                           一条记录
@@ -44,11 +45,12 @@ public static class LoadData
             Type type = typeof(SystemConfig).Assembly.GetType("SystemStruct." + json["type"].Str);
             string key = json["key"].Str;
             bool group = json.ContainsKey("group") && json["group"].Str == "1";
+            bool intKey = json.ContainsKey("keytype") && json["keytype"].Str == "int";
             ht.Clear();
             foreach (JSONValue row in rows)
             {
                 object record = NewRecord(type, row.Obj);
-                string k = row.Obj[key].Str;
+                object k = intKey ? (object)int.Parse(row.Obj[key].Str) : row.Obj[key].Str;
                 if (!group)
                 {
                     ht[k] = record;

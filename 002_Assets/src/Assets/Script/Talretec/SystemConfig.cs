@@ -27,8 +27,8 @@ public static class SystemConfig
     public static Hashtable RefitPartsTable = new Hashtable();
     //additional_property_id → PropertyAddition
     public static Hashtable AdditionalPropertyTable = new Hashtable();
-    //VIP等级(int) → VIP
-    public static Hashtable VipTable = new Hashtable();
+    //VIP等级(int) → VIP；Keys 从小到大（UIClass.GetCurrentViprLevel 按这个顺序找）
+    public static Hashtable VipTable = new SortedKeysHashtable();
     //天梯等级，按 limit 从小到大
     public static List<SystemStruct.PvpLevel> PvpTable = new List<SystemStruct.PvpLevel>();
 
@@ -44,4 +44,20 @@ public static class SystemConfig
 
     public static SystemStruct.ConfigInfo ConfigInfo = new SystemStruct.ConfigInfo();
     public static SystemStruct.ChargesInfo ChargesInfo = new SystemStruct.ChargesInfo();
+
+    /// <summary>
+    /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）
+    /// </summary>
+    public class SortedKeysHashtable : Hashtable
+    {
+        public override ICollection Keys
+        {
+            get
+            {
+                ArrayList keys = new ArrayList(base.Keys);
+                keys.Sort();
+                return keys;
+            }
+        }
+    }
 }
