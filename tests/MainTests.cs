@@ -9,15 +9,6 @@ public class MainTests : GameTest
 
     MainSceneContoller Main { get { return MainSceneContoller.Instance; } }
 
-    void EnterMain()
-    {
-        LoadLogin();
-        LogIn("player1", "123456");
-        Click("UIRoot/UIWelcome(Clone)/btnGameStart");
-        RunUntil(() => Application.loadedLevelName == "Main" && MainSceneContoller.Instance != null);
-        Run(0.2f);
-    }
-
     [Fact]
     public void MainStartShowsTheInfoBarTheTeamAndTheNews()
     {

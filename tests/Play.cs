@@ -114,6 +114,16 @@ public abstract class GameTest : Play
         return http.PostAsync(server.Url + path, content).Result.Content.ReadAsStringAsync().Result;
     }
 
+    // Logs in as the player past the tutorial and enters the Main scene.
+    protected void EnterMain(string name = "player1")
+    {
+        LoadLogin();
+        LogIn(name, "123456");
+        Click("UIRoot/UIWelcome(Clone)/btnGameStart");
+        RunUntil(() => Application.loadedLevelName == "Main" && MainSceneContoller.Instance != null);
+        Run(0.2f);
+    }
+
     protected void LogIn(string name, string password)
     {
         Type("UIRoot/UILogin/txtUserName", name);

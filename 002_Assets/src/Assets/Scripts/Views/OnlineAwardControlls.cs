@@ -24,7 +24,7 @@ public class OnlineAwardControlls : MonoBehaviour
 		Btn_destory.onClick = Quit;
 		
 		keys = DateTime.Now.ToString ("yyyyMMdd");
-		if (UIClass.OnlineAwardTime == null) {
+		if (string.IsNullOrEmpty(UIClass.OnlineAwardTime)) {
 			UIClass.OnlineAwardTime = keys;
 		}
 		CheckData ();
