@@ -22,8 +22,8 @@ public class MainRewardTests : GameTest
 
         Assert.Equal(Purchased, TakeAlert());
         Assert.False(Shown(TwoBtn));
-        Assert.Equal("35000", PlayerConfig.UserBasic.user_coins);
-        Assert.Equal("100", PlayerConfig.UserBasic.user_diamond);
+        Assert.Equal("35000", Label(Root + "lblcoin"));
+        Assert.Equal("100", Label(Root + "lbljewel"));
         Assert.Equal(1, PlayerConfig.UserBasic.buy_coin_times);
     }
 
@@ -83,6 +83,7 @@ public class MainRewardTests : GameTest
 
         Assert.Equal("6", server.Received.Last()["aid"]);
         Assert.Equal("x5000", Label(Root + "GiftPlane(Clone)/itemParent/item0/lblAmount"));
+        Assert.Equal("001_jinbi", Find(Root + "GiftPlane(Clone)/itemParent/item0/icon").GetComponent<UISprite>().spriteName);
         Assert.True(Shown(Root + "GiftPlane(Clone)/itemParent/item3"));
         Assert.False(Shown(Root + "btnXSLB"));
         Assert.False(PlayerConfig.UserBasic.NewbieGift);

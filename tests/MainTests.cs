@@ -199,6 +199,8 @@ public class MainTests : GameTest
         EnterMain();
         Assert.Equal("1000", UIClass.GetCurrentLadderLevel(1500).limit);
         Assert.Equal("0", UIClass.GetCurrentLadderLevel(10).limit);
+        Assert.Equal("50", UIClass.GetCurrentViprLevel(60).rmb_cost);
+        Assert.Equal("0", UIClass.GetCurrentViprLevel(5).rmb_cost);
         Assert.Equal("UIModel_heavy", UIClass.GetModelAnimatorName("YZ_ZD_004_GSP"));
         Assert.Equal("UIModel_light", UIClass.GetModelAnimatorName("YZ_ZD_000"));
         Assert.Equal(3, UIClass.convertStageStarNum(7));

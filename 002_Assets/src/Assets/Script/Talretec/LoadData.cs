@@ -179,6 +179,11 @@ public static class LoadData
         info.NewBonus = int.Parse(basic[10].Str);
         info.NewMsg = int.Parse(basic[11].Str);
         info.NewActivityBouns = basic[12].Str == "1";
+        //主界面的信息栏随之刷新
+        if (MainSceneContoller.Instance != null)
+        {
+            MainSceneContoller.Instance.BindPlayerInfo();
+        }
     }
 
     /// <summary>

@@ -8,9 +8,11 @@ public class TipItem : MonoBehaviour
     public UISprite icon;
     public UILabel lblAmount;
 
+    //金币、魔石等资源用资源表的图标，物品用自己的ID
     public void BindIcon(string itemID, int amount)
     {
-        icon.spriteName = itemID;
+        SystemStruct.ResourceType res = SystemConfig.ResTable[itemID] as SystemStruct.ResourceType;
+        icon.spriteName = res != null ? res.Icon : itemID;
         lblAmount.text = "x" + amount;
     }
 }
