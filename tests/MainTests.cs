@@ -74,10 +74,12 @@ public class MainTests : GameTest
 
         Click(Root + "teampet/2");
         Engine.Frame(FrameTime);
+        Assert.Equal(1000, Find(Root + "createParent").transform.localPosition.z);
         Assert.Equal("Mio", Label(Root + "PetPropertyPanel(Clone)/lblName"));
         Click(Root + "PetPropertyPanel(Clone)/btnClose");
         Engine.Frame(FrameTime);
         Assert.False(Shown(Root + "PetPropertyPanel(Clone)"));
+        Assert.Equal(Vector3.zero, Find(Root + "createParent").transform.localPosition);
     }
 
     [Theory]

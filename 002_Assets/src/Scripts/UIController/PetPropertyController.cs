@@ -25,7 +25,7 @@ public class PetPropertyController : MonoBehaviour
         Destroy(gameObject);
         if (MainCallBack)
         {
-            MainSceneContoller.Instance.MainReturn();
+            MainSceneContoller.Instance.ShowRootUI();
         }
     }
 }
