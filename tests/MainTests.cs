@@ -24,7 +24,7 @@ public class MainTests : GameTest
         Assert.Equal(new Vector3(5200, 5200, 5200), Find(Root + "teampet/1").transform.localScale);
         Assert.True(MusicController.Instance.audioMgr.isPlaying);
 
-        Assert.Contains("/system/news", Paths());
+        RunUntil(() => Paths().Contains("/system/news"));
         RunUntil(() => Shown(Root + "noticeParent/Label(Clone)"));
         GameObject news = Find(Root + "noticeParent/Label(Clone)");
         Assert.Equal(SystemConfig.NewsList[0].content, news.GetComponent<UILabel>().text);

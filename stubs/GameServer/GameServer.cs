@@ -70,7 +70,9 @@ namespace GameServer
         void Answer(HttpListenerContext ctx)
         {
             var req = new Request { Path = ctx.Request.Url.AbsolutePath };
-            string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            string body;
+            try { body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd(); }
+            catch (Exception e) when (Gone(e)) { return; }
             ParseForm(ctx.Request.Url.Query.TrimStart('?'), req.Form);
             ParseForm(body, req.Form);
             lock (received) received.Add(req);
@@ -85,11 +87,19 @@ namespace GameServer
             }
             catch (Exception e) { status = 500; reply = e.Message; }
             byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "");
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "text/plain; charset=utf-8";
-            ctx.Response.ContentLength64 = bytes.Length;
-            try { ctx.Response.OutputStream.Write(bytes, 0, bytes.Length); ctx.Response.Close(); } catch (Exception) { }
+            try
+            {
+                ctx.Response.StatusCode = status;
+                ctx.Response.ContentType = "text/plain; charset=utf-8";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception e) when (Gone(e)) { }
         }
+
+        // the server was stopped, or the client went away, while a request was being answered
+        static bool Gone(Exception e) { return e is IOException || e is ObjectDisposedException || e is HttpListenerException; }
 
         // The client joins its post fields unencoded ("a=1&b=2"); a value is decoded only where it is percent-encoded.
         static void ParseForm(string text, Dictionary<string, string> form)
