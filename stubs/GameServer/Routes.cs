@@ -55,11 +55,11 @@ namespace GameServer
             server.Route("/client/user/serversel", r.ServerSel);
             server.Route("/client/user/basic", r.Client(r.BasicRoute));
             server.Route("/client/user/pet", r.Client(r.Pet));
-            server.Route("/client/user/item", r.Client(r.Item));
-            server.Route("/client/user/petrefit", r.Client(r.PetRefit));
+            server.Route("/client/user/item", r.Client(ListOf(a => a.Items)));
+            server.Route("/client/user/petrefit", r.Client(ListOf(a => a.Refits)));
             server.Route("/client/user/stage", r.Client(r.Stage));
-            server.Route("/client/user/tujian", r.Client(r.Tujian));
-            server.Route("/client/user/mail", r.Client(r.Mail));
+            server.Route("/client/user/tujian", r.Client(ListOf(a => a.Tujian)));
+            server.Route("/client/user/mail", r.Client(ListOf(a => a.Mails)));
             server.Route("/client/user/nickname", r.Client(r.Nickname));
             server.Route("/client/user/gender", r.Client(r.Gender));
             server.Route("/client/user/choose", r.Client(r.Choose));
@@ -229,20 +229,16 @@ namespace GameServer
             return Reply(o);
         }
 
-        // list [[ItemID, amount]]
-        string Item(Request req, Account a)
+        // list: the account's rows as they are (items [ItemID, amount], refits [AutoPetID, PartID],
+        // tujian [PetID, times got], mails [mail_id, title, content, time, read])
+        static Func<Request, Account, string> ListOf(Func<Account, List<string[]>> rows)
         {
-            JsonObject o = Ok();
-            o["list"] = Rows(a.Items);
-            return Reply(o);
-        }
-
-        // list [[AutoPetID, PartID]]
-        string PetRefit(Request req, Account a)
-        {
-            JsonObject o = Ok();
-            o["list"] = Rows(a.Refits);
-            return Reply(o);
+            return (req, a) =>
+            {
+                JsonObject o = Ok();
+                o["list"] = Rows(rows(a));
+                return Reply(o);
+            };
         }
 
         // list [[stage_id, stars]], bonus [map_id] (star bonuses taken)
@@ -251,22 +247,6 @@ namespace GameServer
             JsonObject o = Ok();
             o["list"] = Rows(a.Stages);
             o["bonus"] = Row(a.StarBonus);
-            return Reply(o);
-        }
-
-        // list [[PetID, times got]]
-        string Tujian(Request req, Account a)
-        {
-            JsonObject o = Ok();
-            o["list"] = Rows(a.Tujian);
-            return Reply(o);
-        }
-
-        // list [[mail_id, title, content, time, read]]
-        string Mail(Request req, Account a)
-        {
-            JsonObject o = Ok();
-            o["list"] = Rows(a.Mails);
             return Reply(o);
         }
 

@@ -29,19 +29,8 @@ namespace Boomlagoon.JSON
         // null when the text is not a JSON array
         public static JSONArray Parse(string text)
         {
-            if (string.IsNullOrEmpty(text)) return null;
-            try
-            {
-                using (JsonDocument doc = JsonDocument.Parse(text))
-                {
-                    if (doc.RootElement.ValueKind != JsonValueKind.Array) return null;
-                    return From(doc.RootElement);
-                }
-            }
-            catch (Exception e) when (e is JsonException || e is FormatException || e is InvalidOperationException)
-            {
-                return null;
-            }
+            JSONValue value = JSONValue.Parse(text);
+            return value == null ? null : value.Array;
         }
 
         internal static JSONArray From(JsonElement e)

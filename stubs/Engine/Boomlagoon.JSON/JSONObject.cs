@@ -53,19 +53,8 @@ namespace Boomlagoon.JSON
         // null when the text is not a JSON object
         public static JSONObject Parse(string text)
         {
-            if (string.IsNullOrEmpty(text)) return null;
-            try
-            {
-                using (JsonDocument doc = JsonDocument.Parse(text))
-                {
-                    if (doc.RootElement.ValueKind != JsonValueKind.Object) return null;
-                    return From(doc.RootElement);
-                }
-            }
-            catch (Exception e) when (e is JsonException || e is FormatException || e is InvalidOperationException)
-            {
-                return null;
-            }
+            JSONValue value = JSONValue.Parse(text);
+            return value == null ? null : value.Obj;
         }
 
         internal static JSONObject From(JsonElement e)

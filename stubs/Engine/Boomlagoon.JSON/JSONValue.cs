@@ -1,4 +1,5 @@
 // Stand-in for Boomlagoon.JSON's JSONValue: one JSON value (string, number, object, array, boolean or null), written back as JSON by ToString.
+using System;
 using System.Globalization;
 using System.Text;
 using System.Text.Json;
@@ -131,6 +132,23 @@ namespace Boomlagoon.JSON
                 }
             }
             sb.Append('"');
+        }
+
+        // the value a whole text holds; null when the text is not JSON
+        internal static JSONValue Parse(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return null;
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(text))
+                {
+                    return From(doc.RootElement);
+                }
+            }
+            catch (Exception e) when (e is JsonException || e is FormatException || e is InvalidOperationException)
+            {
+                return null;
+            }
         }
 
         // reading is done by System.Text.Json; this turns its tree into ours

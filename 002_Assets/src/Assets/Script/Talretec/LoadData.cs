@@ -217,11 +217,7 @@ public static class LoadData
     public static void LoadPetList(JSONArray list)
     {
         PlayerConfig.UserPetList.Clear();
-        foreach (JSONValue val in list)
-        {
-            PlayerStruct.Pet pet = ReadPet(val.Array);
-            PlayerConfig.UserPetList[pet.AutoPetID] = pet;
-        }
+        ReLoadPetList(list, false);
     }
 
     /// <summary>
