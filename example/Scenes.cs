@@ -25,5 +25,7 @@ public static class Scenes
         Engine.RegisterPrefab("NetError", typeof(WebError));
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
         Engine.RegisterPrefab("Shop", typeof(Shop));
+        Engine.RegisterPrefab("Skill005", typeof(Skill005));
+        Engine.RegisterPrefab("Skill006", typeof(Skill006));
     }
 }

@@ -11,4 +11,10 @@ public class ApplicationBase : MonoBehaviour
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
     }
+
+    //战斗中的单位
+    public static PetManager GetPetManager()
+    {
+        return GameController.instance.gameManager.petManager;
+    }
 }

@@ -20,5 +20,32 @@ public class GameBase : MonoBehaviour
         {
             return t.gameObject.AddComponent<T>();
         }
+
+        //在所有子孙里找第一个带这个tag的
+        public Transform deepSearchChildWithTag(Transform root, string tag)
+        {
+            foreach (Transform child in root)
+            {
+                if (child.CompareTag(tag))
+                    return child;
+                Transform found = deepSearchChildWithTag(child, tag);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        //模型上没有的特效就不管
+        public void disable(Transform t)
+        {
+            if (t != null)
+                t.gameObject.SetActive(false);
+        }
+
+        public void enable(Transform t)
+        {
+            if (t != null)
+                t.gameObject.SetActive(true);
+        }
     }
 }

@@ -22,6 +22,9 @@ public class GameController : MonoBehaviour
     {
         instance = this;
     }
+
+    //战斗的管理：双方的单位
+    public GameManager gameManager = new GameManager();
 }
 
 /// <summary>

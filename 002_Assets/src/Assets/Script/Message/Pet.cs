@@ -4,4 +4,8 @@
 /// </summary>
 public class Pet
 {
+    //单位的属性
+    public PetAttribute mAttribute;
+    //战斗进行到的回合
+    public int round;
 }

@@ -202,4 +202,26 @@ namespace SystemStruct
         QuickFightET,
         Pvp
     }
+
+    //怪物的个体
+    public class Monster
+    {
+        public string pet_id;
+        //"0" 没有AI
+        public string monster_ai_id;
+    }
+
+    //怪物AI的一个事件
+    public class MonsterAIEvent
+    {
+        public string monster_ai_id;
+        //触发类型 "0"-"9"
+        public string skill_event_type;
+        //触发的概率（千分比）
+        public string event_rate;
+        //一场战斗里最多触发的次数，0 不限
+        public string event_times;
+        public string event_param;
+        public string event_param_adt;
+    }
 }

@@ -39,6 +39,11 @@ public static class LoadData
         }
         JSONArray rows = json.GetArray("rows");
         object target = table.GetValue(null);
+        if (target is Hashtable && json.ContainsKey("value"))
+        {
+            LoadValueTable((Hashtable)target, json);
+            return;
+        }
         if (target is Hashtable)
         {
             Hashtable ht = (Hashtable)target;
@@ -466,4 +471,30 @@ public static class LoadData
     }
 
     #endregion
+
+    /// <summary>
+    /// 值的表：{"table":"MonsterAI","key":"monster_ai_id","value":"max_trigger","rows":[{...}]}  key 字段 → value 字段（string）
+    /// 加 "group":"1" 时 key 字段 → List&lt;string&gt;（如 MonsterSkill：怪物的技能，按顺序）
+    /// </summary>
+    static void LoadValueTable(Hashtable ht, JSONObject json)
+    {
+        string key = json["key"].Str;
+        string value = json["value"].Str;
+        bool group = json.ContainsKey("group") && json["group"].Str == "1";
+        ht.Clear();
+        foreach (JSONValue row in json.GetArray("rows"))
+        {
+            string k = row.Obj[key].Str;
+            if (!group)
+            {
+                ht[k] = row.Obj[value].Str;
+                continue;
+            }
+            if (!ht.ContainsKey(k))
+            {
+                ht[k] = new List<string>();
+            }
+            ((List<string>)ht[k]).Add(row.Obj[value].Str);
+        }
+    }
 }

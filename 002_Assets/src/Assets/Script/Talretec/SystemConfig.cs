@@ -60,4 +60,13 @@ public static class SystemConfig
             }
         }
     }
+
+    //pet_id → Monster（怪物的个体）
+    public static Hashtable MonsterTable = new Hashtable();
+    //pet_id → List<string> 怪物的技能，按顺序
+    public static Hashtable MonsterSkill = new Hashtable();
+    //monster_ai_id → 一回合最多触发的次数（string）
+    public static Hashtable MonsterAI = new Hashtable();
+    //monster_ai_id → List<MonsterAIEvent>，按顺序，第i个事件对应怪物的第i个技能
+    public static Hashtable MonsterAIEventTable = new Hashtable();
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// 战斗的管理
+/// </summary>
+public class GameManager
+{
+    //双方的单位
+    public PetManager petManager = new PetManager();
+}
