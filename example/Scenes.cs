@@ -24,6 +24,9 @@ public static class Scenes
         Engine.RegisterPrefab("UILoadingClose", typeof(UILoading));
         Engine.RegisterPrefab("NetError", typeof(WebError));
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
-        Engine.RegisterPrefab("Shop", typeof(Shop));
+        Engine.RegisterPrefab("Shop", typeof(Shop), typeof(Shopping));
+        Engine.RegisterPrefab("ActivityShowPanel", typeof(ActivityShowPanel));
+        Engine.RegisterPrefab("AwardPrefab", typeof(AwardCtrl));
+        Engine.RegisterPrefab("YuanZhengPanel", typeof(WarshipContoller), typeof(NebulaContoller));
     }
 }

@@ -91,6 +91,11 @@ namespace GameServer
             };
             foreach (KeyValuePair<string, string> bundle in bundles)
                 server.Route(bundle.Key, _ => bundle.Value);
+            server.Route("/client/user/task", r.Client(r.TaskList));
+            server.Route("/client/task/award", r.Client(r.TaskAward));
+            server.Route("/client/task/allbonus", r.Client(r.TaskAllBonus));
+            server.Route("/client/stage/entry", r.Client(r.ShipEntry));
+            server.Route("/client/stage/autofetch", r.Client(r.AutoFetch));
         }
 
         #region replies
@@ -130,7 +135,7 @@ namespace GameServer
 
         // [0 user_id, 1 nickname, 2 sex, 3 user_level, 4 current_exp, 5 user_coins, 6 user_diamond, 7 energy,
         //  8 energy_update_time (seconds to the next point, 0 when full), 9 vip_level, 10 awards to take, 11 unread mails,
-        //  12 activity bonus "1"/"0"]
+        //  12 activity bonus "1"/"0", 13 bag places]
         JsonArray Basic(Account a)
         {
             bool full = int.Parse(a.Energy) >= store.MaxEnergy(a.Level);
@@ -138,7 +143,7 @@ namespace GameServer
             {
                 a.UserID, a.Nickname, a.Sex, a.Level, a.Exp, a.Coins, a.Diamond, a.Energy,
                 full ? "0" : store.EnergyAutoAddTimes(), a.Vip, a.Awards,
-                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a)
+                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a), a.BagSlots.ToString()
             });
         }
 
@@ -618,6 +623,93 @@ namespace GameServer
         string News(Request req)
         {
             return Rows(new[] { new[] { "1", "1", "Notice", "Welcome to the fleet! The first-charge gift is waiting in the shop.", "", "1" } }).ToJsonString(Write);
+        }
+
+        #endregion
+
+        #region tasks
+
+        // (task, account's row) of each of the account's tasks
+        IEnumerable<(Task task, string[] row)> Tasks(Account a)
+        {
+            return a.Tasks.Select(x => (task: store.Bonus.Tasks.FirstOrDefault(t => t.id == x[1]), row: x)).Where(x => x.task != null);
+        }
+
+        // the awards waiting (basic's NewBonus): the done tasks not taken
+        void CountAwards(Account a)
+        {
+            a.Awards = Tasks(a).Count(x => x.row[3] == "0" && x.task.Done(x.row[2])).ToString();
+        }
+
+        // → list [[AutoTaskID, task_id, task_type, task_name, target_desc, target_value, task_schedule_value, is_done, get_bonus]],
+        // bonus [[task_id, res_id, amount]]
+        string TaskList(Request req, Account a)
+        {
+            var rows = Tasks(a).ToList();
+            JsonObject o = Ok();
+            o["list"] = Rows(rows.Select(x => new[]
+            {
+                x.row[0], x.task.id, x.task.type, x.task.name, x.task.desc, x.task.target, x.row[2], x.task.Done(x.row[2]) ? "1" : "0", x.row[3]
+            }));
+            o["bonus"] = Rows(rows.SelectMany(x => x.task.bonus.Select(b => new[] { x.task.id, b.res_id, b.amount })));
+            return Reply(o);
+        }
+
+        // tid (AutoTaskID) → basic, pet, item, get_bonus: a done task's reward, once
+        string TaskAward(Request req, Account a)
+        {
+            var x = Tasks(a).FirstOrDefault(t => t.row[0] == req["tid"]);
+            if (x.task == null) return Error(Errors.BadRequest, "no such task");
+            if (x.row[3] == "1") return Error(Errors.Used, "the reward is taken already");
+            if (!x.task.Done(x.row[2])) return Error(Errors.NotNow, "the task is not done");
+            x.row[3] = "1";
+            CountAwards(a);
+            return Reply(Rewarded(a, x.task.bonus, "get_bonus"));
+        }
+
+        // → basic, pet, item, get_bonus: the rewards of every done task not taken
+        string TaskAllBonus(Request req, Account a)
+        {
+            var done = Tasks(a).Where(x => x.row[3] == "0" && x.task.Done(x.row[2])).ToList();
+            if (done.Count == 0) return Error(Errors.Used, "no reward is waiting");
+            foreach (var x in done) x.row[3] = "1";
+            CountAwards(a);
+            return Reply(Rewarded(a, done.SelectMany(x => x.task.bonus).ToList(), "get_bonus"));
+        }
+
+        #endregion
+
+        #region the expedition
+
+        // the stage ids of the expedition map (the world of map_type "6"), in order
+        List<string> ShipStages()
+        {
+            string map = store.Rows("WorldTable").Where(w => (string)w["map_type"] == "6").Select(w => (string)w["map_id"]).FirstOrDefault();
+            return store.Rows("StageTable").Where(r => (string)r["map_id"] == map).Select(r => (string)r["stage_id"]).ToList();
+        }
+
+        // stageid, shipid → as Entry, for the ship's current stage only: the first expedition stage not cleared.
+        // Without shipid it is Entry.
+        string ShipEntry(Request req, Account a)
+        {
+            if (req["shipid"] == null) return Entry(req, a);
+            string next = ShipStages().FirstOrDefault(id => !a.Stages.Any(s => s[0] == id));
+            if (next == null || req["stageid"] != next) return Error(Errors.BadRequest, "not the ship's current stage");
+            return Entry(req, a);
+        }
+
+        // wid (ship id) → basic, pet, item, get_items [[res_id, amount]]: the drops of every cleared expedition stage,
+        // once a day a ship; refused when no stage is cleared
+        string AutoFetch(Request req, Account a)
+        {
+            if (string.IsNullOrEmpty(req["wid"])) return Error(Errors.BadRequest, "no ship");
+            var cleared = ShipStages().Where(id => a.Stages.Any(s => s[0] == id)).ToList();
+            if (cleared.Count == 0) return Error(Errors.NotNow, "no expedition stage is cleared");
+            if (a.ShipFetch.TryGetValue(req["wid"], out string day) && day == store.Today()) return Error(Errors.Used, "the quick run is done today");
+            a.ShipFetch[req["wid"]] = store.Today();
+            var drops = cleared.SelectMany(id => store.Stage(id)["drop"].AsArray())
+                .Select(d => new Reward { res_id = (string)d[0], amount = (string)d[1] }).ToList();
+            return Reply(Rewarded(a, drops, "get_items"));
         }
 
         #endregion

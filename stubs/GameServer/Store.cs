@@ -62,6 +62,8 @@ namespace GameServer
         public string MonthDays = "0";
 
         public int NextAutoID = 1;
+        public List<string[]> Tasks = new List<string[]>();   // [AutoTaskID, id of bonus.json's Tasks, progress, taken "1"/"0"]
+        public Dictionary<string, string> ShipFetch = new Dictionary<string, string>();   // ship id → the day of its last quick run
     }
 
     // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id
@@ -97,6 +99,20 @@ namespace GameServer
         public string FreeEnergy = "0";                                // energy of the 12 h / 18 h gift
         public List<Activity> Activities = new List<Activity>();
         public string[] ActivityInfo = new string[0];                  // [a, b], shown as "a:b"
+        public List<Task> Tasks = new List<Task>();
+    }
+
+    // A task of the award panel: done when the progress reaches the last number of target ("5,10,15": 15)
+    public class Task
+    {
+        public string id;
+        public string type;      // 1 task, 2 activity, 3 daily, 4 achievement, 5 collect
+        public string name;
+        public string desc;
+        public string target;
+        public List<Reward> bonus = new List<Reward>();
+
+        public bool Done(string progress) { return Store.Num(progress) >= Store.Num(target.Split(',').Last()); }
     }
 
     public class Store

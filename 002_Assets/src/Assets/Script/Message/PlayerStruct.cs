@@ -42,6 +42,8 @@ namespace PlayerStruct
         public string TotleRMB = "0";
         //下一个在线奖励的分钟数，"0"今天已领完
         public string Online = "0";
+        //背包的格数（扩展后增加）
+        public string bag_num = "0";
     }
 
     //玩家的战姬
@@ -131,5 +133,28 @@ namespace PlayerStruct
 
     public class PveOpponentsItems
     {
+    }
+
+    //任务（结构体：AwardCtrl 改了副本再放回列表）
+    public struct Award
+    {
+        public string AutoTaskID;
+        public string task_id;
+        //1任务 2活动 3日常 4成就 5收集
+        public string task_type;
+        public string task_name;
+        public string target_desc;
+        //目标值，多个时用","分隔，最后一个为完成值
+        public string target_value;
+        public string task_schedule_value;
+        public string is_done;
+        public string get_bonus;
+    }
+
+    //任务的奖励
+    public class AwardBonus
+    {
+        public string bonus_id;
+        public string bonus_amount;
     }
 }

@@ -71,6 +71,8 @@ namespace SystemStruct
     {
         public string user_level;
         public string MaxEnergy;
+        //最大统率（出战队伍的统率上限）
+        public string MaxLeadership;
     }
 
     //世界地图
@@ -88,6 +90,9 @@ namespace SystemStruct
         public string stage_id;
         public string map_id;
         public string stage_name;
+        public string stage_desc;
+        //进入消耗的体力
+        public string energy;
     }
 
     //资源（物品、战姬的图标）
@@ -95,6 +100,8 @@ namespace SystemStruct
     {
         public string res_id;
         public string Icon;
+        //"1" 战姬
+        public string Type;
     }
 
     //改装件
@@ -164,11 +171,25 @@ namespace SystemStruct
     //关卡地图的配置（成员随读取它的页面加入）
     public class StageMapConfig
     {
+        //关卡的图标
+        public string useimage;
+        //在地图上的位置（y 从地图顶部往下数）
+        public float x;
+        public float y;
     }
 
     //竞技场奖励（成员随读取它的页面加入）
     public class PVEAward
     {
+        public string AwardId;
+        public string AwardAmount;
+    }
+
+    //远征舰队的状态
+    public class WarshipStatus
+    {
+        //失败次数（可复活次数 = 1 - fail）
+        public string fail;
     }
 
     //新手引导的步骤

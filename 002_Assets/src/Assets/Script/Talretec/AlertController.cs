@@ -99,4 +99,23 @@ public static class AlertController
         controller.Bind(onTap);
         return controller;
     }
+
+    /// <summary>
+    /// 新手引导的手，点击后执行按钮的点击委托（传入 null）
+    /// </summary>
+    public static NewbieHandController NewbieHand(Vector3 pos, bool flip, bool mask, GameObject parent, UIEventListener.VoidDelegate onTap)
+    {
+        return NewbieHand(pos, flip, mask, parent, (NewbieHandController.NewbieDelegate)delegate { onTap(null); });
+    }
+
+    /// <summary>
+    /// 玩法说明：key 为说明的预设（如 "XingYunDesc" 星云的说明），确定后执行委托
+    /// </summary>
+    public static GameObject Tips(string key, UIEventListener.VoidDelegate ok)
+    {
+        GameObject tips = NGUITools.AddChild(GameObject.FindWithTag("UIParent"), Resources.Load("Prefabs/Tips/" + key) as GameObject);
+        tips.transform.localPosition = new Vector3(0, 0, -2000);
+        Bind(tips, "btnOK", ok, null);
+        return tips;
+    }
 }

@@ -17,4 +17,9 @@ public static class Debua
     {
         Debug.Log(s);
     }
+
+    public static void TORVEFEN(object msg, Object context)
+    {
+        Debug.Log(msg, context);
+    }
 }

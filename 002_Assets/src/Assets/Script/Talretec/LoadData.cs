@@ -42,14 +42,16 @@ public static class LoadData
         if (target is Hashtable)
         {
             Hashtable ht = (Hashtable)target;
-            Type type = typeof(SystemConfig).Assembly.GetType("SystemStruct." + json["type"].Str);
+            //加 "value":字段 时记录为该字段的字符串（如 StageDropTable：stage_id → List<string>）
+            string value = json.ContainsKey("value") ? json["value"].Str : null;
+            Type type = value != null ? typeof(string) : typeof(SystemConfig).Assembly.GetType("SystemStruct." + json["type"].Str);
             string key = json["key"].Str;
             bool group = json.ContainsKey("group") && json["group"].Str == "1";
             bool intKey = json.ContainsKey("keytype") && json["keytype"].Str == "int";
             ht.Clear();
             foreach (JSONValue row in rows)
             {
-                object record = NewRecord(type, row.Obj);
+                object record = value != null ? row.Obj[value].Str : NewRecord(type, row.Obj);
                 object k = intKey ? (object)int.Parse(row.Obj[key].Str) : row.Obj[key].Str;
                 if (!group)
                 {
@@ -157,7 +159,7 @@ public static class LoadData
     /// <summary>
     /// 玩家基本信息 basic：
     /// [0 user_id, 1 nickname, 2 sex, 3 user_level, 4 current_exp, 5 user_coins, 6 user_diamond,
-    ///  7 energy, 8 energy_update_time, 9 vip_level, 10 可领奖励数, 11 未读邮件数, 12 活动奖励("1"有)]
+    ///  7 energy, 8 energy_update_time, 9 vip_level, 10 可领奖励数, 11 未读邮件数, 12 活动奖励("1"有), 13 背包格数]
     /// </summary>
     public static void LoadBasic(JSONArray basic)
     {
@@ -179,6 +181,7 @@ public static class LoadData
         info.NewBonus = int.Parse(basic[10].Str);
         info.NewMsg = int.Parse(basic[11].Str);
         info.NewActivityBouns = basic[12].Str == "1";
+        info.bag_num = basic[13].Str;
         //主界面的信息栏随之刷新
         if (MainSceneContoller.Instance != null)
         {
@@ -462,6 +465,82 @@ public static class LoadData
                 parts.Add(rp);
             }
             PlayerConfig.Player2RefitTable[kv.Key] = parts;
+        }
+    }
+
+    #endregion
+
+    #region 任务与远征
+
+    public static void ReLoadPetList(JSONArray list)
+    {
+        ReLoadPetList(list, false);
+    }
+
+    public static void ReLoadItemList(JSONArray list)
+    {
+        ReLoadItemList(list, false);
+    }
+
+    /// <summary>
+    /// 进入关卡的返回，同 LoadStageEntry(json)；isNewbie 为新手关
+    /// </summary>
+    public static void LoadStageEntry(JSONObject json, bool isNewbie)
+    {
+        LoadStageEntry(json);
+    }
+
+    /// <summary>
+    /// 任务 [[AutoTaskID, task_id, task_type, task_name, target_desc, target_value, task_schedule_value, is_done, get_bonus], ...]
+    /// </summary>
+    public static void LoadAwardList(JSONArray list)
+    {
+        PlayerConfig.AwardList.Clear();
+        foreach (JSONValue val in list)
+        {
+            JSONArray js = val.Array;
+            PlayerStruct.Award award = new PlayerStruct.Award();
+            award.AutoTaskID = js[0].Str;
+            award.task_id = js[1].Str;
+            award.task_type = js[2].Str;
+            award.task_name = js[3].Str;
+            award.target_desc = js[4].Str;
+            award.target_value = js[5].Str;
+            award.task_schedule_value = js[6].Str;
+            award.is_done = js[7].Str;
+            award.get_bonus = js[8].Str;
+            PlayerConfig.AwardList.Add(award);
+        }
+    }
+
+    /// <summary>
+    /// 任务的奖励 [[task_id, bonus_id, bonus_amount], ...] → AwardBonusList[task_id] = List&lt;AwardBonus&gt;
+    /// </summary>
+    public static void LoadAwardBonusList(JSONArray list)
+    {
+        PlayerConfig.AwardBonusList.Clear();
+        foreach (JSONValue val in list)
+        {
+            JSONArray js = val.Array;
+            PlayerStruct.AwardBonus bonus = new PlayerStruct.AwardBonus();
+            bonus.bonus_id = js[1].Str;
+            bonus.bonus_amount = js[2].Str;
+            if (!PlayerConfig.AwardBonusList.ContainsKey(js[0].Str))
+            {
+                PlayerConfig.AwardBonusList[js[0].Str] = new List<PlayerStruct.AwardBonus>();
+            }
+            ((List<PlayerStruct.AwardBonus>)PlayerConfig.AwardBonusList[js[0].Str]).Add(bonus);
+        }
+    }
+
+    /// <summary>
+    /// 把打过的关卡加进通关记录（已有记录的不变）
+    /// </summary>
+    public static void LoadStageHistoryAddPlus(string stageId, string star)
+    {
+        if (!PlayerConfig.StageHistory.ContainsKey(stageId))
+        {
+            PlayerConfig.StageHistory[stageId] = star;
         }
     }
 

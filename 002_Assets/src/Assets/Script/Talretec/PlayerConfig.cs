@@ -84,7 +84,7 @@ public static class PlayerConfig
     public static int[] MyAllPaiHangList = new int[10];
     public static ArrayList IsNeedSelect = new ArrayList();
     public static ArrayList UserInviteBonusList = new ArrayList();
-    public static ArrayList AwardList = new ArrayList();
+    public static List<Award> AwardList = new List<Award>();
     public static Hashtable AwardBonusList = new Hashtable();
     public static ArrayList MailList = new ArrayList();
     public static Hashtable MailBonusList = new Hashtable();
@@ -100,5 +100,13 @@ public static class PlayerConfig
             + float.Parse(b, CultureInfo.InvariantCulture) * lv
             + float.Parse(c, CultureInfo.InvariantCulture);
         return (int)value;
+    }
+
+    /// <summary>
+    /// 背包还有空位：战姬数少于背包的格数
+    /// </summary>
+    public static bool CheckBagSpace()
+    {
+        return UserPetList.Count < int.Parse(UserBasic.bag_num);
     }
 }

@@ -45,6 +45,11 @@ public static class SystemConfig
     public static SystemStruct.ConfigInfo ConfigInfo = new SystemStruct.ConfigInfo();
     public static SystemStruct.ChargesInfo ChargesInfo = new SystemStruct.ChargesInfo();
 
+    //stage_id → Stage
+    public static Hashtable StageList = new Hashtable();
+    //stage_id → List<string> 掉落的物品
+    public static Hashtable StageDropTable = new Hashtable();
+
     /// <summary>
     /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）
     /// </summary>
