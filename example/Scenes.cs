@@ -28,5 +28,9 @@ public static class Scenes
         Engine.RegisterPrefab("ActivityShowPanel", typeof(ActivityShowPanel));
         Engine.RegisterPrefab("AwardPrefab", typeof(AwardCtrl));
         Engine.RegisterPrefab("YuanZhengPanel", typeof(WarshipContoller), typeof(NebulaContoller));
+        Engine.RegisterElements(typeof(AwardCtrl), "btnList", "richang_btn", "renwu_btn", "chengjiu_btn", "huodong_btn", "collect_btn");
+        Engine.RegisterElements(typeof(Shopping), "Butns", "TeQuanBtn", "ChongZhiBtn", "Next/NextPage", "Pre/PrePage");
+        Engine.RegisterElements(typeof(Shopping), "vipShowFirst", "vipShowFirst0", "vipShowFirst1", "vipShowFirst2");
+        Engine.RegisterElements(typeof(Shopping), "vipShowSecond", "vipShowSecond0", "vipShowSecond1", "vipShowSecond2");
     }
 }

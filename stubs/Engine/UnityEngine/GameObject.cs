@@ -121,10 +121,11 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // on a placeholder without a T under it, a T on a new placeholder child named after the type (the prefab's content)
         public T GetComponentInChildren<T>() where T : Component
         {
             foreach (T c in GetComponentsInChildren<T>(false)) return c;
-            return null;
+            return placeholder ? Engine.PlaceholderChild(this, typeof(T).Name).GetComponent<T>() : null;
         }
 
         public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }

@@ -186,6 +186,9 @@ public class AwardCtrl : MonoBehaviour
             case 3:
                 num = 2; biaoti.transform.GetChild(0).GetComponent<UISprite>().spriteName = "006_wenzi17";     //成就
                 break;
+            case 4:
+                num = 4;    //收集
+                break;
         }
         //改变按钮贴图
         for (int i = 0; i < btnList.Count; i++)
@@ -293,7 +296,7 @@ public class AwardCtrl : MonoBehaviour
         yield return StartCoroutine(WebAsync.CheckForMissingURL(httpString[0], (value) => requestString = value,
                                                                 httpString[1], true));
         Debua.TORVEFEN(requestString);
-        Boomlagoon.JSON.JSONObject json = HttpClass.WebReturnDelegate(requestString, this, "DownPlayerAwardList");
+        Boomlagoon.JSON.JSONObject json = HttpClass.WebReturnDelegate(requestString, this, "AwardRefresh");
         if (json == null)
         {
             yield break;
