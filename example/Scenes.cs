@@ -1,5 +1,7 @@
 // The host's two tables, the only stand-in for the missing scenes and prefabs: each scene's root objects (name, tag,
 // the game's own scripts on it) and, for a prefab whose own script the game relies on without asking for it, that script.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -25,5 +27,29 @@ public static class Scenes
         Engine.RegisterPrefab("NetError", typeof(WebError));
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
         Engine.RegisterPrefab("Shop", typeof(Shop));
+        Engine.RegisterPrefab("WagnerLibraryPanel", typeof(WargnerLibraryPanelControlls), typeof(UIPetTeamControlls));
+        Engine.RegisterPrefab("PVEPanel", typeof(PVEContoller));
+        Engine.RegisterPrefab("LadderMatchPanel", typeof(LadderMatchController));
+        // the tabs, team buttons, seats and lock icons the team panels switch on by name
+        Engine.RegisterNames(typeof(WargnerLibraryPanelControlls), new Dictionary<string, string>
+        {
+            ["btn_biaoqian"] = "team_btn,pet_btn,depot_btn,icon_btn", ["biaoqian_BG"] = "team_bg,pet_bg,depot_bg", ["biaoqian_Name"] = "team_name,pet_name,depot_name"
+        });
+        var team = new Dictionary<string, string>
+        {
+            ["Btn_ChangeTeam"] = "Team1,Team2,Team3,Team4", ["RepacePetLIst"] = "UIPetMakeUpTeam/ScrollView/RepacePetLIst",
+            ["UIPetMakeUpTeam"] = "-UIPetMakeUpTeam", ["UIpetmakeZZ"] = "-UIpetmakeZZ", ["LeaderSkillShow"] = "-LeaderSkillShow",
+            ["LeaderShow"] = "-LeaderShow", ["SaveTeamChange"] = "-SaveTeamChange", ["UIAdjustPanel"] = "-UIAdjustPanel",
+            ["Btn_CloseAdjust"] = "UIAdjustPanel/cancle_btn,UIAdjustPanel/adjust_btn", ["AdjustPetsList"] = "UIAdjustPanel/AdjustPetsList",
+            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "UIAdjustPanel/Seat" + i)),
+            ["posLockIcon"] = "UIAdjustPanel/Seat7/0,UIAdjustPanel/Seat6/1,UIAdjustPanel/Seat5/2"
+        };
+        Engine.RegisterNames(typeof(PveTeamChangeControlls), team);
+        // in the library, the team tab's own objects are under its page
+        team = new Dictionary<string, string>(team) { ["Btn_ChangeTeam"] = "TeamPetPal/Team1,TeamPetPal/Team2,TeamPetPal/Team3,TeamPetPal/Team4" };
+        foreach (string page in new[] { "PetTeamList", "TeamFight", "PlayerLadder", "Btn_ZhanWei" }) team[page] = "TeamPetPal/" + page;
+        Engine.RegisterNames(typeof(UIPetTeamControlls), team);
+        Engine.RegisterNames(typeof(PVEContoller), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
+        Engine.RegisterNames(typeof(LadderMatchController), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
     }
 }

@@ -231,7 +231,7 @@ public class LoginTests : GameTest
             "/client/user/petrefit", "/client/user/stage", "/client/user/tujian", "/client/activity/signinfo", "/client/user/mail" },
             Paths().Where(p => !p.StartsWith("/res")));
         Assert.Equal("1", server.Received.Single(r => r.Path == "/client/user/serversel")["sid"]);
-        Assert.Equal(4, PlayerConfig.UserPetList.Count);
+        Assert.Equal(10, PlayerConfig.UserPetList.Count);
         Assert.Equal("Kirika", PlayerConfig.UserBasic.nickname);
         Assert.True(SystemConfig.PetTable.Count > 0);
     }

@@ -82,6 +82,8 @@ namespace GameServer
             server.Route("/facebook/invite", r.Client(r.Invite));
             server.Route("/system/config", r.SystemConfig);
             server.Route("/system/news", r.News);
+            server.Route("/client/bag/team", r.Client(r.Team));
+            server.Route("/client/shop/unlock", r.Client(r.Unlock));
             // blank asset bundles for NetworkResources: a bundle's body lists its assets, one file name a line
             var bundles = new Dictionary<string, string>
             {
@@ -130,7 +132,7 @@ namespace GameServer
 
         // [0 user_id, 1 nickname, 2 sex, 3 user_level, 4 current_exp, 5 user_coins, 6 user_diamond, 7 energy,
         //  8 energy_update_time (seconds to the next point, 0 when full), 9 vip_level, 10 awards to take, 11 unread mails,
-        //  12 activity bonus "1"/"0"]
+        //  12 activity bonus "1"/"0", 13 formation seats unlocked]
         JsonArray Basic(Account a)
         {
             bool full = int.Parse(a.Energy) >= store.MaxEnergy(a.Level);
@@ -138,7 +140,7 @@ namespace GameServer
             {
                 a.UserID, a.Nickname, a.Sex, a.Level, a.Exp, a.Coins, a.Diamond, a.Energy,
                 full ? "0" : store.EnergyAutoAddTimes(), a.Vip, a.Awards,
-                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a)
+                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a), a.UnlockTimes.ToString()
             });
         }
 
@@ -618,6 +620,56 @@ namespace GameServer
         string News(Request req)
         {
             return Rows(new[] { new[] { "1", "1", "Notice", "Welcome to the fleet! The first-charge gift is waiting in the shop.", "", "1" } }).ToJsonString(Write);
+        }
+
+        #endregion
+
+        #region teams
+
+        // team [{"team_id":"1","team":[[AutoPetID, order, leader "1"/"0"]]}] → team: every team of the account after the
+        // posted ones replace theirs. Refused when a team is not 1..4, a pet is not the player's or twice in a team, an
+        // order is not 1..8 or taken twice, or a non-empty team has not exactly one leader.
+        string Team(Request req, Account a)
+        {
+            var posted = new Dictionary<string, List<string[]>>();
+            try
+            {
+                foreach (JsonNode t in JsonNode.Parse(req["team"] ?? "").AsArray())
+                {
+                    string id = (string)t["team_id"];
+                    List<string[]> rows = t["team"].AsArray().Select(m => m.AsArray().Select(v => (string)v).ToArray()).ToList();
+                    bool ok = new[] { "1", "2", "3", "4" }.Contains(id) && rows.All(m => m.Length == 3 && a.Pets.Any(p => p[0] == m[0])
+                        && int.TryParse(m[1], out int order) && order >= 1 && order <= 8)
+                        && rows.Select(m => m[0]).Distinct().Count() == rows.Count && rows.Select(m => m[1]).Distinct().Count() == rows.Count
+                        && (rows.Count == 0 || rows.Count(m => m[2] == "1") == 1);
+                    if (!ok) return Error(Errors.BadRequest, "bad team " + id);
+                    posted[id] = rows;
+                }
+            }
+            catch (Exception e) when (e is JsonException || e is InvalidOperationException || e is NullReferenceException)
+            {
+                return Error(Errors.BadRequest, "bad team");
+            }
+            foreach (KeyValuePair<string, List<string[]>> t in posted) a.Teams[t.Key] = t.Value;
+            JsonObject o = Ok();
+            o["team"] = Teams(a);
+            return Reply(o);
+        }
+
+        // → basic. Unlocks the next formation seat (of 3) for its price in UnlockPosPriceList; a refusal carries basic too.
+        string Unlock(Request req, Account a)
+        {
+            JsonArray prices = store.Rows("UnlockPosPriceList");
+            JsonObject o;
+            if (a.UnlockTimes >= prices.Count) o = Refused(Errors.BadRequest, "every seat is unlocked");
+            else if (!store.Spend(a, int.Parse((string)prices[a.UnlockTimes]))) o = Refused(Errors.NoDiamonds, "not enough magic stones");
+            else
+            {
+                a.UnlockTimes++;
+                o = Ok();
+            }
+            o["basic"] = Basic(a);
+            return Reply(o);
         }
 
         #endregion

@@ -62,6 +62,7 @@ namespace GameServer
         public string MonthDays = "0";
 
         public int NextAutoID = 1;
+        public int UnlockTimes;            // formation seats unlocked (0..3)
     }
 
     // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id

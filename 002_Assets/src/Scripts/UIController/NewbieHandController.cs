@@ -24,4 +24,8 @@ public class NewbieHandController : MonoBehaviour
             tap();
         }
     }
+
+    //手的图片（移动它来指向别的按钮）和可点击的区域
+    public GameObject HandPos;
+    public GameObject ClickBtn;
 }

@@ -42,6 +42,8 @@ namespace PlayerStruct
         public string TotleRMB = "0";
         //下一个在线奖励的分钟数，"0"今天已领完
         public string Online = "0";
+        //已解锁的站位数 0..3
+        public int Unlock_times;
     }
 
     //玩家的战姬
@@ -131,5 +133,30 @@ namespace PlayerStruct
 
     public class PveOpponentsItems
     {
+    }
+
+    //战姬的显示数据（GlobalPetsController 由 Pet 和 SystemConfig.PetTable 算出）
+    public class WagnerPet
+    {
+        public string AutoPetID;
+        public string PetID;
+        public string Name;
+        public string Level;
+        //"1" 的是只能当材料的战姬
+        public string MaxLevel;
+        public string StarLevel;
+        public string MainProperty;
+        public string FightValue;
+        //领导力
+        public string LeaderValue;
+        //队长技能 → StateTable，"0" 没有
+        public string SkillID;
+        public string ModleID;
+        //移动方向（8方向的位掩码）
+        public string NomalMove;
+        public string HighMove;
+        //在队伍里：位置 1..8，"1" 队长
+        public string TeamOrder = "0";
+        public string IsLeader = "0";
     }
 }

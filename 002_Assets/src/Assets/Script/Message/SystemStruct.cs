@@ -46,6 +46,11 @@ namespace SystemStruct
         public string attack_factor_a;
         public string attack_factor_b;
         public string attack_factor_c;
+        //最高等级，"1" 只能当材料
+        public string max_level;
+        //当材料时每级给的经验
+        public string exp_value;
+        public string pet_type;
     }
 
     //技能
@@ -71,6 +76,7 @@ namespace SystemStruct
     {
         public string user_level;
         public string MaxEnergy;
+        public string MaxLeadership;
     }
 
     //世界地图
@@ -95,6 +101,7 @@ namespace SystemStruct
     {
         public string res_id;
         public string Icon;
+        public string Name;
     }
 
     //改装件
@@ -103,6 +110,8 @@ namespace SystemStruct
         public string part_id;
         //"0" 没有附加属性
         public string additional_property_id;
+        //没有附加属性时的状态 → StateTable
+        public string state_id;
     }
 
     //附加属性

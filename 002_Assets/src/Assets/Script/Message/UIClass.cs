@@ -545,4 +545,9 @@ public class UIClass : MonoBehaviour
         }
         return PartPercent;
     }
+
+    public static void Yululu(string bugInfo)
+    {
+        Debua.WANGHUAN("YULULU : " + bugInfo);
+    }
 }

@@ -150,4 +150,9 @@ public class WargnerLibraryPanelControlls : MonoBehaviour
 
     }
 
+    //活动要求打开背包（UIClass.NeedOpenBag，进化活动）：打开战姬列表页
+    void openbag()
+    {
+        ChangeBiaoQian(btn_biaoqian[1].gameObject);
+    }
 }

@@ -72,6 +72,16 @@ public static class LoadData
                 list.Add(Strings(row.Array));
             }
         }
+        else if (target is List<int>)
+        {
+            //{"table":"UnlockPosPriceList","rows":["50", ...]}   List&lt;int&gt;
+            List<int> list = (List<int>)target;
+            list.Clear();
+            foreach (JSONValue row in rows)
+            {
+                list.Add(int.Parse(row.Str));
+            }
+        }
         else if (target is IList)
         {
             IList list = (IList)target;
@@ -179,6 +189,11 @@ public static class LoadData
         info.NewBonus = int.Parse(basic[10].Str);
         info.NewMsg = int.Parse(basic[11].Str);
         info.NewActivityBouns = basic[12].Str == "1";
+        //13 已解锁的站位数
+        if (basic.Length > 13)
+        {
+            info.Unlock_times = int.Parse(basic[13].Str);
+        }
         //主界面的信息栏随之刷新
         if (MainSceneContoller.Instance != null)
         {

@@ -42,7 +42,7 @@ public static class PlayerConfig
     //AutoPetID → PlayerStruct.Pet
     public static Hashtable UserPetList = new Hashtable();
     //队伍号 → List<PetTeam>
-    public static Hashtable UserPetTeamList = new Hashtable();
+    public static Hashtable UserPetTeamList = new SystemConfig.SortedKeysHashtable();
     //在队伍里的 AutoPetID
     public static List<string> UserPetAutoIDInTeam = new List<string>();
     //ItemID → Item

@@ -45,6 +45,9 @@ public static class SystemConfig
     public static SystemStruct.ConfigInfo ConfigInfo = new SystemStruct.ConfigInfo();
     public static SystemStruct.ChargesInfo ChargesInfo = new SystemStruct.ChargesInfo();
 
+    //解锁第1、2、3个站位的魔石
+    public static List<int> UnlockPosPriceList = new List<int>();
+
     /// <summary>
     /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）
     /// </summary>

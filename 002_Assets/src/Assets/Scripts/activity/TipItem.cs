@@ -15,4 +15,7 @@ public class TipItem : MonoBehaviour
         icon.spriteName = res != null ? res.Icon : itemID;
         lblAmount.text = "x" + amount;
     }
+
+    //为 true 时点击图标不显示物品说明
+    public bool needntTips;
 }
