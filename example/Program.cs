@@ -53,7 +53,26 @@ public static class Program
                         string[] m = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
                         Found(m[1])?.SendMessage(m[2], m.Length > 3 ? m[3] : null, SendMessageOptions.DontRequireReceiver);
                         break;
-                    default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, wait SECONDS, message OBJECT METHOD [ARG], quit"); break;
+                    case "drag":
+                        // drag PATH X Y [HOLD]: press the object with the pointer at the screen's centre, hold HOLD seconds, move the
+                        // pointer to screen point (X, Y), let go
+                        string[] d = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        GameObject target = Found(d[1]);
+                        if (target == null) break;
+                        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+                        Input.SetMouseButton(0, true);
+                        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                        double held = clock.Elapsed.TotalSeconds + (d.Length > 4 ? double.Parse(d[4], CultureInfo.InvariantCulture) : 0);
+                        do frame(); while (clock.Elapsed.TotalSeconds < held);
+                        Vector3 to = new Vector3(float.Parse(d[2], CultureInfo.InvariantCulture), float.Parse(d[3], CultureInfo.InvariantCulture), 0);
+                        Vector3 delta = to - Input.mousePosition;
+                        Input.mousePosition = to;
+                        target.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
+                        frame();
+                        Input.SetMouseButton(0, false);
+                        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                        break;
+                    default: Console.WriteLine("commands: show, click PATH, type PATH TEXT, drag PATH X Y [HOLD], wait SECONDS, message OBJECT METHOD [ARG], quit"); break;
                 }
             }
             catch (Exception e) { Console.WriteLine(w[0] + ": " + e.Message); }

@@ -28,6 +28,7 @@ public static class Scenes
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
         Engine.RegisterPrefab("Shop", typeof(Shop));
         Engine.RegisterPrefab("WagnerLibraryPanel", typeof(WargnerLibraryPanelControlls), typeof(UIPetTeamControlls));
+        Engine.RegisterPrefab("MemberLongDetail", typeof(UIDragScrollView));
         Engine.RegisterPrefab("PVEPanel", typeof(PVEContoller));
         Engine.RegisterPrefab("LadderMatchPanel", typeof(LadderMatchController));
         // the tabs, team buttons, seats and lock icons the team panels switch on by name

@@ -170,7 +170,9 @@ public class UIPetTeamControlls : MonoBehaviour
 						obj.transform.localPosition = new Vector3 (0, refPos - 140 * i, 0);
 						obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (star4List [i]);
 						obj.GetComponent<UIEventListener> ().onClick = ReplacePetTeamMember;
+						pageMessageGo.Add (obj);
 					}		
+					AllPetMessga.Add ((PageNum + 1).ToString (), pageMessageGo);
 				}
 			}
 		} else if (FinilPos.y - StartPos.y < -30 && PageNum > 1) {
@@ -602,7 +604,7 @@ public class UIPetTeamControlls : MonoBehaviour
 					NewBindThings = obj;
 					Invoke ("showhand", 0.6f);
 				}
-				if (i <= 4) {
+				if (i < 3) {
 					showRestOne.Add (obj);
 				} else {
 					showRestTwo.Add (obj);
@@ -637,7 +639,7 @@ public class UIPetTeamControlls : MonoBehaviour
 					NewBindThings = obj;
 					Invoke ("showhand", 0.6f);
 				}
-				if (i <= 2) {
+				if (i < 2) {
 					showRestOne.Add (obj);
 				} else {
 					showRestTwo.Add (obj);

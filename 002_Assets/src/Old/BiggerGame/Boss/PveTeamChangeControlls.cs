@@ -174,8 +174,9 @@ public class PveTeamChangeControlls : MonoBehaviour {
                         go.transform.localPosition = new Vector3(0, start - 140 * i, 0);
                         go.GetComponent<UIMemberDetails>().SetCurrentMemberPetInfo(nowPets[i]);
                         go.GetComponent<UIEventListener>().onClick = ReplacePetTeamMember;
+                        AllInstGames.Add(go);
                     }
-
+                    AllPetMessga.Add((PageNum + 1).ToString(), AllInstGames);
                 }
 
             }
@@ -776,7 +777,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                     NewBindThings = ReplaceGame;
                     Invoke("showhand", 0.6f);
                 }
-                if (i <= 4)
+                if (i < 3)
                 {
                     GetFivePet.Add(ReplaceGame);
                 }
@@ -822,7 +823,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                     NewBindThings = ReplaceGame;
                     Invoke("showhand", 0.6f);
                 }
-                if (i <= 2)
+                if (i < 2)
                 {
                     GetFivePet.Add(ReplaceGame);
                 }
