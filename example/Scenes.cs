@@ -29,6 +29,7 @@ public static class Scenes
         Engine.RegisterPrefab("Shop", typeof(Shop));
         Engine.RegisterPrefab("WagnerLibraryPanel", typeof(WargnerLibraryPanelControlls), typeof(UIPetTeamControlls));
         Engine.RegisterPrefab("MemberLongDetail", typeof(UIDragScrollView));
+        Engine.RegisterPrefab("PetDetailPanel", typeof(UIPetDetailPanelController));
         Engine.RegisterPrefab("PVEPanel", typeof(PVEContoller));
         Engine.RegisterPrefab("LadderMatchPanel", typeof(LadderMatchController));
         // the tabs, team buttons, seats and lock icons the team panels switch on by name
@@ -42,7 +43,7 @@ public static class Scenes
             ["UIPetMakeUpTeam"] = "-UIPetMakeUpTeam", ["UIpetmakeZZ"] = "-UIpetmakeZZ", ["LeaderSkillShow"] = "-LeaderSkillShow",
             ["LeaderShow"] = "-LeaderShow", ["SaveTeamChange"] = "-SaveTeamChange", ["UIAdjustPanel"] = "-UIAdjustPanel",
             ["Btn_CloseAdjust"] = "UIAdjustPanel/cancle_btn,UIAdjustPanel/adjust_btn", ["AdjustPetsList"] = "UIAdjustPanel/AdjustPetsList",
-            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "UIAdjustPanel/Seat" + i)),
+            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "=UIAdjustPanel/Seat" + i)),
             ["posLockIcon"] = "UIAdjustPanel/Seat7/0,UIAdjustPanel/Seat6/1,UIAdjustPanel/Seat5/2"
         };
         Engine.RegisterNames(typeof(PveTeamChangeControlls), team);

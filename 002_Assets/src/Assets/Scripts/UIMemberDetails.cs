@@ -22,6 +22,7 @@ public class UIMemberDetails : MonoBehaviour
     public UILabel lblLeader;
     //队长标记
     public GameObject LeaderTag;
+    public UIStar StarLevel;
 
     /// <summary>
     /// 队伍里的一员
@@ -48,6 +49,8 @@ public class UIMemberDetails : MonoBehaviour
         SystemStruct.ResourceType res = SystemConfig.ResTable[wp.PetID] as SystemStruct.ResourceType;
         PetIcon.spriteName = res != null ? res.Icon : wp.PetID;
         NGUITools.SetActive(LeaderTag, wp.IsLeader == "1");
+        StarLevel.ResetCurrentStar();
+        StarLevel.SetCurrentStarNum(int.Parse(wp.StarLevel));
         if (CurrentOrder > 0)
         {
             StationsController.SetCurrentMemberStations(CurrentOrder);

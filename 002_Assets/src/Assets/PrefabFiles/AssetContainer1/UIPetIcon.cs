@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 战姬的头像（预设 PetIcon）：图标、等级、星级；按下打开战姬属性，DisablePressAction 时不打开
+/// 战姬的头像（预设 PetIcon）：图标、等级、星级；点击打开战姬属性，长按进入战姬详细界面（DisablePressAction 时都不响应）
 /// </summary>
 public class UIPetIcon : MonoBehaviour
 {
@@ -19,6 +19,26 @@ public class UIPetIcon : MonoBehaviour
         Star.spriteName = "004_star" + sp.pet_star;
         lblLevel.text = "Lv." + Pet.Level;
         UIEventListener.Get(gameObject).onClick = DisablePressAction ? null : new UIEventListener.VoidDelegate(ShowPetProperty);
+        UIEventListener.Get(gameObject).onPress = DisablePressAction ? null : new UIEventListener.BoolDelegate(PressIcon);
+    }
+
+    //按住1秒进入详细界面
+    void PressIcon(GameObject go, bool press)
+    {
+        if (press)
+        {
+            Invoke("ShowPetDetail", 1f);
+        }
+        else
+        {
+            CancelInvoke("ShowPetDetail");
+        }
+    }
+
+    void ShowPetDetail()
+    {
+        GameObject panel = NGUITools.AddChild(GameObject.FindWithTag("UIParent"), NetworkResources.GetInstance().UIBundle.Load("PetDetailPanel") as GameObject);
+        panel.GetComponent<UIPetDetailPanelController>().SetCurrentPetModle(((SystemStruct.Pet)SystemConfig.PetTable[Pet.PetID]).pet_model);
     }
 
     void ShowPetProperty(GameObject go)
