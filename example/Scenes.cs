@@ -17,6 +17,13 @@ public static class Scenes
             {
                 Names = { ["btnNiudan"] = "btnNiuDan", ["btnactivity"] = "btnActivity", ["currentPanel"] = null, ["UniWebViewObject"] = null }
             },
+            new SceneObject("Main Camera", "MainCamera", typeof(Camera)),
+            new SceneObject("WindowsCauth", null, typeof(WindowsCauthControls)));
+        Engine.RegisterScene("ModelCheckScene",
+            new SceneObject("UIRoot", "UIParent", typeof(ModelCheckScene))
+            {
+                Children = { "panel/btnPrevious", "panel/btnNext", "panel/btnAttack", "panel/btnMove", "panel/btnBeaten", "panel/btnWin" }
+            },
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Fight",
             new SceneObject("UIRoot", "UIParent"),
@@ -30,7 +37,7 @@ public static class Scenes
         Engine.RegisterPrefab("WagnerLibraryPanel", typeof(WargnerLibraryPanelControlls), typeof(UIPetTeamControlls));
         Engine.RegisterPrefab("MemberLongDetail", typeof(UIDragScrollView));
         Engine.RegisterPrefab("PetDetailPanel", typeof(UIPetDetailPanelController));
-        Engine.RegisterPrefab("PVEPanel", typeof(PVEContoller));
+        Engine.RegisterPrefab("BattleFrame", typeof(PVEContoller));
         Engine.RegisterPrefab("LadderMatchPanel", typeof(LadderMatchController));
         // the tabs, team buttons, seats and lock icons the team panels switch on by name
         Engine.RegisterNames(typeof(WargnerLibraryPanelControlls), new Dictionary<string, string>

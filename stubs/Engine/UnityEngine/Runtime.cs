@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -136,7 +137,15 @@ namespace UnityEngine
         public static Object Load(string path) { return Engine.LoadAsset(path, null); }
         public static Object Load(string path, Type type) { return Engine.LoadAsset(path, type); }
         public static T Load<T>(string path) where T : Object { return Engine.LoadAsset(path, typeof(T)) as T; }
-        public static Object[] LoadAll(string path) { return new Object[0]; }
+        // every asset in the Resources folder (and its subfolders) at the path
+        public static Object[] LoadAll(string path)
+        {
+            string root = System.IO.Path.Combine(Application.dataPath, "Resources");
+            string dir = System.IO.Path.Combine(root, path);
+            if (!System.IO.Directory.Exists(dir)) return new Object[0];
+            return System.IO.Directory.GetFiles(dir, "*", System.IO.SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Engine.LoadAsset(System.IO.Path.ChangeExtension(System.IO.Path.GetRelativePath(root, f), null).Replace('\\', '/'), null)).ToArray();
+        }
         public static void UnloadUnusedAssets() { }
     }
 

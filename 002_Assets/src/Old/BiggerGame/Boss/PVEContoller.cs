@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 竞技场（PVE）面板：出战队伍，换队伍打开队伍编成（PveTeamChangeControlls.FirstShow）
+/// 竞技场（PVE）面板（主界面的 BattleFrame）：出战队伍，换队伍打开队伍编成（PveTeamChangeControlls.FirstShow）
 /// </summary>
 public class PVEContoller : MonoBehaviour
 {
@@ -68,8 +68,9 @@ public class PVEContoller : MonoBehaviour
         TeamChange.FirstShow(PlayerPrefs.GetInt(PlayerConfig.UserBasic.user_id + "PVESElectTeamNO", 0) + 1);
     }
 
+    //回到主界面
     void Close(GameObject go)
     {
-        Destroy(gameObject);
+        MainSceneContoller.Instance.MainReturn();
     }
 }

@@ -1437,4 +1437,10 @@ public class PveTeamChangeControlls : MonoBehaviour {
     //GeNaKu
     public UILabel ZhuDongSkillLbl;
     public UILabel LeaderShowLbl;
+
+    //新手引导的手移到替换列表的那一行（同 UIPetTeamControlls.showhand）
+    void showhand()
+    {
+        GameObject.FindWithTag("UIParent").GetComponentInChildren<NewbieHandController>().HandPos.transform.position = NewBindThings.transform.position;
+    }
 }
