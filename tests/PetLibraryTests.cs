@@ -89,6 +89,7 @@ public class PetLibraryTests : GameTest
         OpenLibrary();
         Assert.Equal(new[] { "Akane", "Mio", "Yui" }, Names(Grid, "MemberDetail(Clone)"));
         Assert.True(Shown(Grid + "EmptyMember(Clone)"));
+        Assert.Equal(3, Find(Grid + "MemberDetail(Clone)/StarLevel").transform.Cast<Transform>().Count(t => t.name == "Star(Clone)"));
         Assert.Equal("1755", Label(Lib + "TeamPetPal/TeamFight"));
         Assert.Equal("18/22", Label(Lib + "TeamPetPal/PlayerLadder"));
         Assert.Equal("Fire Command", Label(Lib + "LeaderSkillName"));
