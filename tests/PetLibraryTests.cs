@@ -176,24 +176,32 @@ public class PetLibraryTests : GameTest
         Assert.Equal("1", ((List<PlayerStruct.PetTeam>)PlayerConfig.UserPetTeamList["1"])[0].Leader);
     }
 
-    [Fact]
-    public void TheFormationSwapsSeatsRefusesLockedOnesAndSavesOnConfirm()
+    // Seats 5-7 open one by one from 7 as they are unlocked; a drop on a locked seat goes back.
+    [Theory]
+    [InlineData(0, 5, 4)]
+    [InlineData(1, 6, 7)]
+    [InlineData(2, 5, 6)]
+    [InlineData(3, 0, 5)]
+    public void TheFormationSwapsSeatsRefusesLockedOnesAndSavesOnConfirm(int unlocked, int locked, int free)
     {
         OpenLibrary();
+        PlayerConfig.UserBasic.Unlock_times = unlocked;
         Click(Lib + "TeamPetPal/Btn_ZhanWei");
         WaitFor(Adjust + "Seat3/AdjustMember");
         for (int i = 0; i < 8; i++) Find(Adjust + "Seat" + (i + 1)).transform.position = new Vector3(-1 + 0.5f * (i % 4), 0.5f - 0.5f * (i / 4), 0);
+        Vector3 seat(int n) { Vector3 p = Find(Adjust + "Seat" + n).transform.position; return ScreenOf(p.x, p.y); }
 
-        Drag(Adjust + "Seat2/AdjustMember", ScreenOf(-1, 0.5f));   // onto Seat1: the two change places
-        Drag(Adjust + "Seat3/AdjustMember", ScreenOf(-1, 0f));     // onto Seat5, locked: back to Seat3
-        Drag(Adjust + "Seat3/AdjustMember", ScreenOf(0.5f, 0.5f)); // onto Seat4, free
-        Assert.True(Shown(Adjust + "Seat4/AdjustMember"));
-        Assert.False(Shown(Adjust + "Seat5/AdjustMember"));
-        Assert.Equal(new[] { 2, 1, 4 }, Find(Adjust + "AdjustPetsList").GetComponentsInChildren<UIMemberDetails>().Select(m => m.CurrentOrder));
+        Drag(Adjust + "Seat2/AdjustMember", seat(1));   // onto Seat1: the two change places
+        if (locked > 0) Drag(Adjust + "Seat3/AdjustMember", seat(locked));
+        Assert.True(Shown(Adjust + "Seat3/AdjustMember"));
+        Drag(Adjust + "Seat3/AdjustMember", seat(free));
+        Assert.True(Shown(Adjust + "Seat" + free + "/AdjustMember"));
+        Assert.False(Shown(Adjust + "Seat3/AdjustMember"));
+        Assert.Equal(new[] { 2, 1, free }, Find(Adjust + "AdjustPetsList").GetComponentsInChildren<UIMemberDetails>().Select(m => m.CurrentOrder));
 
         Click(Adjust + "adjust_btn");
         RunUntil(() => server.Received.Count(r => r.Path == "/client/bag/team") == 2);
-        Assert.Equal(new[] { new[] { "1", "2", "1" }, new[] { "2", "1", "0" }, new[] { "3", "4", "0" } }, PostedTeams()["1"]);
+        Assert.Equal(new[] { new[] { "1", "2", "1" }, new[] { "2", "1", "0" }, new[] { "3", free.ToString(), "0" } }, PostedTeams()["1"]);
         Assert.False(Shown(Adjust));
     }
 
