@@ -263,7 +263,7 @@ public class PetLibraryTests : GameTest
     [InlineData("[{\"team_id\":\"5\",\"team\":[]}]")]
     [InlineData("[{\"team_id\":\"2\",\"team\":[[\"99\",\"1\",\"1\"]]}]")]
     [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"1\",\"1\"],[\"2\",\"1\",\"0\"]]}]")]
-    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"1\",\"0\"],[\"2\",\"2\",\"0\"]]}]")]
+    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"1\",\"1\"],[\"2\",\"2\",\"1\"]]}]")]
     [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"9\",\"1\"]]}]")]
     [InlineData("not json")]
     public void TheServerRefusesABadTeamAndKeepsTheOldOnes(string team)

@@ -628,7 +628,7 @@ namespace GameServer
 
         // team [{"team_id":"1","team":[[AutoPetID, order, leader "1"/"0"]]}] → team: every team of the account after the
         // posted ones replace theirs. Refused when a team is not 1..4, a pet is not the player's or twice in a team, an
-        // order is not 1..8 or taken twice, or a non-empty team has not exactly one leader.
+        // order is not 1..8 or taken twice, or a team has two leaders (a team made from empty slots has none).
         string Team(Request req, Account a)
         {
             var posted = new Dictionary<string, List<string[]>>();
@@ -641,7 +641,7 @@ namespace GameServer
                     bool ok = new[] { "1", "2", "3", "4" }.Contains(id) && rows.All(m => m.Length == 3 && a.Pets.Any(p => p[0] == m[0])
                         && int.TryParse(m[1], out int order) && order >= 1 && order <= 8)
                         && rows.Select(m => m[0]).Distinct().Count() == rows.Count && rows.Select(m => m[1]).Distinct().Count() == rows.Count
-                        && (rows.Count == 0 || rows.Count(m => m[2] == "1") == 1);
+                        && rows.Count(m => m[2] == "1") <= 1;
                     if (!ok) return Error(Errors.BadRequest, "bad team " + id);
                     posted[id] = rows;
                 }

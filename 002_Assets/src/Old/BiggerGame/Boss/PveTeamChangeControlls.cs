@@ -177,6 +177,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                         AllInstGames.Add(go);
                     }
                     AllPetMessga.Add((PageNum + 1).ToString(), AllInstGames);
+
                 }
 
             }
