@@ -1,5 +1,7 @@
 // The host's two tables, the only stand-in for the missing scenes and prefabs: each scene's root objects (name, tag,
 // the game's own scripts on it) and, for a prefab whose own script the game relies on without asking for it, that script.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -15,6 +17,13 @@ public static class Scenes
             {
                 Names = { ["btnNiudan"] = "btnNiuDan", ["btnactivity"] = "btnActivity", ["currentPanel"] = null, ["UniWebViewObject"] = null }
             },
+            new SceneObject("Main Camera", "MainCamera", typeof(Camera)),
+            new SceneObject("WindowsCauth", null, typeof(WindowsCauthControls)));
+        Engine.RegisterScene("ModelCheckScene",
+            new SceneObject("UIRoot", "UIParent", typeof(ModelCheckScene))
+            {
+                Children = { "panel/btnPrevious", "panel/btnNext", "panel/btnAttack", "panel/btnMove", "panel/btnBeaten", "panel/btnWin" }
+            },
             new SceneObject("Main Camera", "MainCamera", typeof(Camera)));
         Engine.RegisterScene("Fight",
             new SceneObject("UIRoot", "UIParent"),
@@ -24,16 +33,43 @@ public static class Scenes
         Engine.RegisterPrefab("UILoadingClose", typeof(UILoading));
         Engine.RegisterPrefab("NetError", typeof(WebError));
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
-        Engine.RegisterPrefab("Shop", typeof(Shop));
         Engine.RegisterPrefab("Skill005", typeof(Skill005));
         Engine.RegisterPrefab("Skill006", typeof(Skill006));
         Engine.RegisterPrefab("Shop", typeof(Shop), typeof(Shopping));
         Engine.RegisterPrefab("ActivityShowPanel", typeof(ActivityShowPanel));
         Engine.RegisterPrefab("AwardPrefab", typeof(AwardCtrl));
         Engine.RegisterPrefab("YuanZhengPanel", typeof(WarshipContoller), typeof(NebulaContoller));
-        Engine.RegisterElements(typeof(AwardCtrl), "btnList", "richang_btn", "renwu_btn", "chengjiu_btn", "huodong_btn", "collect_btn");
-        Engine.RegisterElements(typeof(Shopping), "Butns", "TeQuanBtn", "ChongZhiBtn", "Next/NextPage", "Pre/PrePage");
-        Engine.RegisterElements(typeof(Shopping), "vipShowFirst", "vipShowFirst0", "vipShowFirst1", "vipShowFirst2");
-        Engine.RegisterElements(typeof(Shopping), "vipShowSecond", "vipShowSecond0", "vipShowSecond1", "vipShowSecond2");
+        Engine.RegisterNames(typeof(AwardCtrl), new Dictionary<string, string> { ["btnList"] = "richang_btn,renwu_btn,chengjiu_btn,huodong_btn,collect_btn" });
+        Engine.RegisterNames(typeof(Shopping), new Dictionary<string, string>
+        {
+            ["Butns"] = "TeQuanBtn,ChongZhiBtn,Next/NextPage,Pre/PrePage",
+            ["vipShowFirst"] = "vipShowFirst0,vipShowFirst1,vipShowFirst2", ["vipShowSecond"] = "vipShowSecond0,vipShowSecond1,vipShowSecond2"
+        });
+        Engine.RegisterPrefab("WagnerLibraryPanel", typeof(WargnerLibraryPanelControlls), typeof(UIPetTeamControlls));
+        Engine.RegisterPrefab("MemberLongDetail", typeof(UIDragScrollView));
+        Engine.RegisterPrefab("PetDetailPanel", typeof(UIPetDetailPanelController));
+        Engine.RegisterPrefab("BattleFrame", typeof(PVEContoller));
+        Engine.RegisterPrefab("LadderMatchPanel", typeof(LadderMatchController));
+        // the tabs, team buttons, seats and lock icons the team panels switch on by name
+        Engine.RegisterNames(typeof(WargnerLibraryPanelControlls), new Dictionary<string, string>
+        {
+            ["btn_biaoqian"] = "team_btn,pet_btn,depot_btn,icon_btn", ["biaoqian_BG"] = "team_bg,pet_bg,depot_bg", ["biaoqian_Name"] = "team_name,pet_name,depot_name"
+        });
+        var team = new Dictionary<string, string>
+        {
+            ["Btn_ChangeTeam"] = "Team1,Team2,Team3,Team4", ["RepacePetLIst"] = "UIPetMakeUpTeam/ScrollView/RepacePetLIst",
+            ["UIPetMakeUpTeam"] = "-UIPetMakeUpTeam", ["UIpetmakeZZ"] = "-UIpetmakeZZ", ["LeaderSkillShow"] = "-LeaderSkillShow",
+            ["LeaderShow"] = "-LeaderShow", ["SaveTeamChange"] = "-SaveTeamChange", ["UIAdjustPanel"] = "-UIAdjustPanel",
+            ["Btn_CloseAdjust"] = "UIAdjustPanel/cancle_btn,UIAdjustPanel/adjust_btn", ["AdjustPetsList"] = "UIAdjustPanel/AdjustPetsList",
+            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "=UIAdjustPanel/Seat" + i)),
+            ["posLockIcon"] = "UIAdjustPanel/Seat7/0,UIAdjustPanel/Seat6/1,UIAdjustPanel/Seat5/2"
+        };
+        Engine.RegisterNames(typeof(PveTeamChangeControlls), team);
+        // in the library, the team tab's own objects are under its page
+        team = new Dictionary<string, string>(team) { ["Btn_ChangeTeam"] = "TeamPetPal/Team1,TeamPetPal/Team2,TeamPetPal/Team3,TeamPetPal/Team4" };
+        foreach (string page in new[] { "PetTeamList", "TeamFight", "PlayerLadder", "Btn_ZhanWei" }) team[page] = "TeamPetPal/" + page;
+        Engine.RegisterNames(typeof(UIPetTeamControlls), team);
+        Engine.RegisterNames(typeof(PVEContoller), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
+        Engine.RegisterNames(typeof(LadderMatchController), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
     }
 }

@@ -218,7 +218,7 @@ public class ActivityAwardTests : GameTest
     public void TheGemPanelShowsAGemWhilePressedAndTheDailyRowItsState()
     {
         EnterMain();
-        Engine.RegisterElements(typeof(AvailableAward), "Butns", "Close", "Gem1", "Gem2");
+        Engine.RegisterNames(typeof(AvailableAward), new System.Collections.Generic.Dictionary<string, string> { ["Butns"] = "Close,Gem1,Gem2" });
         GameObject panel = NGUITools.AddChild(Find("UIRoot"), NetworkResources.GetInstance().UIBundle.Load("AvailableAward") as GameObject);
         panel.AddComponent<AvailableAward>();
         Engine.Frame(FrameTime);

@@ -64,6 +64,7 @@ namespace GameServer
         public int NextAutoID = 1;
         public List<string[]> Tasks = new List<string[]>();   // [AutoTaskID, id of bonus.json's Tasks, progress, taken "1"/"0"]
         public Dictionary<string, string> ShipFetch = new Dictionary<string, string>();   // ship id → the day of its last quick run
+        public int UnlockTimes;            // formation seats unlocked (0..3)
     }
 
     // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id

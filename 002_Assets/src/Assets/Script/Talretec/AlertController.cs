@@ -101,14 +101,6 @@ public static class AlertController
     }
 
     /// <summary>
-    /// 新手引导的手，点击后执行按钮的点击委托（传入 null）
-    /// </summary>
-    public static NewbieHandController NewbieHand(Vector3 pos, bool flip, bool mask, GameObject parent, UIEventListener.VoidDelegate onTap)
-    {
-        return NewbieHand(pos, flip, mask, parent, (NewbieHandController.NewbieDelegate)delegate { onTap(null); });
-    }
-
-    /// <summary>
     /// 玩法说明：key 为说明的预设（如 "XingYunDesc" 星云的说明），确定后执行委托
     /// </summary>
     public static GameObject Tips(string key, UIEventListener.VoidDelegate ok)

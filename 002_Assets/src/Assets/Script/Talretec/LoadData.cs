@@ -74,6 +74,16 @@ public static class LoadData
                 list.Add(Strings(row.Array));
             }
         }
+        else if (target is List<int>)
+        {
+            //{"table":"UnlockPosPriceList","rows":["50", ...]}   List&lt;int&gt;
+            List<int> list = (List<int>)target;
+            list.Clear();
+            foreach (JSONValue row in rows)
+            {
+                list.Add(int.Parse(row.Str));
+            }
+        }
         else if (target is IList)
         {
             IList list = (IList)target;
@@ -182,6 +192,11 @@ public static class LoadData
         info.NewMsg = int.Parse(basic[11].Str);
         info.NewActivityBouns = basic[12].Str == "1";
         info.bag_num = basic[13].Str;
+        //14 已解锁的站位数
+        if (basic.Length > 14)
+        {
+            info.Unlock_times = int.Parse(basic[14].Str);
+        }
         //主界面的信息栏随之刷新
         if (MainSceneContoller.Instance != null)
         {

@@ -49,6 +49,8 @@ public static class SystemConfig
     public static Hashtable StageList = new Hashtable();
     //stage_id → List<string> 掉落的物品
     public static Hashtable StageDropTable = new Hashtable();
+    //解锁第1、2、3个站位的魔石
+    public static List<int> UnlockPosPriceList = new List<int>();
 
     /// <summary>
     /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）

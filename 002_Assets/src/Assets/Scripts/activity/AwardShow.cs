@@ -89,7 +89,7 @@ public class AwardShow : MonoBehaviour {
 
         if (awardInfo.task_id == "1001")
         {
-            AlertController.NewbieHand(btnGetItem.gameObject.transform.position, false, false, null, GetAward);            //任务引导
+            AlertController.NewbieHand(btnGetItem.gameObject.transform.position, false, false, null, delegate { GetAward(); });            //任务引导
         }
        
         lblname.text = awardInfo.task_name;

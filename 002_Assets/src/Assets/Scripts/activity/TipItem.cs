@@ -23,4 +23,7 @@ public class TipItem : MonoBehaviour
         lblAmount.text = "x" + amount;
         NGUITools.SetActive(btnShowPetTip, res != null && res.Type == "1");
     }
+
+    //为 true 时点击图标不显示物品说明
+    public bool needntTips;
 }

@@ -174,7 +174,9 @@ public class PveTeamChangeControlls : MonoBehaviour {
                         go.transform.localPosition = new Vector3(0, start - 140 * i, 0);
                         go.GetComponent<UIMemberDetails>().SetCurrentMemberPetInfo(nowPets[i]);
                         go.GetComponent<UIEventListener>().onClick = ReplacePetTeamMember;
+                        AllInstGames.Add(go);
                     }
+                    AllPetMessga.Add((PageNum + 1).ToString(), AllInstGames);
 
                 }
 
@@ -776,7 +778,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                     NewBindThings = ReplaceGame;
                     Invoke("showhand", 0.6f);
                 }
-                if (i <= 4)
+                if (i < 3)
                 {
                     GetFivePet.Add(ReplaceGame);
                 }
@@ -822,7 +824,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                     NewBindThings = ReplaceGame;
                     Invoke("showhand", 0.6f);
                 }
-                if (i <= 2)
+                if (i < 2)
                 {
                     GetFivePet.Add(ReplaceGame);
                 }
@@ -1436,4 +1438,10 @@ public class PveTeamChangeControlls : MonoBehaviour {
     //GeNaKu
     public UILabel ZhuDongSkillLbl;
     public UILabel LeaderShowLbl;
+
+    //新手引导的手移到替换列表的那一行（同 UIPetTeamControlls.showhand）
+    void showhand()
+    {
+        GameObject.FindWithTag("UIParent").GetComponentInChildren<NewbieHandController>().HandPos.transform.position = NewBindThings.transform.position;
+    }
 }
