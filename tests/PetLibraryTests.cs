@@ -76,8 +76,9 @@ public class PetLibraryTests : GameTest
         Assert.Equal(new[] { "4" }, Find("UIRoot/teampet").transform.Cast<Transform>().Select(t => t.name));
 
         // activity 202 asks for the bag: the library opens on the pet list
-        UIClass.NeedOpenBag = true;
-        MainSceneContoller.Instance.showGenaku();
+        Click("UIRoot/btnActivity");
+        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem4");
+        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem4/Btn_Get");
         Run(0.3f);
         Assert.True(Shown(Lib + "PetListPal"));
         Assert.False(UIClass.NeedOpenBag);

@@ -23,7 +23,9 @@ public class PetPanelTests : GameTest
     public void TheArenaAndTheLadderShowTheirTeamInTheEditorAndRememberTheChosenOne()
     {
         EnterMain();
-        MainSceneContoller.Instance.showJJC();   // as activity 502 opens the arena
+        Click("UIRoot/btnActivity");
+        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3");
+        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3/Btn_Get");   // activity 502 opens the arena
         WaitFor(Pve + "lblTeamNo");
         Click(Pve + "btnChangeTeam");
         Engine.Frame(FrameTime);
