@@ -545,9 +545,4 @@ public class UIClass : MonoBehaviour
         }
         return PartPercent;
     }
-
-    public static void Yululu(string bugInfo)
-    {
-        Debua.WANGHUAN("YULULU : " + bugInfo);
-    }
 }

@@ -1419,7 +1419,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
         {
             requsetText = value;
         }, HttpParame[1]));
-        UIClass.Yululu("teamUpdate >>>>>>>>> "+requsetText);
+        UIClass.Nornetro("teamUpdate >>>>>>>>> "+requsetText);
         JSONObject getBackJson = HttpClass.WebReturnDelegate(requsetText, this, "TeamUpDate");
         if (getBackJson == null)
         {
