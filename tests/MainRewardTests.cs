@@ -83,7 +83,7 @@ public class MainRewardTests : GameTest
 
         Assert.Equal("6", server.Received.Last()["aid"]);
         Assert.Equal("x5000", Label(Root + "GiftPlane(Clone)/itemParent/item0/lblAmount"));
-        Assert.Equal("001_jinbi", Find(Root + "GiftPlane(Clone)/itemParent/item0/icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("001_jinbi", Find(Root + "GiftPlane(Clone)/itemParent/item0/spIcon").GetComponent<UISprite>().spriteName);
         Assert.True(Shown(Root + "GiftPlane(Clone)/itemParent/item3"));
         Assert.False(Shown(Root + "btnXSLB"));
         Assert.False(PlayerConfig.UserBasic.NewbieGift);

@@ -28,4 +28,19 @@ public class PetPropertyController : MonoBehaviour
             MainSceneContoller.Instance.ShowRootUI();
         }
     }
+
+    public static PetPropertyController Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    //刷新显示的战姬（扭蛋新得到的战姬看完后）
+    public void ShowPet()
+    {
+        PlayerStruct.Pet pet = (PlayerStruct.Pet)PlayerConfig.UserPetList[PetAutoID];
+        lblName.text = ((SystemStruct.Pet)SystemConfig.PetTable[pet.PetID]).pet_name;
+        lblLevel.text = pet.Level;
+    }
 }

@@ -42,6 +42,8 @@ namespace PlayerStruct
         public string TotleRMB = "0";
         //下一个在线奖励的分钟数，"0"今天已领完
         public string Online = "0";
+        //魔石碎片
+        public string user_diamond_debris = "0";
     }
 
     //玩家的战姬
@@ -50,6 +52,9 @@ namespace PlayerStruct
         public string AutoPetID;
         public string PetID;
         public string Level;
+        public string Exp = "0";
+        //战斗力
+        public string Fight = "0";
     }
 
     //队伍里的一员
@@ -94,16 +99,40 @@ namespace PlayerStruct
     //排行榜的一项（成员随读取它的页面加入）
     public class ListBangInfo
     {
+        public string Name;
+        public string LeaderPetId;
+        public string LeaderLevel;
+        public string NormalGuanqiaNums;
+        public string NormalStarsNums;
+        public string VipLevel;
+        public string YuanZGuanQiaNums;
+        public string PveWinTimes;
+        public string PveShenglv;
+        public string PvpShenglV;
+        public string PvpJiFen;
+        public string PvpLiansheng;
+        public string PvpWinTimes;
+        public string AllPetZhanli;
+        public string TeamPetZhanli;
+        public string AllPetStars;
     }
 
     //随机关卡（成员随读取它的页面加入）
-    public class RandomGuanqia
+    public struct RandomGuanqia
     {
+        public string rand_id;
+        public string Stage_id;
+        public string StageStar;
+        public string randIcon;
     }
 
     //Boss挑战（成员随读取它的页面加入）
-    public class BossMassage
+    public struct BossMassage
     {
+        public string Id;
+        //"2" 今天已挑战
+        public string status;
+        public string CreatTime;
     }
 
     //远征信息（成员随读取它的页面加入）
@@ -131,5 +160,70 @@ namespace PlayerStruct
 
     public class PveOpponentsItems
     {
+    }
+
+    //黑市的一件商品（结构体：改了要写回列表）
+    public struct BlackItemInfo
+    {
+        public string Black_id;
+        //"1"黑市 "2"商人 "3"大佬 "0"商店
+        public string Black_type;
+        public string Buy_type;
+        public string Item_id;
+        public string Item_amount;
+        public string Item_price;
+        //"0"可购买 "1"已售出
+        public string Buy_status;
+        public string Item_name;
+        public string Item_icon;
+        public string Item_desc;
+        public string resType;
+        public bool isPet;
+        //-1战姬 0物品 其他为改装件的种类
+        public int ItemType;
+        public Pet pet;
+        public WagnerItem Item;
+        public WagnerRefitParts RefitItem;
+    }
+
+    //物品的详细信息
+    public class WagnerItem
+    {
+        public string ItemID;
+        public string Name;
+        public string Icon;
+        public string Desc;
+        //拥有的数量
+        public string Amount = "0";
+    }
+
+    //改装件的详细信息
+    public class WagnerRefitParts
+    {
+        public string PartID;
+        public string Type;
+        public string AdditionalPropertyID;
+    }
+
+    //战姬的详细信息（配置与玩家的战姬合起来）
+    public class WagnerPet
+    {
+        public string AutoPetID;
+        public string PetID;
+        public string Level;
+        public string Name;
+        public string MainProperty;
+        public string StarLevel;
+        public string MaxLevel;
+        public string LeaderValue;
+        public string HpValue;
+        public string AtkValue;
+        public string AtkTimes;
+        public string NomalMove;
+        public string HighMove;
+        public string IsFly;
+        public string MainSkillID;
+        public string PassiveSkillID;
+        public string ModleID;
     }
 }

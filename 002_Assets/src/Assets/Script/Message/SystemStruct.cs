@@ -80,6 +80,26 @@ namespace SystemStruct
         public string map_name;
         //"5" Boss地图
         public string map_type;
+        public string pre_map;
+        public string bonus_amount;
+        //每天可挑战的次数，"0"不限
+        public string times_limit;
+        //开放的日期 yyyy-MM-dd，"0000-00-00"每天或每周
+        public string open_date;
+        //开放的时间 HH:mm:ss
+        public string open_time;
+        //开放多少秒
+        public string time_duration;
+        //"0"每天，1..7 每周几
+        public string open_daily;
+        public string is_loop;
+        //活动副本的种类（ActStageContoller.BindStage）
+        public string world_id;
+        //图标的名字
+        public string world_name;
+        //"1" 不在开放时间也显示
+        public string isNeedShow;
+        public bool isHightlight;
     }
 
     //关卡（SystemConfig.StageTable 按地图分组）
@@ -88,6 +108,7 @@ namespace SystemStruct
         public string stage_id;
         public string map_id;
         public string stage_name;
+        public string stage_desc;
     }
 
     //资源（物品、战姬的图标）
@@ -95,6 +116,10 @@ namespace SystemStruct
     {
         public string res_id;
         public string Icon;
+        public string Name;
+        public string Desc;
+        //"1"战姬 "2""6"物品 "3"改装件
+        public string Type;
     }
 
     //改装件
@@ -103,6 +128,8 @@ namespace SystemStruct
         public string part_id;
         //"0" 没有附加属性
         public string additional_property_id;
+        //改装件的种类（装的位置）
+        public string part_type;
     }
 
     //附加属性
@@ -120,6 +147,8 @@ namespace SystemStruct
     public class PvpLevel
     {
         public string limit;
+        //段位（图标 009_duanwei + level）
+        public string level;
     }
 
     //VIP等级
@@ -152,6 +181,9 @@ namespace SystemStruct
         public int energy_buy_cost;
         //金币、体力每天各可购买的次数
         public int buy_times_limit;
+        //随机挑战、BOSS挑战每天的次数
+        public int daily_rand_task_times;
+        public int daily_boss_challenge_times;
     }
 
     //魔石消费配置
@@ -159,6 +191,8 @@ namespace SystemStruct
     {
         //背包扩展5格的魔石
         public string BagExpansion;
+        //黑市刷新的魔石，按黑市等级 1..3
+        public int[] BlackShopRefresh;
     }
 
     //关卡地图的配置（成员随读取它的页面加入）
@@ -201,5 +235,51 @@ namespace SystemStruct
         FightET,
         QuickFightET,
         Pvp
+    }
+
+    //BOSS挑战
+    public class BossTiaozhan
+    {
+        public string Id;
+        public string BossModelId;
+        public string BossIcon;
+        public string BossName;
+        //"1" 玩家等级达到 Unlick_param 解锁，"2" 通关关卡 Unlick_param 解锁
+        public string Unlock_Type;
+        public string Unlick_param;
+        //解锁条件的说明
+        public string StageDes;
+        //挑战的关卡
+        public string stageid;
+    }
+
+    //剧情的一步（XML{语言}/story_{n}）
+    public class StorySetp
+    {
+        public string BGMusic;
+        public string BGImage;
+        public string RoleTpye;
+        public string RoleName;
+        public string RoleImage;
+        public string RolePos;
+        public string Body;
+        public string IsHide;
+        public string Sound;
+        public string DisplayShock;
+        public string DisplayShockTime;
+        public string RolePShock;
+        public string RolePShockPos;
+        public string RolePShockTime;
+        public string Effect;
+        public string EffectPos;
+    }
+
+    //剧情的配置（XML{语言}/story_config）
+    public class StoryConfig
+    {
+        public string id;
+        public string type;
+        public string parma1;
+        public string parma2;
     }
 }

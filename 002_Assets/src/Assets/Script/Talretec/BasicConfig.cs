@@ -25,6 +25,8 @@ public static class BasicConfig
     public static string SystemApi;
     public static string Res1VersionDomain;
     public static string Res2VersionDomain;
+    //新活动：随机挑战、BOSS挑战
+    public static string NewActApi;
 
     /// <summary>
     /// 选择服务器后设置接口地址，并记住所选的服务器
@@ -46,5 +48,6 @@ public static class BasicConfig
         SystemApi = sl.Host + "/system";
         Res1VersionDomain = sl.Host + "/res1";
         Res2VersionDomain = sl.Host + "/res2";
+        NewActApi = sl.Host + "/client/newact";
     }
 }

@@ -13,6 +13,11 @@ public static class Debua
         Debug.Log(s);
     }
 
+    public static void TORVEFEN(int n)
+    {
+        Debug.Log(n);
+    }
+
     public static void WANGHUAN(string s)
     {
         Debug.Log(s);

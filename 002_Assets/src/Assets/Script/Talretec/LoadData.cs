@@ -395,6 +395,15 @@ public static class LoadData
         }
     }
 
+    /// <summary>
+    /// 活动、BOSS挑战进入关卡的返回，同 LoadStageEntry(json)；basic 有时一起返回（BOSS挑战用了挑战券）
+    /// </summary>
+    public static void LoadStageEntry(JSONObject json, bool newbie)
+    {
+        LoadStageEntry(json);
+        LoadBasic(json.GetArray("basic"));
+    }
+
     //出战的一员 [AutoPetID, PetID, 等级, 生命, 攻击, 队长]；改装件的加成在战斗里由 UIClass.GetPetRefitPart 算
     static string[] FightRow(string autoPetID, string petID, string level, string leader)
     {

@@ -45,6 +45,17 @@ public static class SystemConfig
     public static SystemStruct.ConfigInfo ConfigInfo = new SystemStruct.ConfigInfo();
     public static SystemStruct.ChargesInfo ChargesInfo = new SystemStruct.ChargesInfo();
 
+    //stage_id → Stage（StageTable 里的关卡按 stage_id）
+    public static Hashtable StageList = new Hashtable();
+    //stage_id → List<string> 关卡可能掉落的物品
+    public static Hashtable StageDropTable = new Hashtable();
+    //扭蛋的种类 → List<string> 可能得到的
+    public static Hashtable LotteryGetList = new Hashtable();
+    //BOSS挑战的BOSS
+    public static List<SystemStruct.BossTiaozhan> BossTianzhan = new List<SystemStruct.BossTiaozhan>();
+    //活动副本列表里正在开放或要显示的（UIGuanQiaAct 填写）
+    public static List<SystemStruct.World> AcitvityNormalList = new List<SystemStruct.World>();
+
     /// <summary>
     /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）
     /// </summary>

@@ -16,10 +16,10 @@ public static class SystemTools
         return GetSystemTimestamp();
     }
 
-    //当前日期 yyyyMMdd
+    //当前日期 yyyy-MM-dd（与活动的 open_date 相比）
     public static string GetSystemYMD()
     {
-        return DateTime.Now.ToString("yyyyMMdd");
+        return DateTime.Now.ToString("yyyy-MM-dd");
     }
 
     public static string MDFive(string s)
@@ -31,5 +31,23 @@ public static class SystemTools
             sb.Append(b.ToString("x2"));
         }
         return sb.ToString();
+    }
+
+    //今天 HH:mm[:ss] 的时间戳（与 GetSystemTime 相比）
+    public static int GetConfigHourMinute(string hourMinute)
+    {
+        return GetTime(DateTime.Now.ToString("yyyy-MM-dd") + " " + hourMinute);
+    }
+
+    //星期几，0为星期天
+    public static int GetSystemWeek()
+    {
+        return (int)DateTime.Now.DayOfWeek;
+    }
+
+    //本地时间的字符串 → 时间戳
+    public static int GetTime(string dateTime)
+    {
+        return (int)new DateTimeOffset(DateTime.Parse(dateTime)).ToUnixTimeSeconds();
     }
 }

@@ -95,7 +95,7 @@ public class UIGuanQiaAct : MonoBehaviour {
 				int end_time = open_time_timestamp+int.Parse(v.time_duration);
 				int cur_date_timestamp = SystemTools.GetTime(System.DateTime.Now.ToLocalTime().ToString());
 				
-				if(v.open_date == SystemTools.GetSystemYmd())
+				if(v.open_date == SystemTools.GetSystemYMD())
 				{
 					v.isHightlight = true;
 				}else{
@@ -191,7 +191,7 @@ public class UIGuanQiaAct : MonoBehaviour {
 					int end_time = open_time_timestamp+int.Parse(world.time_duration);
 					int cur_date_timestamp = SystemTools.GetTime(System.DateTime.Now.ToLocalTime().ToString());
 					
-					if(world.open_date != SystemTools.GetSystemYmd())
+					if(world.open_date != SystemTools.GetSystemYMD())
 					{
 						//跨天
 						if(int.Parse(world.time_duration) > 86400)

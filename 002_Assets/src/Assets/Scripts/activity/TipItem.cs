@@ -5,14 +5,20 @@ using UnityEngine;
 /// </summary>
 public class TipItem : MonoBehaviour
 {
-    public UISprite icon;
+    public UISprite spIcon;
     public UILabel lblAmount;
+    //图标的底框
+    public UISprite Icon;
+    //碎片的标记
+    public GameObject SuiPianTitle;
+    //战姬的信息按钮
+    public UIEventListener btnShowPetTip;
 
     //金币、魔石等资源用资源表的图标，物品用自己的ID
     public void BindIcon(string itemID, int amount)
     {
         SystemStruct.ResourceType res = SystemConfig.ResTable[itemID] as SystemStruct.ResourceType;
-        icon.spriteName = res != null ? res.Icon : itemID;
+        spIcon.spriteName = res != null ? res.Icon : itemID;
         lblAmount.text = "x" + amount;
     }
 }
