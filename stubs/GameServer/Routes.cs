@@ -91,6 +91,12 @@ namespace GameServer
             };
             foreach (KeyValuePair<string, string> bundle in bundles)
                 server.Route(bundle.Key, _ => bundle.Value);
+            server.Route("/client/user/activitymap", r.Client(r.ActivityMap));
+            server.Route("/client/newact/randtask", r.Client(r.RandTask));
+            server.Route("/client/newact/bosschallenge", r.Client(r.BossChallenge));
+            server.Route("/client/stage/entry", r.Client(r.ActEntry));
+            server.Route("/client/user/black", r.Client(r.Black));
+            server.Route("/client/user/blackrefresh", r.Client(r.BlackRefresh));
         }
 
         #region replies
@@ -618,6 +624,121 @@ namespace GameServer
         string News(Request req)
         {
             return Rows(new[] { new[] { "1", "1", "Notice", "Welcome to the fleet! The first-charge gift is waiting in the shop.", "", "1" } }).ToJsonString(Write);
+        }
+
+        #endregion
+
+        #region activity stages and the black market
+
+        // → list (the activity maps, rows of 14), daily {map_id: times entered today}, energy_time [the free-stamina hours]
+        string ActivityMap(Request req, Account a)
+        {
+            JsonObject o = Ok();
+            o["list"] = Rows(store.Act.Maps);
+            var daily = new JsonObject();
+            foreach (KeyValuePair<string, int> d in a.ActDaily) daily[d.Key] = d.Value.ToString();
+            o["daily"] = daily;
+            o["energy_time"] = Row(new[] { "12", "18" });
+            return Reply(o);
+        }
+
+        // → rand_list [[rand_id, stage_id, star, icon]] (the day's three slots), daily_times (fought today)
+        string RandTask(Request req, Account a)
+        {
+            JsonObject o = Ok();
+            o["rand_list"] = Rows(store.Act.RandTasks);
+            o["daily_times"] = a.RandTimes.ToString();
+            return Reply(o);
+        }
+
+        // → list [[boss id, status "2" fought, time]]: today's boss challenges
+        string BossChallenge(Request req, Account a)
+        {
+            JsonObject o = Ok();
+            o["list"] = Rows(a.BossFights);
+            return Reply(o);
+        }
+
+        // stageid[, battle_type "boss" / "rand_task", battle_id, tickets "1"] → the stage's entry (stage_id, monster, drop),
+        // basic, item [[ItemID, amount now]] when a ticket is used. A boss must be unlocked and its stage be stageid; past
+        // daily_boss_challenge_times a boss ticket (50010) is needed. A random challenge must be one of the day's slots,
+        // at most daily_rand_task_times a day. An activity stage counts against its map's times_limit.
+        string ActEntry(Request req, Account a)
+        {
+            JsonObject stage = store.Stage(req["stageid"]);
+            if (stage == null) return Error(Errors.BadRequest, "no such stage");
+            var items = new List<string[]>();
+            if (req["battle_type"] == "boss")
+            {
+                JsonObject boss = store.Rows("BossTianzhan").Select(b => b.AsObject()).FirstOrDefault(b => (string)b["Id"] == req["battle_id"]);
+                if (boss == null || (string)boss["stageid"] != req["stageid"]) return Error(Errors.BadRequest, "no such boss");
+                if (!store.BossUnlocked(a, boss)) return Error(Errors.NotNow, "the boss is locked");
+                if (a.BossFights.Count >= store.Config("daily_boss_challenge_times"))
+                {
+                    string[] ticket = a.Items.FirstOrDefault(i => i[0] == "50010");
+                    if (req["tickets"] != "1" || ticket == null || Store.Num(ticket[1]) <= 0) return Error(Errors.Used, "no more boss challenges today");
+                    ticket[1] = (Store.Num(ticket[1]) - 1).ToString();
+                    items.Add(new[] { ticket[0], ticket[1] });
+                }
+                a.BossFights.Add(new[] { req["battle_id"], "2", Store.Now() });
+            }
+            else if (req["battle_type"] == "rand_task")
+            {
+                if (!store.Act.RandTasks.Any(t => t[0] == req["battle_id"] && t[1] == req["stageid"])) return Error(Errors.BadRequest, "no such challenge");
+                if (a.RandTimes >= store.Config("daily_rand_task_times")) return Error(Errors.Used, "no more random challenges today");
+                a.RandTimes++;
+            }
+            else
+            {
+                string[] map = store.ActMapOf(req["stageid"]);
+                if (map != null)
+                {
+                    int times;
+                    a.ActDaily.TryGetValue(map[0], out times);
+                    if (map[5] != "0" && times >= Store.Num(map[5])) return Error(Errors.Used, "no more times today");
+                    a.ActDaily[map[0]] = times + 1;
+                }
+            }
+            JsonObject o = Ok();
+            o["stage_id"] = (string)stage["stage_id"];
+            o["monster"] = stage["monster"].DeepClone();
+            o["drop"] = stage["drop"].DeepClone();
+            o["basic"] = Basic(a);
+            if (items.Count > 0) o["item"] = Rows(items);
+            return Reply(o);
+        }
+
+        // → times (refreshes today), level (1-3, by the player's level), list [[black_id, black_type, buy_type, item_id,
+        // amount, price, bought]], products [[id, item_id, amount, buy_type, price]] (the shop tab)
+        string Black(Request req, Account a)
+        {
+            if (a.Black.Count == 0) store.DrawBlack(a);
+            JsonObject o = Ok();
+            o["times"] = a.BlackTimes.ToString();
+            o["level"] = store.BlackLevel(a).ToString();
+            o["list"] = Rows(a.Black);
+            o["products"] = Rows(store.Act.Products);
+            return Reply(o);
+        }
+
+        // refreshtype "0" (a refresh card, 50007) or "1" (BlackShopRefresh diamonds by the level) → error "0", basic,
+        // list (new goods)
+        string BlackRefresh(Request req, Account a)
+        {
+            if (req["refreshtype"] == "0")
+            {
+                string[] card = a.Items.FirstOrDefault(i => i[0] == "50007");
+                if (card == null || Store.Num(card[1]) <= 0) return Error(Errors.BadRequest, "no refresh card");
+                card[1] = (Store.Num(card[1]) - 1).ToString();
+            }
+            else if (req["refreshtype"] != "1") return Error(Errors.BadRequest, "no such refresh");
+            else if (!store.Spend(a, store.BlackRefreshCost(a))) return Error(Errors.NoDiamonds, "not enough magic stones");
+            a.BlackTimes++;
+            store.DrawBlack(a);
+            JsonObject o = OkText();
+            o["basic"] = Basic(a);
+            o["list"] = Rows(a.Black);
+            return Reply(o);
         }
 
         #endregion

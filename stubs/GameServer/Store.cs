@@ -62,6 +62,26 @@ namespace GameServer
         public string MonthDays = "0";
 
         public int NextAutoID = 1;
+
+        // activities: map_id → times today; random challenges fought today; boss challenges today [boss id, status "2", time]
+        public Dictionary<string, int> ActDaily = new Dictionary<string, int>();
+        public int RandTimes;
+        public List<string[]> BossFights = new List<string[]>();
+        // the black market: its goods [black_id, black_type, buy_type, item_id, amount, price, bought "1"/"0"] ([] until
+        // first opened), refreshes today
+        public List<string[]> Black = new List<string[]>();
+        public int BlackTimes;
+    }
+
+    // The activity and black-market tables (data/activity.json)
+    public class ActData
+    {
+        public List<string[]> Maps = new List<string[]>();
+        public List<string[]> RandTasks = new List<string[]>();
+        public int[] BlackLevels = new int[0];
+        public Dictionary<string, List<string[]>> BlackGoods = new Dictionary<string, List<string[]>>();
+        public int BlackCount;
+        public List<string[]> Products = new List<string[]>();
     }
 
     // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id
@@ -114,6 +134,7 @@ namespace GameServer
 
         public readonly List<Account> Accounts;
         public readonly Bonus Bonus;
+        public readonly ActData Act;
         // the system data, one table a line as /system/config serves it
         public readonly List<string> SystemLines = new List<string>();
         readonly Dictionary<string, JsonObject> tables = new Dictionary<string, JsonObject>();
@@ -130,12 +151,22 @@ namespace GameServer
             this.clock = clock;
             Accounts = JsonSerializer.Deserialize<List<Account>>(Read("accounts.json"), Options);
             Bonus = JsonSerializer.Deserialize<Bonus>(Read("bonus.json"), Options);
+            Act = JsonSerializer.Deserialize<ActData>(Read("activity.json"), Options);
+            // an open_time "+N": N seconds after the server starts
+            foreach (string[] m in Act.Maps)
+                if (m[7].StartsWith("+")) m[7] = clock().AddSeconds(int.Parse(m[7].Substring(1))).ToString("HH:mm:ss");
             nicknames = JsonSerializer.Deserialize<Dictionary<string, List<string>>>(Read("nicknames.json"), Options);
             foreach (JsonNode table in JsonNode.Parse(Read("system.json"), null, DocOptions).AsArray())
             {
                 tables[(string)table["table"]] = table.AsObject();
                 SystemLines.Add(table.ToJsonString(WriteOptions));
             }
+            // StageList: StageTable's stages keyed by stage_id (SystemConfig.StageList), served as a table of its own
+            JsonObject stageList = tables["StageTable"].DeepClone().AsObject();
+            stageList["table"] = "StageList";
+            stageList["key"] = "stage_id";
+            stageList.Remove("group");
+            SystemLines.Add(stageList.ToJsonString(WriteOptions));
             foreach (Account a in Accounts)
             {
                 nextUserID = Math.Max(nextUserID, int.Parse(a.UserID) + 1);
@@ -231,6 +262,10 @@ namespace GameServer
             a.Signed = "0";
             a.CountSigned = "0";
             a.Online = Bonus.Online.Count > 0 ? Bonus.Online[0].minutes : "0";
+            a.ActDaily.Clear();
+            a.RandTimes = 0;
+            a.BossFights.Clear();
+            a.BlackTimes = 0;
         }
 
         #endregion
@@ -296,6 +331,43 @@ namespace GameServer
         public Account Opponent(Account a)
         {
             return Accounts.FirstOrDefault(x => x != a && x.Teams.ContainsKey("1") && x.Teams["1"].Count > 0);
+        }
+
+        #endregion
+
+        #region activities and the black market
+
+        // the activity map of a stage, null when it is no activity's
+        public string[] ActMapOf(string stageId)
+        {
+            JsonObject stage = Stage(stageId);
+            return stage == null ? null : Act.Maps.FirstOrDefault(m => m[0] == (string)stage["map_id"]);
+        }
+
+        public bool BossUnlocked(Account a, JsonObject boss)
+        {
+            string param = (string)boss["Unlick_param"];
+            return (string)boss["Unlock_Type"] == "1" ? Num(a.Level) >= Num(param) : a.Stages.Any(s => s[0] == param);
+        }
+
+        // the black market's level (1-3) by the player's level
+        public int BlackLevel(Account a)
+        {
+            return Math.Max(1, Act.BlackLevels.Count(l => Num(a.Level) >= l));
+        }
+
+        // new goods: BlackCount of each black_type up to the market's level, drawn from BlackGoods
+        public void DrawBlack(Account a)
+        {
+            a.Black.Clear();
+            for (int type = 1; type <= BlackLevel(a); type++)
+                foreach (string[] g in Act.BlackGoods[type.ToString()].OrderBy(_ => random.Next()).Take(Act.BlackCount))
+                    a.Black.Add(new[] { (a.Black.Count + 1).ToString(), type.ToString(), g[2], g[0], g[1], g[3], "0" });
+        }
+
+        public int BlackRefreshCost(Account a)
+        {
+            return Num((string)Rows("ChargesInfo")[0]["BlackShopRefresh"][BlackLevel(a) - 1]);
         }
 
         #endregion

@@ -39,7 +39,18 @@ public static class LoadData
         }
         JSONArray rows = json.GetArray("rows");
         object target = table.GetValue(null);
-        if (target is Hashtable)
+        //没有 type 的 Hashtable：[key, 值, ...] → key → List<string>（如 StageDropTable）
+        if (target is Hashtable && !json.ContainsKey("type"))
+        {
+            ((Hashtable)target).Clear();
+            foreach (JSONValue row in rows)
+            {
+                List<string> values = new List<string>(Strings(row.Array));
+                values.RemoveAt(0);
+                ((Hashtable)target)[row.Array[0].Str] = values;
+            }
+        }
+        else if (target is Hashtable)
         {
             Hashtable ht = (Hashtable)target;
             Type type = typeof(SystemConfig).Assembly.GetType("SystemStruct." + json["type"].Str);
@@ -102,6 +113,12 @@ public static class LoadData
         {
             FieldInfo f = record.GetType().GetField(kv.Key);
             string s = kv.Value.Str;
+            //int[]：一行数字，如 ChargesInfo.BlackShopRefresh
+            if (f != null && f.FieldType == typeof(int[]) && kv.Value.Array != null)
+            {
+                f.SetValue(record, Array.ConvertAll(Strings(kv.Value.Array), int.Parse));
+                continue;
+            }
             if (f == null || s == null)
             {
                 continue;
@@ -396,12 +413,16 @@ public static class LoadData
     }
 
     /// <summary>
-    /// 活动、BOSS挑战进入关卡的返回，同 LoadStageEntry(json)；basic 有时一起返回（BOSS挑战用了挑战券）
+    /// 活动、BOSS挑战进入关卡的返回，同 LoadStageEntry(json)，和 basic、用掉的挑战券 item
     /// </summary>
     public static void LoadStageEntry(JSONObject json, bool newbie)
     {
         LoadStageEntry(json);
         LoadBasic(json.GetArray("basic"));
+        if (json.GetArray("item") != null)
+        {
+            ReLoadItemList(json.GetArray("item"), false);
+        }
     }
 
     //出战的一员 [AutoPetID, PetID, 等级, 生命, 攻击, 队长]；改装件的加成在战斗里由 UIClass.GetPetRefitPart 算
