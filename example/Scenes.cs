@@ -41,5 +41,6 @@ public static class Scenes
         Engine.RegisterElements("btnTeam", "btnTeam1", "btnTeam2", "btnTeam3", "btnTeam4");
         Engine.RegisterElements("EventListeners", "market_btn", "shangren_btn", "dalao_btn", "Shop_btn");
         Engine.RegisterElements("btnCanGet", "1", "2");
+        Engine.RegisterChildren("BlackShop", "ScrollView/grid");
     }
 }
