@@ -42,5 +42,6 @@ public static class Scenes
         Engine.RegisterElements("EventListeners", "market_btn", "shangren_btn", "dalao_btn", "Shop_btn");
         Engine.RegisterElements("btnCanGet", "1", "2");
         Engine.RegisterChildren("BlackShop", "ScrollView/grid");
+        Engine.RegisterWithout("act", typeof(UIEventListener));
     }
 }

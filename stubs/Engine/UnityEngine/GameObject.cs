@@ -15,6 +15,7 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool placeholder;   // stands for prefab contents that are not in the repository
         internal bool asset;         // a loaded prefab: not in the scene, its scripts do not run
+        internal Type[] without;     // components the prefab (this root of it) does not hold: GetComponent answers null
         internal int fillDepth;
         Transform trans;
 
@@ -102,7 +103,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = Find(type);
-            if (c == null && placeholder && !type.IsAbstract && !type.IsInterface) c = AddComponent(type);
+            if (c == null && placeholder && !type.IsAbstract && !type.IsInterface && (without == null || Array.IndexOf(without, type) < 0)) c = AddComponent(type);
             else if (c == null && placeholder && type == typeof(Collider)) c = AddComponent(typeof(BoxCollider));
             return c;
         }

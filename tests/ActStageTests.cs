@@ -1,0 +1,232 @@
+// The activity map and its stages, as player1 opens them from the Main scene (the activity building's tap is
+// MainSceneContoller.showActFuben), and the rules they rest on.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ActStageTests : GameTest
+{
+    const string List = "UIRoot/createParent/UIGuanQiaPanelAct(Clone)/MapListRoot/";
+    const string Act = "UIRoot/ActStagePanel(Clone)/";
+
+    public ActStageTests()
+    {
+        UIClass.NewActFresh = true;
+        UIClass.atc_close = false;
+    }
+
+    void OpenList()
+    {
+        EnterMain();
+        Find("UIRoot").SendMessage("showActFuben");
+        WaitFor(List + "2010");
+        Run(0.1f);
+    }
+
+    void OpenAct(string mapId)
+    {
+        OpenList();
+        Click(List + mapId);
+        WaitFor(Act.TrimEnd('/'));
+    }
+
+    // waits until the label shows its text (the panel's data is downloaded)
+    static string Shows(string path)
+    {
+        RunUntil(() => Shown(path) && !string.IsNullOrEmpty(Label(path)));
+        return Label(path);
+    }
+
+    [Fact]
+    public void TheListShowsOpenActivitiesFirstWithTheirCountdownsAndAClosedOneOpensWhenItsCountdownEnds()
+    {
+        OpenList();
+        Assert.Contains("/client/user/activitymap", Paths());
+        string[] order = Find(List.TrimEnd('/')).transform.Cast<Transform>().Select(t => t.name).ToArray();
+        Assert.Equal(7, order.Length);
+        Assert.Equal("2010", order.Last());
+        Assert.StartsWith("关闭倒计时", Label(List + "2001/lblTime"));
+        Assert.Equal("3", Label(List + "2001/lblNums"));
+        Assert.Equal("无限制", Label(List + "2008/lblNums"));
+        Assert.Equal("003_haluo1", Find(List + "2001/Clone").GetComponent<UISprite>().spriteName);
+        // a dated activity long past: greyed, with its date and no countdown
+        Assert.Equal("2000-01-01 10:00", Label(List + "2010/lblTime"));
+        Assert.Equal("003_haluo2_1", Find(List + "2010/Clone").GetComponent<UISprite>().spriteName);
+        Assert.Null(Find(List + "2010").GetComponent<UIEventListener>());
+        Assert.NotNull(Find(List + "2001").GetComponent<UIEventListener>().onClick);
+
+        // the event boss opens a minute after the server starts
+        Assert.Matches(@"^开启倒计时  00:0[01]:\d\d$", Label(List + "2007/lblTime"));
+        Click(List + "2007");
+        Run(0.1f);
+        Assert.False(Shown(Act.TrimEnd('/')));
+        Run(62f);
+        Assert.StartsWith("关闭倒计时  00:59:", Label(List + "2007/lblTime"));
+        Click(List + "2007");
+        WaitFor(Act.TrimEnd('/'));
+        Assert.Equal("Event Boss", Label(Act + "lblBossTitle"));
+        Assert.Equal("Titan", Label(Act + "lblBossStagename"));
+        Assert.False(Shown("UIRoot/createParent/UIGuanQiaPanelAct(Clone)"));
+    }
+
+    [Fact]
+    public void HalloOpensItsStageAndTheHirelingScreenStartsTheFight()
+    {
+        OpenAct("2001");
+        Assert.Equal("Red Hallo", Shows(Act + "lblHalloName"));
+        Assert.Equal("01", Label(Act + "lblHalloDiff"));
+        Assert.Equal("003_honghaluojudian1", Find(Act + "2101").GetComponent<UISprite>().spriteName);
+        const string Stage = Act + "UIActStagePanel(Clone)/";
+        Assert.Equal("Red Hallo(01)", Shows(Stage + "lblStageName"));
+        Assert.Equal("剩余挑战次数:3", Label(Stage + "lblTimes"));
+        Assert.Equal("002_daoju1", Find(Stage + "DropRoot/GetItem(Clone)/spIcon").GetComponent<UISprite>().spriteName);
+
+        Click(Stage + "btnStart");
+        WaitFor(Stage + "UIHirelingPanel(Clone)/btnTeam4");
+        Click(Stage + "UIHirelingPanel(Clone)/btnTeam2");
+        Assert.Equal("004_yeqian1", Find(Stage + "UIHirelingPanel(Clone)/btnTeam2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("004_yeqian2", Find(Stage + "UIHirelingPanel(Clone)/btnTeam1").GetComponent<UISprite>().spriteName);
+        Click(Stage + "UIHirelingPanel(Clone)/btnStart");
+        RunUntil(() => Application.loadedLevelName == "Fight");
+        GameServer.Request entry = server.Received.Last(r => r.Path == "/client/stage/entry");
+        Assert.Equal("2101", entry["stageid"]);
+        Assert.Null(entry["battle_type"]);
+        Assert.Equal(2, PlayerConfig.StageMonsterList.Count);
+        Assert.Equal(3, PlayerConfig.FightList.Count);
+    }
+
+    [Fact]
+    public void GoldStagesShowTheirFourLevelsAndReturnGoesBackToTheList()
+    {
+        OpenAct("2005");
+        for (int i = 1; i <= 4; i++)
+        {
+            Assert.Equal("003_jinbiben" + i, Find(Act + "250" + i).GetComponent<UISprite>().spriteName);
+            Assert.Equal("0" + i, Label(Act + "lbldiffi" + i));
+            Assert.Equal("Gold Vault", Label(Act + "lblStageName" + i));
+        }
+        Click(Act + "2503");
+        WaitFor(Act + "UIActStagePanel(Clone)");
+        Assert.Equal("Gold Vault(03)", Shows(Act + "UIActStagePanel(Clone)/lblStageName"));
+
+        Click("UIRoot/btnReturn");
+        WaitFor(List + "2010");
+        Assert.False(Shown(Act.TrimEnd('/')));
+        Assert.False(UIClass.atc_close);
+    }
+
+    [Fact]
+    public void TheRandomChallengeShowsTheDaysSlotsAndASlotEntersTheFight()
+    {
+        OpenAct("2008");
+        Assert.Equal("今日已挑战:0/3", Shows(Act + "Random_Times"));
+        Assert.Contains("/client/newact/randtask", Paths());
+        Assert.Equal("Ambush", Label(Act + "Random2/Random3_Name"));
+        Assert.Equal("难度II", Label(Act + "Random2/Random3_Level"));
+        Assert.Equal("003_suiji3", Find(Act + "Random3/Random3_Bg").GetComponent<UISprite>().spriteName);
+        Assert.Equal("002_daoju7", Find(Act + "Random2/GetItem(Clone)[1]/spIcon").GetComponent<UISprite>().spriteName);
+
+        Click(Act + "Random2/Random3_Tiaozhan");
+        RunUntil(() => Shown(Act + "UILoadingClose(Clone)"));
+        GameServer.Request entry = server.Received.Last(r => r.Path == "/client/stage/entry");
+        Assert.Equal("rand_task", entry["battle_type"]);
+        Assert.Equal("2", entry["battle_id"]);
+        Assert.Equal("3002", entry["stageid"]);
+        Assert.Equal(SystemStruct.GameMethod.BossAndRandom, UIClass.GameMethod);
+        Assert.True(UIClass.NewActFresh);
+    }
+
+    [Fact]
+    public void PastTheDailyLimitARandomChallengeShowsItsAlertAndTheServerRefusesIt()
+    {
+        for (int i = 0; i < 3; i++)
+            Assert.Contains("\"error\":0", Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1"));
+        Assert.Contains("\"error\":8", Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1"));
+        Assert.Contains("\"error\":6", Post("/client/stage/entry", "userid=100001&stageid=3002&battle_type=rand_task&battle_id=1"));
+
+        OpenAct("2008");
+        Assert.Equal("今日已挑战:3/3", Shows(Act + "Random_Times"));
+        int entries = Paths().Count(p => p == "/client/stage/entry");
+        Click(Act + "Random1/Random3_Tiaozhan");
+        Assert.Equal("您当前的挑战次数已使用完毕", TakeAlert());
+        Assert.Equal(entries, Paths().Count(p => p == "/client/stage/entry"));
+    }
+
+    [Fact]
+    public void TheBossChallengeShowsTheBossesLocksAndTheChallengeEntersTheFight()
+    {
+        OpenAct("2009");
+        Assert.Equal("剩余挑战次数:3/3", Shows(Act + "FightTimes"));
+        Assert.Contains("/client/newact/bosschallenge", Paths());
+        Assert.Equal("YZ_ZD_061_GSQ", Find(Act + "BossPlace1").transform.GetChild(0).name);
+        // unlocked by level 10 (player1 is 12), by clearing 1102 (cleared); level 30 is not reached
+        Assert.True(Shown(Act + "BossBg1"));
+        Assert.True(Shown(Act + "BossBg2"));
+        Assert.False(Shown(Act + "BossBg3"));
+
+        Click(Act + "3");
+        WaitFor("UIRoot/BossTiaozhanPanel(Clone)");
+        const string Boss = "UIRoot/BossTiaozhanPanel(Clone)/";
+        Assert.Equal("Void Leviathan", Label(Boss + "BossNames"));
+        Assert.True(Shown(Boss + "JiesuoObj"));
+        Assert.Equal("Reach level 30", Label(Boss + "tiaojianLbl"));
+        Assert.Equal("004_anniu26", Find(Boss + "Btn_Tiaozhan").GetComponent<UISprite>().spriteName);
+        Click(Boss + "Btn_quit");
+        Run(0.1f);
+
+        Click(Act + "1");
+        WaitFor(Boss + "AwardObj/GetItem(Clone)");
+        Assert.False(Shown(Boss + "JiesuoObj"));
+        Assert.Equal("001_moshi", Find(Boss + "AwardObj/GetItem(Clone)/spIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("004_xiaoduiA_1", Find(Boss + "1").GetComponent<UISprite>().spriteName);
+        Assert.Equal("004_di2.1", Find(Boss + "TeamNums").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Fire Command", Label(Boss + "LadderSkillName"));
+        Assert.Equal("12", Label(Boss + "TeamPanel/pet1/lblLevel"));
+        Assert.True(Shown(Boss + "TeamPanel/pet3"));
+
+        Click(Boss + "Btn_Tiaozhan");
+        RunUntil(() => Shown("UIRoot/UILoadingClose(Clone)"));
+        GameServer.Request entry = server.Received.Last(r => r.Path == "/client/stage/entry");
+        Assert.Equal("boss", entry["battle_type"]);
+        Assert.Equal("1", entry["battle_id"]);
+        Assert.Equal("3101", entry["stageid"]);
+        Assert.Null(entry["tickets"]);
+        Assert.Equal(1, UIClass.currentTeamIndex);
+    }
+
+    [Fact]
+    public void PastTheDailyBossChallengesATicketIsOfferedAndUsed()
+    {
+        for (int i = 0; i < 3; i++)
+            Assert.Contains("\"error\":0", Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1"));
+        Assert.Contains("\"error\":8", Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1"));
+        Assert.Contains("\"error\":9", Post("/client/stage/entry", "userid=100001&stageid=3103&battle_type=boss&battle_id=3"));
+
+        OpenAct("2009");
+        Assert.Equal("剩余挑战次数:0/3", Shows(Act + "FightTimes"));
+        Click(Act + "1");
+        WaitFor("UIRoot/BossTiaozhanPanel(Clone)/Btn_Tiaozhan");
+        Click("UIRoot/BossTiaozhanPanel(Clone)/Btn_Tiaozhan");
+        WaitFor("UIRoot/AlertTwoBtn(Clone)");
+        Assert.Contains("1张", Label("UIRoot/AlertTwoBtn(Clone)/lblInfo"));
+        Click("UIRoot/AlertTwoBtn(Clone)/Panel/btnOK");
+        RunUntil(() => Shown("UIRoot/UILoadingClose(Clone)"));
+        Assert.Equal("1", server.Received.Last(r => r.Path == "/client/stage/entry")["tickets"]);
+        Assert.False(PlayerConfig.UserItemList.ContainsKey("50010"));
+    }
+
+    [Theory]
+    [InlineData("2001", 3)]   // times_limit 3
+    [InlineData("2008", 0)]   // no limit
+    public void AnActivityStageCountsAgainstItsMapsDailyLimit(string map, int limit)
+    {
+        string stage = map == "2001" ? "2101" : "3001";
+        for (int i = 0; i < 4; i++)
+        {
+            string reply = Post("/client/stage/entry", "userid=100001&stageid=" + stage);
+            Assert.Contains(limit == 0 || i < limit ? "\"error\":0" : "\"error\":8", reply);
+        }
+        OpenList();
+        Assert.Equal(limit == 0 ? "无限制" : "0", Label(List + map + "/lblNums"));
+    }
+}
