@@ -1,0 +1,120 @@
+// The black market, as player1 (level 12: the market's level 2) opens it from the Main scene (the market building's
+// tap is MainSceneContoller.showblackstore), and the refresh rules it rests on.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BlackShopTests : GameTest
+{
+    const string Shop = "UIRoot/createParent/BlackShop(Clone)/";
+    const string Grid = Shop + "ScrollView/grid";
+
+    void OpenShop()
+    {
+        EnterMain();
+        Find("UIRoot").SendMessage("showblackstore");
+        RunUntil(() => Shown(Grid + "/BlackItem(Clone)"));
+        Run(0.1f);
+    }
+
+    static string[] Names()
+    {
+        return Find(Grid).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
+            .Select(t => t.GetComponent<BlackItem>().Data.Item_name).ToArray();
+    }
+
+    [Fact]
+    public void TheGoodsDownloadIntoTabsByLevelTabsSwitchAndAnItemOpensItsDetail()
+    {
+        OpenShop();
+        Assert.Contains("/client/user/black", Paths());
+        Assert.True(Shown(Shop + "market_btn/highlight"));
+        Assert.True(Shown(Shop + "shangren_btn"));
+        Assert.False(Shown(Shop + "dalao_btn"));
+        Assert.Equal(4, Names().Length);
+        BlackItem first = Find(Grid + "/BlackItem(Clone)").GetComponent<BlackItem>();
+        Assert.Equal("1", first.Data.Black_type);
+        Assert.Equal(first.Data.Item_name, Label(Grid + "/BlackItem(Clone)/lblName"));
+
+        Click(Shop + "shangren_btn");
+        Run(0.5f);
+        Assert.Equal("015_wenzi5", Find(Shop + "title").transform.GetChild(0).GetComponent<UISprite>().spriteName);
+        Assert.True(Shown(Shop + "shangren_btn/highlight"));
+        Assert.False(Shown(Shop + "market_btn/highlight"));
+        Assert.Equal(4, Names().Length);
+        Assert.All(Find(Grid).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf),
+            t => Assert.Equal("2", t.GetComponent<BlackItem>().Data.Black_type));
+
+        Click(Shop + "Shop_btn");
+        Run(0.5f);
+        Assert.False(Shown(Shop + "refreshBtn"));
+        Assert.Equal(new[] { "Refresh Card", "Repair Kit" }, Names());
+
+        Click(Grid + "/BlackItem(Clone)");
+        WaitFor(Shop + "BlackDetail(Clone)");
+        Assert.Equal("Refresh Card", Label(Shop + "BlackDetail(Clone)/lblName"));
+        Assert.Equal("Refreshes the black market once.", Label(Shop + "BlackDetail(Clone)/lblDesc"));
+        Assert.Equal("15", Label(Shop + "BlackDetail(Clone)/lblPrice"));
+        Click(Shop + "BlackDetail(Clone)/btnClose");
+        Run(0.1f);
+        Assert.False(Shown(Shop + "BlackDetail(Clone)"));
+
+        // bought (as the purchase would report it): sold out
+        Click(Shop + "market_btn");
+        Run(0.5f);
+        BlackItem item = Find(Grid + "/BlackItem(Clone)").GetComponent<BlackItem>();
+        BlackShopController.Instance.refreshSingleItem(item.Data);
+        Assert.True(Shown(Grid + "/BlackItem(Clone)/soldOut"));
+        Click(Grid + "/BlackItem(Clone)");
+        Assert.Equal(ChineseConfig.AlertOneBtn[0][12], TakeAlert());
+        Assert.False(Shown(Shop + "BlackDetail(Clone)"));
+    }
+
+    [Fact]
+    public void ARefreshCardRedrawsTheGoods()
+    {
+        OpenShop();
+        Click(Shop + "refreshBtn");
+        WaitFor("UIRoot/AlertTwoBtn(Clone)");
+        Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][11], 2), Label("UIRoot/AlertTwoBtn(Clone)/lblInfo"));
+        Click("UIRoot/AlertTwoBtn(Clone)/Panel/btnOK");
+        RunUntil(() => Paths().Contains("/client/user/blackrefresh"));
+        Assert.Equal("0", server.Received.Last()["refreshtype"]);
+        RunUntil(() => ((PlayerStruct.Item)PlayerConfig.UserItemList["50007"]).Amount == "1");
+        Run(0.5f);
+        Assert.False(Shown("UIRoot/AlertTwoBtn(Clone)"));
+        Assert.Equal(4, Names().Length);
+        Assert.Contains("\"error\":6", Post("/client/user/blackrefresh", "userid=100001&refreshtype=2"));
+    }
+
+    // Without a card a refresh costs BlackShopRefresh[level - 1] diamonds (20 at level 2); with no more than that the
+    // shop is offered instead (player1 has 120; each coin buy spends 20).
+    [Theory]
+    [InlineData(0, true)]
+    [InlineData(4, true)]
+    [InlineData(5, false)]
+    public void WithoutACardARefreshCostsDiamondsAndTooFewOfferTheShop(int coinBuys, bool canPay)
+    {
+        for (int i = 0; i < 2; i++) Post("/client/user/blackrefresh", "userid=100001&refreshtype=0");
+        for (int i = 0; i < coinBuys; i++) Post("/client/shop/coin", "userid=100001");
+        int diamonds = 120 - 20 * coinBuys;
+        OpenShop();
+        Click(Shop + "refreshBtn");
+        WaitFor("UIRoot/AlertTwoBtn(Clone)");
+        string info = Label("UIRoot/AlertTwoBtn(Clone)/lblInfo");
+        Click("UIRoot/AlertTwoBtn(Clone)/Panel/btnOK");
+        if (canPay)
+        {
+            Assert.Equal(string.Format(ChineseConfig.BlackShop[0][2], 20), info);
+            RunUntil(() => Label("UIRoot/lbljewel") == (diamonds - 20).ToString());
+            Assert.Equal("1", server.Received.Last(r => r.Path == "/client/user/blackrefresh")["refreshtype"]);
+        }
+        else
+        {
+            Assert.Equal(string.Format(ChineseConfig.AlertTwoBtn[0][12], 20), info);
+            RunUntil(() => Shown("UIRoot/createParent/Shop(Clone)") || Shown("UIRoot/Shop(Clone)"));
+            Assert.Equal(2, Paths().Count(p => p == "/client/user/blackrefresh"));
+            Assert.Equal(diamonds.ToString(), Label("UIRoot/lbljewel"));
+        }
+    }
+}
