@@ -183,6 +183,15 @@ public class ActStageTests : GameTest
         Assert.Equal("Fire Command", Label(Boss + "LadderSkillName"));
         Assert.Equal("12", Label(Boss + "TeamPanel/pet1/lblLevel"));
         Assert.True(Shown(Boss + "TeamPanel/pet3"));
+        // player1 has no team 2: an empty team
+        Click(Boss + "2");
+        Run(0.1f);
+        Assert.Equal("004_xiaoduiB_1", Find(Boss + "2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("004_di2.2", Find(Boss + "TeamNums").GetComponent<UISprite>().spriteName);
+        Assert.False(Shown(Boss + "TeamPanel/pet1"));
+        Assert.Equal("0", Label(Boss + "Zhandouli"));
+        Click(Boss + "1");
+        Run(0.1f);
 
         Click(Boss + "Btn_Tiaozhan");
         RunUntil(() => Shown("UIRoot/UILoadingClose(Clone)"));
