@@ -413,9 +413,9 @@ public static class LoadData
     }
 
     /// <summary>
-    /// 活动、BOSS挑战进入关卡的返回，同 LoadStageEntry(json)，和 basic、用掉的挑战券 item
+    /// 活动、BOSS挑战、随机挑战进入关卡的返回（调用处都传 false：不是新手关）：同 LoadStageEntry(json)，和 basic、用掉的挑战券 item
     /// </summary>
-    public static void LoadStageEntry(JSONObject json, bool newbie)
+    public static void LoadStageEntry(JSONObject json, bool isNewbie)
     {
         LoadStageEntry(json);
         LoadBasic(json.GetArray("basic"));
