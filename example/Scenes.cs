@@ -71,5 +71,22 @@ public static class Scenes
         Engine.RegisterNames(typeof(UIPetTeamControlls), team);
         Engine.RegisterNames(typeof(PVEContoller), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
         Engine.RegisterNames(typeof(LadderMatchController), new Dictionary<string, string> { ["TeamChange"] = "TeamChangePanel/TeamChange" });
+        Engine.RegisterPrefab("UIGuanQiaPanelAct", typeof(UIGuanQiaAct));
+        Engine.RegisterPrefab("UIHirelingPanel", typeof(UIHirelingScript));
+        Engine.RegisterPrefab("BlackShop", typeof(BlackShopController));
+        Engine.RegisterPrefab("UILotteryPanel", typeof(LotteryController));
+        // the activity, boss, hireling, black-market and lottery panels' arrays of buttons and places, as the prefabs hold them
+        Engine.RegisterNames(typeof(ActStageContoller), new Dictionary<string, string>
+        {
+            ["allactstageitem"] = "stage1,stage2,stage3,stage4", ["lbldiffi"] = "lbldiffi1,lbldiffi2,lbldiffi3,lbldiffi4",
+            ["lblStageName"] = "lblStageName1,lblStageName2,lblStageName3,lblStageName4", ["RandomGaunqias"] = "Random1,Random2,Random3",
+            ["BossPlace"] = "BossPlace1,BossPlace2,BossPlace3", ["BossDi"] = "BossDi1,BossDi2,BossDi3", ["BossBg"] = "BossBg1,BossBg2,BossBg3"
+        });
+        Engine.RegisterNames(typeof(BossTiaoZhanControlls), new Dictionary<string, string> { ["TeamId"] = "1,2,3,4" });
+        Engine.RegisterNames(typeof(UIHirelingScript), new Dictionary<string, string> { ["btnTeam"] = "btnTeam1,btnTeam2,btnTeam3,btnTeam4" });
+        Engine.RegisterNames(typeof(BlackShopController), new Dictionary<string, string> { ["EventListeners"] = "market_btn,shangren_btn,dalao_btn,Shop_btn" });
+        Engine.RegisterNames(typeof(LotteryController), new Dictionary<string, string> { ["btnCanGet"] = "1,2" });
+        Engine.RegisterChildren("BlackShop", "ScrollView/grid");
+        Engine.RegisterWithout("act", typeof(UIEventListener));
     }
 }

@@ -131,7 +131,7 @@ public class ActivityAwardTests : GameTest
 
         Click(Map + "Grid/6003");
         Assert.Equal("Ion Storm", Label(Map + "WarGuanQiaPanel(Clone)/lblstageName"));
-        Assert.Equal("002_daoju1", Sprite(Map + "WarGuanQiaPanel(Clone)/Grid/GetItem(Clone)[1]/icon"));
+        Assert.Equal("002_daoju1", Sprite(Map + "WarGuanQiaPanel(Clone)/Grid/GetItem(Clone)[1]/spIcon"));
         Click(Map + "WarGuanQiaPanel(Clone)/btnGameStart");
         RunUntil(() => Application.loadedLevelName == "Fight");
         GameServer.Request entry = server.Received.Single(r => r.Path == "/client/stage/entry");
@@ -166,7 +166,7 @@ public class ActivityAwardTests : GameTest
         Assert.Equal("1001", server.Received.Single(r => r.Path == "/client/stage/autofetch")["wid"]);
         Assert.Equal(SystemStruct.GameMethod.QuickFightET, UIClass.GameMethod);
         Assert.Equal("26300", Label(Root + "lblcoin"));
-        Assert.Equal("002_daoju7", Sprite(Root + "UIFightWin(Clone)/Grid/GetItem(Clone)[3]/icon"));
+        Assert.Equal("002_daoju7", Sprite(Root + "UIFightWin(Clone)/Grid/GetItem(Clone)[3]/spIcon"));
         Run(3.1f);
         Assert.False(Shown(Root + "YuanZhengPanel(Clone)"));
     }
@@ -209,7 +209,7 @@ public class ActivityAwardTests : GameTest
         Engine.Frame(FrameTime);
         const string Item = Root + "PVEAwardItem(Clone)/AwardList/GetItem(Clone)";
         Assert.Equal("x30", Label(Item + "/lblAmount"));
-        Assert.Equal("002_daoju7", Sprite(Item + "[1]/icon"));
+        Assert.Equal("002_daoju7", Sprite(Item + "[1]/spIcon"));
         Assert.Equal(125f, Find(Item + "[1]").transform.localPosition.x);
         Assert.Empty(Find(Item).GetComponents<UIPanel>());
     }

@@ -127,7 +127,7 @@ public class PetPanelTests : GameTest
         Assert.Equal(ChineseConfig.GeNaKuLbl[0][15], evolution.NoeHaveLbl.text);
         TipItem item = evolution.GetComponentInChildren<TipItem>();
         Assert.True(item.needntTips);
-        Assert.Equal("002_daoju1", item.icon.spriteName);
+        Assert.Equal("002_daoju1", item.spIcon.spriteName);
         Assert.Equal(new Vector3(-140, 0, 0), item.transform.localPosition);
         Assert.Equal("Assault Rifle", refit.Name.text);
         Assert.Equal("002_gaizhuang1", refit.Icon.spriteName);
@@ -139,7 +139,7 @@ public class PetPanelTests : GameTest
         Assert.Equal("5", upgrade.Prop_val);
         UIPetIcon petIcon = upgrade.GetComponentInChildren<UIPetIcon>();
         Assert.True(petIcon.DisablePressAction);
-        Assert.Equal("icon_20001", petIcon.Icon.spriteName);
+        Assert.Equal("icon_20001", petIcon.spIcon.spriteName);
         Assert.NotNull(petIcon.GetComponent<UIDragScrollView>());
 
         var reset = Prefab("ResetYuanzheng").GetComponent<ResetYuanzhengControlls>();

@@ -29,7 +29,7 @@ public class UIMemberDetails : MonoBehaviour
     /// </summary>
     public void SetCurrentMemberInfo(PetTeam pt)
     {
-        WagnerPet wp = GlobalPetsController.TurnPetBeWagnerPet((PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID]);
+        WagnerPet wp = GlobalPetsController.GetCurrentPetDetail((PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID]);
         wp.TeamOrder = pt.TeamOrder;
         wp.IsLeader = pt.Leader;
         SetCurrentMemberPetInfo(wp);

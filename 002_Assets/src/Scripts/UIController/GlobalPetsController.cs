@@ -16,7 +16,7 @@ public static class GlobalPetsController
         List<WagnerPet> list = new List<WagnerPet>();
         foreach (PlayerStruct.Pet pet in PlayerConfig.UserPetList.Values)
         {
-            list.Add(TurnPetBeWagnerPet(pet));
+            list.Add(GetCurrentPetDetail(pet));
         }
         list.Sort(delegate(WagnerPet a, WagnerPet b)
         {
@@ -29,8 +29,8 @@ public static class GlobalPetsController
         return list;
     }
 
-    //一个战姬：战力 = 生命 + 攻击，领导力、队长技能、模型和移动方向来自 PetTable
-    public static WagnerPet TurnPetBeWagnerPet(PlayerStruct.Pet pet)
+    //玩家的战姬（或按 PetID、等级新建的）→ 详细信息：战力 = 生命 + 攻击，领导力、技能、模型和移动方向来自 PetTable
+    public static WagnerPet GetCurrentPetDetail(PlayerStruct.Pet pet)
     {
         SystemStruct.Pet sp = (SystemStruct.Pet)SystemConfig.PetTable[pet.PetID];
         WagnerPet wp = new WagnerPet();
@@ -43,9 +43,15 @@ public static class GlobalPetsController
         wp.MainProperty = sp.main_property;
         int hp = PlayerConfig.CaculateValue(sp.hp_factor_a, sp.hp_factor_b, sp.hp_factor_c, pet.Level);
         int atk = PlayerConfig.CaculateValue(sp.attack_factor_a, sp.attack_factor_b, sp.attack_factor_c, pet.Level);
+        wp.HpValue = hp.ToString();
+        wp.AtkValue = atk.ToString();
         wp.FightValue = (hp + atk).ToString();
+        wp.AtkTimes = sp.attack_times;
         wp.LeaderValue = sp.leadership;
         wp.SkillID = string.IsNullOrEmpty(sp.passive_skill) ? "0" : sp.passive_skill;
+        wp.IsFly = sp.is_flyer;
+        wp.MainSkillID = sp.main_skill;
+        wp.PassiveSkillID = sp.passive_skill;
         wp.ModleID = sp.pet_model;
         wp.NomalMove = sp.move_direction;
         wp.HighMove = sp.speed_move_direction;
@@ -65,5 +71,38 @@ public static class GlobalPetsController
             value = value / 10f;
         }
         return string.Format(tip, value);
+    }
+
+    //物品 → 名字、图标、说明、拥有的数量
+    public static PlayerStruct.WagnerItem GetCurrentItemDetail(string itemID)
+    {
+        SystemStruct.ResourceType res = (SystemStruct.ResourceType)SystemConfig.ResTable[itemID];
+        PlayerStruct.WagnerItem item = new PlayerStruct.WagnerItem();
+        item.ItemID = itemID;
+        item.Name = res.Name;
+        item.Icon = res.Icon;
+        item.Desc = res.Desc;
+        if (PlayerConfig.UserItemList.ContainsKey(itemID))
+        {
+            item.Amount = ((PlayerStruct.Item)PlayerConfig.UserItemList[itemID]).Amount;
+        }
+        return item;
+    }
+
+    //改装件 → 种类、附加属性
+    public static PlayerStruct.WagnerRefitParts GetCurrentReftPartDetail(string partID)
+    {
+        SystemStruct.RefitParts rp = (SystemStruct.RefitParts)SystemConfig.RefitPartsTable[partID];
+        PlayerStruct.WagnerRefitParts part = new PlayerStruct.WagnerRefitParts();
+        part.PartID = partID;
+        part.Type = rp.part_type;
+        part.AdditionalPropertyID = rp.additional_property_id;
+        return part;
+    }
+
+    //属性的图标
+    public static string GetCurrentMainPropName(string mainProperty)
+    {
+        return "004_shuxing" + mainProperty;
     }
 }

@@ -114,6 +114,12 @@ public static class LoadData
         {
             FieldInfo f = record.GetType().GetField(kv.Key);
             string s = kv.Value.Str;
+            //int[]：一行数字，如 ChargesInfo.BlackShopRefresh
+            if (f != null && f.FieldType == typeof(int[]) && kv.Value.Array != null)
+            {
+                f.SetValue(record, Array.ConvertAll(Strings(kv.Value.Array), int.Parse));
+                continue;
+            }
             if (f == null || s == null)
             {
                 continue;
@@ -413,6 +419,19 @@ public static class LoadData
         }
     }
 
+    /// <summary>
+    /// 活动、BOSS挑战、随机挑战进入关卡的返回（调用处都传 false：不是新手关）：同 LoadStageEntry(json)，和 basic、用掉的挑战券 item
+    /// </summary>
+    public static void LoadStageEntry(JSONObject json, bool isNewbie)
+    {
+        LoadStageEntry(json);
+        LoadBasic(json.GetArray("basic"));
+        if (json.GetArray("item") != null)
+        {
+            ReLoadItemList(json.GetArray("item"), false);
+        }
+    }
+
     //出战的一员 [AutoPetID, PetID, 等级, 生命, 攻击, 队长]；改装件的加成在战斗里由 UIClass.GetPetRefitPart 算
     static string[] FightRow(string autoPetID, string petID, string level, string leader)
     {
@@ -495,14 +514,6 @@ public static class LoadData
     public static void ReLoadItemList(JSONArray list)
     {
         ReLoadItemList(list, false);
-    }
-
-    /// <summary>
-    /// 进入关卡的返回，同 LoadStageEntry(json)；isNewbie 为新手关
-    /// </summary>
-    public static void LoadStageEntry(JSONObject json, bool isNewbie)
-    {
-        LoadStageEntry(json);
     }
 
     /// <summary>

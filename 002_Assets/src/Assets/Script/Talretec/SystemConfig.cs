@@ -51,6 +51,12 @@ public static class SystemConfig
     public static Hashtable StageDropTable = new Hashtable();
     //解锁第1、2、3个站位的魔石
     public static List<int> UnlockPosPriceList = new List<int>();
+    //扭蛋的种类 → List<string> 可能得到的
+    public static Hashtable LotteryGetList = new Hashtable();
+    //BOSS挑战的BOSS
+    public static List<SystemStruct.BossTiaozhan> BossTianzhan = new List<SystemStruct.BossTiaozhan>();
+    //活动副本列表里正在开放或要显示的（UIGuanQiaAct 填写）
+    public static List<SystemStruct.World> AcitvityNormalList = new List<SystemStruct.World>();
 
     /// <summary>
     /// Keys 按从小到大排列的 Hashtable（Hashtable 本身的顺序随运行时而不同）

@@ -55,7 +55,7 @@ public class PVEContoller : MonoBehaviour
         {
             foreach (PlayerStruct.PetTeam pt in team)
             {
-                string name = GlobalPetsController.TurnPetBeWagnerPet((PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID]).Name;
+                string name = GlobalPetsController.GetCurrentPetDetail((PlayerStruct.Pet)PlayerConfig.UserPetList[pt.AutoPetID]).Name;
                 names.Insert(pt.Leader == "1" ? 0 : names.Count, name);
             }
         }
