@@ -315,6 +315,7 @@ namespace GameServer
             string auto = (a.NextAutoID++).ToString();
             a.Pets.Add(new[] { auto, captain[0], captain[1] });
             a.Teams["1"] = new List<string[]> { new[] { auto, "1", "1" } };
+            for (int t = 2; t <= 4; t++) a.Teams[t.ToString()] = new List<string[]>();   // the other three teams start empty
             a.Tujian.Add(new[] { captain[0], "1" });
             a.Newbie = Math.Max(a.Newbie, 5);
             JsonObject o = Ok();

@@ -125,7 +125,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		TeamNums.MakePixelPerfect();
 		int column = 0;
 		int ZhanliAll =0;
-		var userteam = PlayerConfig.UserPetTeamList[teamname] as List<PlayerStruct.PetTeam> ?? new List<PlayerStruct.PetTeam>();
+		var userteam = PlayerConfig.UserPetTeamList[teamname] as List<PlayerStruct.PetTeam>;
         if (userteam.Count > 0)
         {
             foreach (PlayerStruct.PetTeam team in userteam)
