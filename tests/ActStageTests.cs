@@ -1,5 +1,5 @@
-// The activity map and its stages, as player1 opens them from the Main scene (the activity building's tap is
-// MainSceneContoller.showActFuben), and the rules they rest on.
+// The activity map and its stages, as player1 opens them from the Main scene (the activity row that goes to them, 401,
+// as the activity building's tap would), and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,7 +18,9 @@ public class ActStageTests : GameTest
     void OpenList()
     {
         EnterMain();
-        Find("UIRoot").SendMessage("showActFuben");
+        Click("UIRoot/btnActivity");
+        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem5");
+        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem5/Btn_Get");
         WaitFor(List + "2010");
         Run(0.1f);
     }

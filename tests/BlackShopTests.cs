@@ -1,5 +1,5 @@
-// The black market, as player1 (level 12: the market's level 2) opens it from the Main scene (the market building's
-// tap is MainSceneContoller.showblackstore), and the refresh rules it rests on.
+// The black market, as player1 (level 12: the market's level 2) opens it from the Main scene (the activity row that goes
+// to it, 301, as the market building's tap would), and the refresh rules it rests on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,7 +12,9 @@ public class BlackShopTests : GameTest
     void OpenShop()
     {
         EnterMain();
-        Find("UIRoot").SendMessage("showblackstore");
+        Click("UIRoot/btnActivity");
+        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem6");
+        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem6/Btn_Get");
         RunUntil(() => Shown(Grid + "/BlackItem(Clone)"));
         Run(0.1f);
     }

@@ -145,7 +145,7 @@ public class MainRewardTests : GameTest
         EnterMain();
         Click(Root + "btnActivity");
         WaitFor(Root + "ActivityShowPanel(Clone)");
-        Assert.Equal(5, UIClass.activityBind.Count);
+        Assert.Equal(7, UIClass.activityBind.Count);
         Assert.True(UIClass.AllBounds.Count > 0);
 
         PlayerConfig.UserID = Boomlagoon.JSON.JSONObject.Parse(Post("/user/register", "uname=maiden9&pwd=secret9&mobile=secret9&pt=test"))["userid"].Str;
