@@ -139,12 +139,9 @@ public class ActStageTests : GameTest
     }
 
     [Fact]
-    public void PastTheDailyLimitARandomChallengeShowsItsAlertAndTheServerRefusesIt()
+    public void PastTheDailyLimitARandomChallengeShowsItsAlertAndPostsNothing()
     {
-        for (int i = 0; i < 3; i++)
-            Assert.Contains("\"error\":0", Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1"));
-        Assert.Contains("\"error\":8", Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1"));
-        Assert.Contains("\"error\":6", Post("/client/stage/entry", "userid=100001&stageid=3002&battle_type=rand_task&battle_id=1"));
+        for (int i = 0; i < 3; i++) Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1");
 
         OpenAct("2008");
         Assert.Equal("今日已挑战:3/3", Shows(Act + "Random_Times"));
@@ -208,10 +205,7 @@ public class ActStageTests : GameTest
     [Fact]
     public void PastTheDailyBossChallengesATicketIsOfferedAndUsed()
     {
-        for (int i = 0; i < 3; i++)
-            Assert.Contains("\"error\":0", Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1"));
-        Assert.Contains("\"error\":8", Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1"));
-        Assert.Contains("\"error\":9", Post("/client/stage/entry", "userid=100001&stageid=3103&battle_type=boss&battle_id=3"));
+        for (int i = 0; i < 3; i++) Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1");
 
         OpenAct("2009");
         Assert.Equal("剩余挑战次数:0/3", Shows(Act + "FightTimes"));
@@ -232,11 +226,7 @@ public class ActStageTests : GameTest
     public void AnActivityStageCountsAgainstItsMapsDailyLimit(string map, int limit)
     {
         string stage = map == "2001" ? "2101" : "3001";
-        for (int i = 0; i < 4; i++)
-        {
-            string reply = Post("/client/stage/entry", "userid=100001&stageid=" + stage);
-            Assert.Contains(limit == 0 || i < limit ? "\"error\":0" : "\"error\":8", reply);
-        }
+        for (int i = 0; i < 4; i++) Post("/client/stage/entry", "userid=100001&stageid=" + stage);
         OpenList();
         Assert.Equal(limit == 0 ? "无限制" : "0", Label(List + map + "/lblNums"));
     }

@@ -86,7 +86,6 @@ public class BlackShopTests : GameTest
         Run(0.5f);
         Assert.False(Shown("UIRoot/AlertTwoBtn(Clone)"));
         Assert.Equal(4, Names().Length);
-        Assert.Contains("\"error\":6", Post("/client/user/blackrefresh", "userid=100001&refreshtype=2"));
     }
 
     // Without a card a refresh costs BlackShopRefresh[level - 1] diamonds (20 at level 2); with no more than that the

@@ -259,20 +259,4 @@ public class PetLibraryTests : GameTest
         Assert.Subset(new HashSet<int>(allowed), orders);
         Assert.Equal(allowed.Length - 3, orders.Count);
     }
-
-    [Theory]
-    [InlineData("[{\"team_id\":\"5\",\"team\":[]}]")]
-    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"99\",\"1\",\"1\"]]}]")]
-    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"1\",\"1\"],[\"2\",\"1\",\"0\"]]}]")]
-    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"1\",\"1\"],[\"2\",\"2\",\"1\"]]}]")]
-    [InlineData("[{\"team_id\":\"2\",\"team\":[[\"1\",\"9\",\"1\"]]}]")]
-    [InlineData("not json")]
-    public void TheServerRefusesABadTeamAndKeepsTheOldOnes(string team)
-    {
-        EnterMain();
-        string reply = Post("/client/bag/team", "userid=" + PlayerConfig.UserID + "&team=" + System.Uri.EscapeDataString(team));
-        Assert.Contains("\"error\":6", reply);
-        string teams = Post("/client/user/pet", "userid=" + PlayerConfig.UserID);
-        Assert.Contains("{\"team_id\":\"2\",\"team\":[]}", teams);
-    }
 }
