@@ -630,10 +630,16 @@ namespace GameServer
             return a.Tasks.Select(x => (task: store.Bonus.Tasks.FirstOrDefault(t => t.id == x[1]), row: x)).Where(x => x.task != null);
         }
 
-        // the awards waiting (basic's NewBonus): the done tasks not taken
+        // the done tasks not taken
+        IEnumerable<(Task task, string[] row)> Waiting(Account a)
+        {
+            return Tasks(a).Where(x => x.row[3] == "0" && x.task.Done(x.row[2]));
+        }
+
+        // the awards waiting (basic's NewBonus)
         void CountAwards(Account a)
         {
-            a.Awards = Tasks(a).Count(x => x.row[3] == "0" && x.task.Done(x.row[2])).ToString();
+            a.Awards = Waiting(a).Count().ToString();
         }
 
         // → list [[AutoTaskID, task_id, task_type, task_name, target_desc, target_value, task_schedule_value, is_done, get_bonus]],
@@ -665,7 +671,7 @@ namespace GameServer
         // → basic, pet, item, get_bonus: the rewards of every done task not taken
         string TaskAllBonus(Request req, Account a)
         {
-            var done = Tasks(a).Where(x => x.row[3] == "0" && x.task.Done(x.row[2])).ToList();
+            var done = Waiting(a).ToList();
             if (done.Count == 0) return Error(Errors.Used, "no reward is waiting");
             foreach (var x in done) x.row[3] = "1";
             CountAwards(a);
@@ -805,9 +811,8 @@ namespace GameServer
                 if (!store.BossUnlocked(a, boss)) return Error(Errors.NotNow, "the boss is locked");
                 if (a.BossFights.Count >= store.Config("daily_boss_challenge_times"))
                 {
-                    string[] ticket = a.Items.FirstOrDefault(i => i[0] == "50010");
-                    if (req["tickets"] != "1" || ticket == null || Store.Num(ticket[1]) <= 0) return Error(Errors.Used, "no more boss challenges today");
-                    ticket[1] = (Store.Num(ticket[1]) - 1).ToString();
+                    string[] ticket = req["tickets"] == "1" ? store.UseOne(a, "50010") : null;
+                    if (ticket == null) return Error(Errors.Used, "no more boss challenges today");
                     items.Add(new[] { ticket[0], ticket[1] });
                 }
                 a.BossFights.Add(new[] { req["battle_id"], "2", Store.Now() });
@@ -857,9 +862,7 @@ namespace GameServer
         {
             if (req["refreshtype"] == "0")
             {
-                string[] card = a.Items.FirstOrDefault(i => i[0] == "50007");
-                if (card == null || Store.Num(card[1]) <= 0) return Error(Errors.BadRequest, "no refresh card");
-                card[1] = (Store.Num(card[1]) - 1).ToString();
+                if (store.UseOne(a, "50007") == null) return Error(Errors.BadRequest, "no refresh card");
             }
             else if (req["refreshtype"] != "1") return Error(Errors.BadRequest, "no such refresh");
             else if (!store.Spend(a, store.BlackRefreshCost(a))) return Error(Errors.NoDiamonds, "not enough magic stones");

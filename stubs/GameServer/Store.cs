@@ -382,6 +382,15 @@ namespace GameServer
                     a.Black.Add(new[] { (a.Black.Count + 1).ToString(), type.ToString(), g[2], g[0], g[1], g[3], "0" });
         }
 
+        // takes one of the account's item; its row [ItemID, amount now], null when it has none
+        public string[] UseOne(Account a, string itemId)
+        {
+            string[] item = a.Items.FirstOrDefault(i => i[0] == itemId);
+            if (item == null || Num(item[1]) <= 0) return null;
+            item[1] = (Num(item[1]) - 1).ToString();
+            return item;
+        }
+
         public int BlackRefreshCost(Account a)
         {
             return Num((string)Rows("ChargesInfo")[0]["BlackShopRefresh"][BlackLevel(a) - 1]);

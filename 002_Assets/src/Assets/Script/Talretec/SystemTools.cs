@@ -36,7 +36,7 @@ public static class SystemTools
     //今天 HH:mm[:ss] 的时间戳（与 GetSystemTime 相比）
     public static int GetConfigHourMinute(string hourMinute)
     {
-        return GetTime(DateTime.Now.ToString("yyyy-MM-dd") + " " + hourMinute);
+        return GetTime(GetSystemYMD() + " " + hourMinute);
     }
 
     //星期几，0为星期天
