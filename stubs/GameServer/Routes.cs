@@ -18,8 +18,8 @@ namespace GameServer
         public const int UnknownUser = 3;     // /client/...: no such userid (or /serversel: a wrong key)
         public const int BadNickname = 5;     // /client/user/nickname: empty or taken
         public const int BadRequest = 6;      // a field missing or out of range
-        public const int NoDiamonds = 7;      // a purchase: too few diamonds (magic stones)
-        public const int Used = 8;            // a bonus taken already, or the day's buys used up
+        public const int NoDiamonds = 7;      // a purchase: too few diamonds (magic stones), or of a black-market good's currency
+        public const int Used = 8;            // a bonus taken already, the day's buys used up, or a black-market good sold out
         public const int NotNow = 9;          // a bonus outside its hours, or not the current online-time reward
     }
 
@@ -102,6 +102,7 @@ namespace GameServer
             server.Route("/client/newact/bosschallenge", r.Client(r.BossChallenge));
             server.Route("/client/user/black", r.Client(r.Black));
             server.Route("/client/user/blackrefresh", r.Client(r.BlackRefresh));
+            server.Route("/client/user/blackbuy", r.Client(r.BlackBuy));
         }
 
         #region replies
@@ -141,7 +142,7 @@ namespace GameServer
 
         // [0 user_id, 1 nickname, 2 sex, 3 user_level, 4 current_exp, 5 user_coins, 6 user_diamond, 7 energy,
         //  8 energy_update_time (seconds to the next point, 0 when full), 9 vip_level, 10 awards to take, 11 unread mails,
-        //  12 activity bonus "1"/"0", 13 bag places, 14 formation seats unlocked]
+        //  12 activity bonus "1"/"0", 13 bag places, 14 formation seats unlocked, 15 magic stone debris]
         JsonArray Basic(Account a)
         {
             bool full = int.Parse(a.Energy) >= store.MaxEnergy(a.Level);
@@ -149,7 +150,8 @@ namespace GameServer
             {
                 a.UserID, a.Nickname, a.Sex, a.Level, a.Exp, a.Coins, a.Diamond, a.Energy,
                 full ? "0" : store.EnergyAutoAddTimes(), a.Vip, a.Awards,
-                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a), a.BagSlots.ToString(), a.UnlockTimes.ToString()
+                a.Mails.Count(m => m[4] == "0").ToString(), store.ActivityBonus(a), a.BagSlots.ToString(), a.UnlockTimes.ToString(),
+                a.Debris
             });
         }
 
@@ -852,7 +854,7 @@ namespace GameServer
             o["times"] = a.BlackTimes.ToString();
             o["level"] = store.BlackLevel(a).ToString();
             o["list"] = Rows(a.Black);
-            o["products"] = Rows(store.Act.Products);
+            o["products"] = Rows(store.Act.Products.Where(p => !a.BlackProducts.Contains(p[0])));
             return Reply(o);
         }
 
@@ -872,6 +874,22 @@ namespace GameServer
             o["basic"] = Basic(a);
             o["list"] = Rows(a.Black);
             return Reply(o);
+        }
+
+        // black_id, black_type ("0": the shop tab's product id) → basic, pet, item, get_items: the price taken in the good's
+        // buy_type (1 coins, 2 magic stones, 4 magic stone debris), the good given; a good is then sold out, a product
+        // leaves the shop tab. Refused when sold out or the currency is short.
+        string BlackBuy(Request req, Account a)
+        {
+            string[] product = req["black_type"] == "0" ? store.Act.Products.FirstOrDefault(p => p[0] == req["black_id"]) : null;
+            string[] good = product == null ? a.Black.FirstOrDefault(g => g[0] == req["black_id"] && g[1] == req["black_type"])
+                : new[] { product[0], "0", product[3], product[1], product[2], product[4], a.BlackProducts.Contains(product[0]) ? "1" : "0" };
+            if (good == null) return Error(Errors.BadRequest, "no such good");
+            if (good[6] == "1") return Error(Errors.Used, "sold out");
+            if (!store.Pay(a, good[2], Store.Num(good[5]))) return Error(Errors.NoDiamonds, "not enough to pay");
+            good[6] = "1";
+            if (product != null) a.BlackProducts.Add(product[0]);
+            return Reply(Rewarded(a, new[] { new Reward { res_id = good[3], amount = good[4] } }, "get_items"));
         }
 
         #endregion

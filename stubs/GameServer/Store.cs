@@ -26,6 +26,7 @@ namespace GameServer
         public string Exp = "0";
         public string Coins = "1000";
         public string Diamond = "0";
+        public string Debris = "0";        // magic stone debris
         public string Energy = "60";
         public string Vip = "0";
         public string Awards = "0";        // awards waiting to be taken (basic's NewBonus)
@@ -74,6 +75,7 @@ namespace GameServer
         // first opened), refreshes today
         public List<string[]> Black = new List<string[]>();
         public int BlackTimes;
+        public List<string> BlackProducts = new List<string>();   // the shop tab's products bought
     }
 
     // The activity and black-market tables (data/activity.json)
@@ -87,7 +89,7 @@ namespace GameServer
         public List<string[]> Products = new List<string[]>();
     }
 
-    // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, a pet_id
+    // A reward of data/bonus.json: res_id keys the system data's ResTable (1 coins, 2 diamonds, 3 energy, 4 magic stone debris, a pet_id
     // that many new pets, anything else that many of the item).
     public class Reward
     {
@@ -299,6 +301,16 @@ namespace GameServer
             return true;
         }
 
+        // Takes a price in a currency (1 coins, 2 diamonds, 4 magic stone debris); false (nothing taken) when the account has less.
+        public bool Pay(Account a, string currency, int price)
+        {
+            if (currency == "2") return Spend(a, price);
+            if (currency == "1" && Num(a.Coins) >= price) a.Coins = (Num(a.Coins) - price).ToString();
+            else if (currency == "4" && Num(a.Debris) >= price) a.Debris = (Num(a.Debris) - price).ToString();
+            else return false;
+            return true;
+        }
+
         // Gives a reward; a new pet row goes to pets ([AutoPetID, PetID, level]), an item's row with its new amount
         // to items ([ItemID, amount]).
         public void Give(Account a, Reward r, List<string[]> pets, List<string[]> items)
@@ -309,6 +321,7 @@ namespace GameServer
                 case "1": a.Coins = (Num(a.Coins) + amount).ToString(); return;
                 case "2": a.Diamond = (Num(a.Diamond) + amount).ToString(); return;
                 case "3": a.Energy = (Num(a.Energy) + amount).ToString(); return;
+                case "4": a.Debris = (Num(a.Debris) + amount).ToString(); return;
             }
             if (Rows("PetTable").Any(p => (string)p["pet_id"] == r.res_id))
             {

@@ -175,7 +175,7 @@ public static class LoadData
     /// <summary>
     /// 玩家基本信息 basic：
     /// [0 user_id, 1 nickname, 2 sex, 3 user_level, 4 current_exp, 5 user_coins, 6 user_diamond,
-    ///  7 energy, 8 energy_update_time, 9 vip_level, 10 可领奖励数, 11 未读邮件数, 12 活动奖励("1"有), 13 背包格数, 14 已解锁的站位数]
+    ///  7 energy, 8 energy_update_time, 9 vip_level, 10 可领奖励数, 11 未读邮件数, 12 活动奖励("1"有), 13 背包格数, 14 已解锁的站位数, 15 魔石碎片]
     /// </summary>
     public static void LoadBasic(JSONArray basic)
     {
@@ -199,6 +199,7 @@ public static class LoadData
         info.NewActivityBouns = basic[12].Str == "1";
         info.bag_num = basic[13].Str;
         info.Unlock_times = int.Parse(basic[14].Str);
+        info.user_diamond_debris = basic[15].Str;
         //主界面的信息栏随之刷新
         if (MainSceneContoller.Instance != null)
         {
