@@ -585,7 +585,7 @@ namespace GameServer
         string BindFacebook(Request req, Account a)
         {
             if (string.IsNullOrEmpty(req["uname"])) return Error(Errors.BadRequest, "no name");
-            a.FbName = req["uname"];
+            a.FbID = req["uname"];
             return Reply(OkText());
         }
 

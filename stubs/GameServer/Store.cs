@@ -17,7 +17,7 @@ namespace GameServer
         public string Pwd;
         public string Key = "";
         public string LastSid = "0";
-        public string FbID = "";
+        public string FbID = "";          // the Facebook name bound to the account (/user/bindfacebook)
 
         // the basic record
         public string Nickname = "";
@@ -40,7 +40,6 @@ namespace GameServer
         public int BagSlots = 50;          // bag places; each expansion adds Store.BagExpansionSlots
         public string SdkUid = "";         // the device account's uid (/user/sdklogin), "" for a named account
         public string SdkName = "";        // the name the SDK gave with it ("guest", "facebook")
-        public string FbName = "";         // the Facebook name bound to the account
         public List<string> Invited = new List<string>();     // the Facebook friends invited
         public int PvpCalls;               // /pvp/match calls since joining the ladder queue (0: not queued)
 
