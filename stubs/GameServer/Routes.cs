@@ -798,11 +798,13 @@ namespace GameServer
         // stageid[, battle_type "boss" / "rand_task", battle_id, tickets "1"] → the stage's entry (stage_id, monster, drop),
         // basic, item [[ItemID, amount now]] when a ticket is used. A boss must be unlocked and its stage be stageid; past
         // daily_boss_challenge_times a boss ticket (50010) is needed. A random challenge must be one of the day's slots,
-        // at most daily_rand_task_times a day. An activity stage counts against its map's times_limit.
+        // at most daily_rand_task_times a day. An activity stage counts against its map's times_limit. The stage's energy is spent.
         string ActEntry(Request req, Account a)
         {
             JsonObject stage = store.Stage(req["stageid"]);
             if (stage == null) return Error(Errors.BadRequest, "no such stage");
+            int energy = stage["energy"] == null ? 0 : Store.Num((string)stage["energy"]);
+            if (Store.Num(a.Energy) < energy) return Error(Errors.BadRequest, "too little stamina");
             var items = new List<string[]>();
             if (req["battle_type"] == "boss")
             {
@@ -834,6 +836,7 @@ namespace GameServer
                     a.ActDaily[map[0]] = times + 1;
                 }
             }
+            a.Energy = (Store.Num(a.Energy) - energy).ToString();
             JsonObject o = Ok();
             o["stage_id"] = (string)stage["stage_id"];
             o["monster"] = stage["monster"].DeepClone();
