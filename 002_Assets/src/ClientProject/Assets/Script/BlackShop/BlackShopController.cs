@@ -468,7 +468,7 @@ public class BlackShopController : MonoBehaviour
 			if (card <= 0) {
 				Debug.Log (SystemConfig.ChargesInfo.BlackShopRefresh [0]);
 				int refreshNeedDiamond = SystemConfig.ChargesInfo.BlackShopRefresh [showLevel - 1];
-				if (int.Parse (PlayerConfig.UserBasic.user_diamond) > refreshNeedDiamond) {
+				if (int.Parse (PlayerConfig.UserBasic.user_diamond) >= refreshNeedDiamond) {
 					//是否使用钻石刷新？ x/10
 					popWindow = AlertController.ErrorTwoBtn (string.Format (ChineseConfig.BlackShop [UIClass.LanguangType] [2], refreshNeedDiamond.ToString ()), Domrefresh);
 				} else {
