@@ -237,4 +237,50 @@ public class ActivityAwardTests : GameTest
         Assert.False(daily.Lab_Progress.enabled);
         Assert.True(daily.get_Button.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void EachGemRowOfTheShopShowsItsGem()
+    {
+        EnterMain();
+        Click(Root + "btnShop");
+        WaitFor(Root + "Shop(Clone)/Grid");
+        var gems = (System.Collections.ArrayList)typeof(Shopping).GetField("itemList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(Find(Root + "Shop(Clone)").GetComponent<Shopping>());
+        Transform grid = Find(Root + "Shop(Clone)/Grid").transform;
+        for (int i = 0; i < gems.Count; i++)
+        {
+            var gem = (ShopStructData.Gem)gems[i];
+            Transform row = grid.GetChild(i);
+            Assert.Equal(new[] { gem.Label_baoshiCount, gem.Label_info, gem.Label_price },
+                new[] { "Label_baoshiCount", "Label_info", "Label_price" }.Select(n => row.Find(n).GetComponent<UILabel>().text));
+            Assert.Equal(gem.is_TuiJian, row.Find("TuiJian").gameObject.activeSelf);
+        }
+    }
+
+    // Each entry spends the stage's stamina (6003: 10 of player1's 45); with less left the star map offers to buy.
+    [Fact]
+    public void EnteringStagesSpendsTheirStaminaUntilTheMapOffersToBuy()
+    {
+        for (int i = 0; i < 3; i++) Post("/client/stage/entry", "userid=100001&stageid=6003&shipid=1001");
+        OpenStarMap();
+        for (int i = 0; i < 2; i++)
+        {
+            Click(Map + "Grid/6003");
+            Click(Map + "WarGuanQiaPanel(Clone)/btnGameStart");
+            if (i == 1) break;
+            RunUntil(() => Application.loadedLevelName == "Fight");
+            Find("Music").SendMessage("sdkLogoutCallback", "");   // logs in again (remembered: the welcome screen)
+            WaitFor("UIRoot/UIWelcome(Clone)");
+            Click("UIRoot/UIWelcome(Clone)/btnGameStart");
+            WaitFor(Root + "btnActivity");
+            Click(Root + "btnActivity");
+            WaitFor(Act + "2");
+            Click(Act + "2/Btn_Get");
+            WaitFor(Map + "Grid");
+        }
+        Run(0.1f);
+        Assert.Equal("5", PlayerConfig.UserBasic.energy);
+        Assert.Equal(ChineseConfig.AlertInfo[0][0], Label(Root + "AlertTwoBtn(Clone)/lblInfo"));
+        Assert.Equal(4, Paths().Count(p => p == "/client/stage/entry"));
+    }
 }

@@ -88,12 +88,12 @@ public class BlackShopTests : GameTest
         Assert.Equal(4, Names().Length);
     }
 
-    // Without a card a refresh costs BlackShopRefresh[level - 1] diamonds (20 at level 2); with no more than that the
-    // shop is offered instead (player1 has 120; each coin buy spends 20).
+    // Without a card a refresh costs BlackShopRefresh[level - 1] diamonds (20 at level 2): exactly 20 pay for it, with
+    // fewer the shop is offered instead (player1 has 120; each coin buy spends 20).
     [Theory]
     [InlineData(0, true)]
-    [InlineData(4, true)]
-    [InlineData(5, false)]
+    [InlineData(5, true)]
+    [InlineData(6, false)]
     public void WithoutACardARefreshCostsDiamondsAndTooFewOfferTheShop(int coinBuys, bool canPay)
     {
         for (int i = 0; i < 2; i++) Post("/client/user/blackrefresh", "userid=100001&refreshtype=0");

@@ -113,4 +113,18 @@ public class MonsterAITests : GameTest
 
         Assert.Equal(skills, MasterAIClass.SetCurrentMasterSkillAI(sentinel));
     }
+
+    // Stage 6004 fields Mio (10004), who has no skills, and Sora (10002), whose AI (2) charges every 2 rounds.
+    [Fact]
+    public void TheMonstersOfAStarMapStageChooseTheirSkillsOrNone()
+    {
+        EnterMain();
+        LoadData.LoadStageEntry(Boomlagoon.JSON.JSONObject.Parse(Post("/client/stage/entry", "userid=100001&stageid=6004")), false);
+        PetManager units = StartFight();
+        foreach (string[] m in PlayerConfig.StageMonsterList) units.monsters.Add(Unit(m[1], round: 2));
+
+        Assert.Equal("10004", units.monsters[0].mAttribute.staticAttribute.pet_id);
+        Assert.Empty(MasterAIClass.SetCurrentMasterSkillAI(units.monsters[0]));
+        Assert.Equal(new[] { "102" }, MasterAIClass.SetCurrentMasterSkillAI(units.monsters[1]));
+    }
 }

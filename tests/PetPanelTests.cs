@@ -153,11 +153,14 @@ public class PetPanelTests : GameTest
     [Fact]
     public void TheScreenshotButtonShowsForFacebookStaysOnScreenAndADoubleClickCaptures()
     {
-        LoadLogin();
-        LogIn("player1", "123456");
-        UIClass.LoginType = "facebook";
+        EnterMain();
+        Assert.False(Shown("WindowsCauth/CauthButton"));
+        Find("Music").SendMessage("sdkFacebookLoginCallback", "kirika.fb");
+        RunUntil(() => Paths().Contains("/user/bindfacebook"));
+        Find("Music").SendMessage("sdkLogoutCallback", "");   // logs in again (remembered: the welcome screen)
+        WaitFor("UIRoot/UIWelcome(Clone)");
+        Assert.Equal("facebook", UIClass.LoginType);
         Click("UIRoot/UIWelcome(Clone)/btnGameStart");
-        RunUntil(() => Application.loadedLevelName == "Main" && MainSceneContoller.Instance != null);
         WaitFor("WindowsCauth/CauthButton");
 
         GameObject button = Find("WindowsCauth/CauthButton");
