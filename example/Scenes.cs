@@ -33,6 +33,17 @@ public static class Scenes
         Engine.RegisterPrefab("UILoadingClose", typeof(UILoading));
         Engine.RegisterPrefab("NetError", typeof(WebError));
         Engine.RegisterPrefab("OnlineAwardPanel", typeof(OnlineAwardControlls));
+        Engine.RegisterPrefab("PaiHangBangPanel", typeof(PaiHangBangController));
+        Engine.RegisterNames(typeof(PaiHangBangController), new Dictionary<string, string> { ["btnBang"] = "Bang1,Bang2,Bang3,Bang4,Bang5,Bang6,Bang7,Bang8,Bang9,Bang10" });
+        // a ranking row's figures are under the group of their board, which Bind shows alone
+        Engine.RegisterNames(typeof(AllPaiHangBangItems), new Dictionary<string, string>
+        {
+            ["Pve_DuizhanNums"] = "List_Pve/Pve_DuizhanNums", ["Pve_Shenglv"] = "List_Pve/Pve_Shenglv", ["Pvp_ChangeThings"] = "List_pvp/Pvp_ChangeThings",
+            ["Pvp_ShengLv"] = "List_pvp/Pvp_ShengLv", ["Pvp_Rank"] = "List_pvp/Pvp_Rank", ["Pvp_duanwei"] = "List_pvp/Pvp_duanwei",
+            ["Stars_changeThings"] = "List_zhandouli/Stars_changeThings", ["FuBen_Stars"] = "List_fuben/FuBen_Stars",
+            ["FuBen_GuanQiaNums"] = "List_fuben/FuBen_GuanQiaNums", ["FuBen_VipLevel"] = "List_fuben/FuBen_VipLevel",
+            ["YuanZ_VipLevel"] = "List_yuanzheng/YuanZ_VipLevel", ["YuanZ_GuanQiaNum"] = "List_yuanzheng/YuanZ_GuanQiaNum"
+        });
         Engine.RegisterPrefab("Skill005", typeof(Skill005));
         Engine.RegisterPrefab("Skill006", typeof(Skill006));
         Engine.RegisterPrefab("Shop", typeof(Shop), typeof(Shopping));

@@ -1,6 +1,7 @@
-// The lottery's new-pet reveal and possible rewards (from the Main scene's gacha button), and the rows and panels whose
-// opener is not in the repository, run through their public methods as their caller would: ranking rows, the boss
-// guild-war labels, the raid result, the world-map stage tile, the treasure box; and the story data.
+// The lottery's new-pet reveal and possible rewards (from the Main scene's gacha button), the ranking boards (its ranking
+// button), and the rows and panels whose opener is not in the repository, run through their public methods as their
+// caller would: ranking rows, the boss guild-war labels, the raid result, the world-map stage tile, the treasure box;
+// and the story data.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -197,5 +198,78 @@ public class LotteryRankStoryTests : GameTest
         StoryConfigXML config = new StoryConfigXML();
         Assert.Equal(new[] { "1187", "1288" }, config.list.Select(c => c.parma1));
         Assert.Equal("2", config.list[1].type);
+    }
+
+    const string Bang = "UIRoot/PaiHangBangPanel(Clone)/";
+
+    // Opens a board of the open ranking panel: its other players' rows (names) in order, and the own row
+    AllPaiHangBangItems[] ShowBang(int type)
+    {
+        Click(Bang + "Bang" + type);
+        Run(0.1f);
+        return Find(Bang + "ListParent").GetComponentsInChildren<AllPaiHangBangItems>();
+    }
+
+    static AllPaiHangBangItems MyRow() { return Find(Bang + "MyParent/PaiHangBangItem(Clone)").GetComponent<AllPaiHangBangItems>(); }
+
+    static string[] Names(AllPaiHangBangItems[] rows) { return rows.Select(r => r.Pet_Name.text).ToArray(); }
+
+    [Fact]
+    public void TheRankingBoardsListThePlayersInOrderWithTheOwnRowAndShowANewFigureOnReopening()
+    {
+        EnterMain();
+        Click("UIRoot/btnTopShow");
+        WaitFor(Bang + "MyParent/PaiHangBangItem(Clone)");
+        Assert.Equal(ChineseConfig.Panhangbang[0][1], Label(Bang + "Bang2/Label"));
+        AllPaiHangBangItems[] rows = ShowBang(2);
+        Assert.Equal(new[] { "Shion", "Kirika" }, Names(rows));
+        Assert.Equal(new[] { "009_wenzi18", "009_wenzi17" }, rows.Select(r => r.QianShan.spriteName));
+        Assert.Equal("009_duanwei3", rows[0].Pvp_duanwei.spriteName);
+        Assert.Equal(new[] { "Kirika", "1350", "009_wenzi17" }, new[] { MyRow().Pet_Name.text, MyRow().Pvp_Rank.text, MyRow().QianShan.spriteName });
+        Assert.Equal(ChineseConfig.AllListBang[0][0], Label(Bang + "lblThings"));
+        // Shion has cleared no expedition stage
+        Assert.Equal(new[] { "Kirika" }, Names(ShowBang(10)));
+        Assert.Equal("22", ShowBang(7)[0].Stars_changeThings.text);
+
+        // the newbie gift's pet (two stars) counts on reopening
+        Click("UIRoot/btnReturn");
+        Click("UIRoot/btnXSLB");
+        WaitFor("UIRoot/GiftPlane(Clone)/btnOK");
+        Click("UIRoot/GiftPlane(Clone)/btnOK");
+        Click("UIRoot/btnTopShow");
+        WaitFor(Bang + "MyParent/PaiHangBangItem(Clone)");
+        Assert.Equal("24", ShowBang(7)[0].Stars_changeThings.text);
+        Assert.Equal("24", MyRow().Stars_changeThings.text);
+        Assert.Equal(2, Paths().Count(p => p == "/client/user/rank"));
+    }
+
+    // A player made in the run, past the tutorial with the first captain (the account's state set through the routes)
+    void NewPlayer(string name)
+    {
+        string id = System.Text.Json.JsonDocument.Parse(Post("/user/register", "uname=" + name + "&pwd=123456")).RootElement.GetProperty("userid").GetString();
+        Post("/client/user/choose", "userid=" + id + "&select=1");
+        Post("/client/user/nickname", "userid=" + id + "&nname=" + name + "&gender=2");
+        Post("/client/user/newbie", "userid=" + id + "&step=15");
+    }
+
+    // Every player with pets is on a board, in the order of the board's figure; another player's row with nothing on the
+    // board is dropped; the own row has the player's rank (digits from the fourth), and on a ladder board with no points
+    // no rank but "being rated".
+    [Fact]
+    public void ABoardOrdersItsPlayersDropsTheEmptyRowsAndEndsWithTheOwnRank()
+    {
+        NewPlayer("Ann");
+        NewPlayer("Bea");
+        EnterMain("Bea");
+        Click("UIRoot/btnTopShow");
+        WaitFor(Bang + "MyParent/PaiHangBangItem(Clone)");
+        Assert.Equal(new[] { "Kirika", "Shion", "Ann", "Bea" }, Names(ShowBang(5)));
+        Assert.Equal("009_shuzi_14", MyRow().GeWei.spriteName);
+        Assert.Equal(new[] { "Kirika", "Shion" }, Names(ShowBang(8)));
+        Assert.Equal(new[] { "14", "13" }, Find(Bang + "ListParent").GetComponentsInChildren<AllPaiHangBangItems>().Select(r => r.FuBen_Stars.text));
+        Assert.Equal(new[] { "Kirika" }, Names(ShowBang(3)));
+        Assert.Equal(ChineseConfig.CompeteBeginTime[0][2], MyRow().Pvp_Rank.text);
+        Assert.False(MyRow().QianShan.gameObject.activeSelf || MyRow().GeWei.gameObject.activeSelf);
+        Assert.False(Shown(Bang + "lblNoInfo"));
     }
 }

@@ -60,6 +60,7 @@ namespace GameServer
             server.Route("/client/user/stage", r.Client(r.Stage));
             server.Route("/client/user/tujian", r.Client(ListOf(a => a.Tujian)));
             server.Route("/client/user/mail", r.Client(ListOf(a => a.Mails)));
+            server.Route("/client/user/rank", r.Client(r.Rank));
             server.Route("/client/user/nickname", r.Client(r.Nickname));
             server.Route("/client/user/gender", r.Client(r.Gender));
             server.Route("/client/user/choose", r.Client(r.Choose));
@@ -618,6 +619,58 @@ namespace GameServer
         string News(Request req)
         {
             return Rows(new[] { new[] { "1", "1", "Notice", "Welcome to the fleet! The first-charge gift is waiting in the shop.", "", "1" } }).ToJsonString(Write);
+        }
+
+        #endregion
+
+        #region the rankings
+
+        // Each board's column of the ranking row, boards 1-10: arena wins, ladder points, win streak, ladder wins, all pets'
+        // fight, team 1's fight, all pets' stars, the normal stages' stars, the normal stages cleared, the expedition's
+        static readonly int[] BangColumn = { 7, 10, 11, 12, 13, 14, 15, 4, 3, 6 };
+
+        // A player's ranking row: [name, leader's PetID, leader's level, normal stages cleared, their stars (a stage's star
+        // bits 1, 2, 4), vip, expedition stages cleared, arena wins, arena win %, ladder win %, ladder points, win streak,
+        // ladder wins, all pets' fight, team 1's fight, all pets' stars]. The leader is team 1's, else the first pet.
+        string[] BangRow(Account a)
+        {
+            List<string[]> team = a.Teams["1"];
+            string[] leader = team.Where(m => m[2] == "1").Select(m => a.Pets.First(p => p[0] == m[0])).FirstOrDefault() ?? a.Pets[0];
+            var normal = store.StagesOf(a, "1");
+            return new[]
+            {
+                a.Nickname, leader[1], leader[2], normal.Count.ToString(),
+                normal.Sum(s => new[] { 1, 2, 4 }.Count(bit => (Store.Num(s[1]) & bit) != 0)).ToString(), a.Vip,
+                store.StagesOf(a, "6").Count.ToString(), a.PveWins, Percent(a.PveWins, a.PveFights), Percent(a.PvpWins, a.PvpFights),
+                a.PvpPoints, a.PvpStreak, a.PvpWins, a.Pets.Sum(p => store.Fight(p)).ToString(),
+                team.Sum(m => store.Fight(a.Pets.First(p => p[0] == m[0]))).ToString(), a.Pets.Sum(p => store.Stars(p[1])).ToString()
+            };
+        }
+
+        static string Percent(string wins, string fights)
+        {
+            return Store.Num(fights) == 0 ? "0" : (100 * Store.Num(wins) / Store.Num(fights)).ToString();
+        }
+
+        // → list [the rows of boards 1-10, each highest first], mine (the player's row), rank [the player's place on each
+        // board]. The players ranked are the accounts with pets; a board keeps the rows with nothing on it (the client
+        // drops them), last.
+        string Rank(Request req, Account a)
+        {
+            var players = store.Accounts.Where(x => x.Pets.Count > 0).Select(x => (account: x, row: BangRow(x))).ToList();
+            var boards = new JsonArray();
+            var ranks = new List<string>();
+            foreach (int column in BangColumn)
+            {
+                var board = players.OrderByDescending(x => Store.Num(x.row[column])).ToList();
+                boards.Add(Rows(board.Select(x => x.row)));
+                ranks.Add((board.FindIndex(x => x.account == a) + 1).ToString());
+            }
+            JsonObject o = Ok();
+            o["list"] = boards;
+            o["mine"] = Row(BangRow(a));
+            o["rank"] = Row(ranks);
+            return Reply(o);
         }
 
         #endregion

@@ -65,6 +65,13 @@ namespace GameServer
         public List<string[]> Tasks = new List<string[]>();   // [AutoTaskID, id of bonus.json's Tasks, progress, taken "1"/"0"]
         public Dictionary<string, string> ShipFetch = new Dictionary<string, string>();   // ship id → the day of its last quick run
         public int UnlockTimes;            // formation seats unlocked (0..3)
+        // the arena's wins and fights, and the ladder's points, win streak, wins and fights (the rankings read them)
+        public string PveWins = "0";
+        public string PveFights = "0";
+        public string PvpPoints = "0";
+        public string PvpStreak = "0";
+        public string PvpWins = "0";
+        public string PvpFights = "0";
 
         // activities: map_id → times today; random challenges fought today; boss challenges today [boss id, status "2", time]
         public Dictionary<string, int> ActDaily = new Dictionary<string, int>();
@@ -348,6 +355,36 @@ namespace GameServer
         public Account Opponent(Account a)
         {
             return Accounts.FirstOrDefault(x => x != a && x.Teams.ContainsKey("1") && x.Teams["1"].Count > 0);
+        }
+
+        #endregion
+
+        #region the rankings
+
+        // a pet's fight as the library shows it: hp + attack at its level, each a * lv * lv + b * lv + c of PetTable
+        public int Fight(string[] pet)
+        {
+            JsonNode p = Rows("PetTable").First(r => (string)r["pet_id"] == pet[1]);
+            float lv = float.Parse(pet[2], System.Globalization.CultureInfo.InvariantCulture);
+            return Factor(p, "hp", lv) + Factor(p, "attack", lv);
+        }
+
+        static int Factor(JsonNode p, string name, float lv)
+        {
+            Func<string, float> f = k => float.Parse((string)p[name + "_factor_" + k], System.Globalization.CultureInfo.InvariantCulture);
+            return (int)(f("a") * lv * lv + f("b") * lv + f("c"));
+        }
+
+        public int Stars(string petId)
+        {
+            return Num((string)Rows("PetTable").First(r => (string)r["pet_id"] == petId)["pet_star"]);
+        }
+
+        // the account's cleared stages on the worlds of a map_type ("1" the normal maps, "6" the expedition)
+        public List<string[]> StagesOf(Account a, string mapType)
+        {
+            var maps = Rows("WorldTable").Where(w => (string)w["map_type"] == mapType).Select(w => (string)w["map_id"]).ToList();
+            return a.Stages.Where(s => maps.Contains((string)Stage(s[0])["map_id"])).ToList();
         }
 
         #endregion

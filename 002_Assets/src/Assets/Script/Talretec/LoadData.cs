@@ -500,6 +500,58 @@ public static class LoadData
 
     #endregion
 
+    #region 排行榜
+
+    static PlayerStruct.ListBangInfo ReadBang(JSONArray js)
+    {
+        PlayerStruct.ListBangInfo info = new PlayerStruct.ListBangInfo();
+        info.Name = js[0].Str;
+        info.LeaderPetId = js[1].Str;
+        info.LeaderLevel = js[2].Str;
+        info.NormalGuanqiaNums = js[3].Str;
+        info.NormalStarsNums = js[4].Str;
+        info.VipLevel = js[5].Str;
+        info.YuanZGuanQiaNums = js[6].Str;
+        info.PveWinTimes = js[7].Str;
+        info.PveShenglv = js[8].Str;
+        info.PvpShenglV = js[9].Str;
+        info.PvpJiFen = js[10].Str;
+        info.PvpLiansheng = js[11].Str;
+        info.PvpWinTimes = js[12].Str;
+        info.AllPetZhanli = js[13].Str;
+        info.TeamPetZhanli = js[14].Str;
+        info.AllPetStars = js[15].Str;
+        return info;
+    }
+
+    /// <summary>
+    /// 排行榜：list 十个榜（类型1-10）各自按名次排好的行 → PlayerConfig.AllPaiHang[类型-1] = List&lt;ListBangInfo&gt;；
+    /// mine 自己的一行 → MyPaiHangInfo；rank 自己在十个榜上的名次 → MyAllPaiHangList。
+    /// 行 [名字, 队长PetID, 队长等级, 普通关卡数, 普通关卡星数, VIP等级, 远征关卡数, 竞技场胜场, 竞技场胜率,
+    ///     天梯胜率, 天梯积分, 连胜, 天梯胜场, 全部战姬战力, 小队战力, 全部战姬星数]
+    /// </summary>
+    public static void LoadPaiHangList(JSONObject json)
+    {
+        PlayerConfig.AllPaiHang.Clear();
+        foreach (JSONValue board in json["list"].Array)
+        {
+            List<PlayerStruct.ListBangInfo> list = new List<PlayerStruct.ListBangInfo>();
+            foreach (JSONValue val in board.Array)
+            {
+                list.Add(ReadBang(val.Array));
+            }
+            PlayerConfig.AllPaiHang.Add(list);
+        }
+        PlayerConfig.MyPaiHangInfo = ReadBang(json["mine"].Array);
+        JSONArray rank = json["rank"].Array;
+        for (int i = 0; i < PlayerConfig.MyAllPaiHangList.Length; i++)
+        {
+            PlayerConfig.MyAllPaiHangList[i] = int.Parse(rank[i].Str);
+        }
+    }
+
+    #endregion
+
     #region 任务与远征
 
     public static void ReLoadPetList(JSONArray list)
