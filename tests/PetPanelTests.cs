@@ -23,9 +23,7 @@ public class PetPanelTests : GameTest
     public void TheArenaAndTheLadderShowTheirTeamInTheEditorAndRememberTheChosenOne()
     {
         EnterMain();
-        Click("UIRoot/btnActivity");
-        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3");
-        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3/Btn_Get");   // activity 502 opens the arena
+        Find("UIRoot").SendMessage("showJJC");   // the arena building's tap
         WaitFor(Pve + "lblTeamNo");
         Click(Pve + "btnChangeTeam");
         Engine.Frame(FrameTime);
@@ -42,19 +40,6 @@ public class PetPanelTests : GameTest
         Click(Pve + "btnClose");
         Engine.Frame(FrameTime);
         Assert.False(Shown(Pve));
-
-        Prefab("LadderMatchPanel");
-        WaitFor(Ladder + "lblTeamNo");
-        Click(Ladder + "btnChangeTeam");
-        Engine.Frame(FrameTime);
-        Click(Ladder + "TeamChangePanel/TeamChange/Team3");
-        Click(Ladder + "Btn_close");
-        Run(0.1f);
-        Assert.Equal(2, PlayerPrefs.GetInt(PlayerConfig.UserID + "LadderTeamID"));
-        Assert.Equal("3", Label(Ladder + "lblTeamNo"));
-        Click(Ladder + "Btn_close");
-        Engine.Frame(FrameTime);
-        Assert.False(Shown(Ladder));
     }
 
     [Fact]
@@ -195,5 +180,35 @@ public class PetPanelTests : GameTest
         Click("UIRoot/panel/btnPrevious");
         Engine.Frame(FrameTime);
         Assert.Equal(new[] { "YZ_ZD_052_STD" }, Find("UIRoot/parent").transform.Cast<Transform>().Select(t => t.name));
+    }
+
+    [Fact]
+    public void ActivityRow502OpensTheLadderWithItsTeamAndItsEditorKeepsTheChosenTeam()
+    {
+        EnterMain();
+        void OpenLadder()
+        {
+            Click("UIRoot/btnActivity");
+            WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3");
+            Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem3/Btn_Get");   // activity 502
+            WaitFor(Ladder + "lblTeamNo");
+            Click(Ladder + "btnChangeTeam");
+            Engine.Frame(FrameTime);
+        }
+        OpenLadder();
+        Assert.False(Shown(Pve));
+        Assert.False(UIClass.NeedOpenPvp);
+        Assert.Equal(new[] { "Akane", "Mio", "Yui" }, Members(Ladder + "TeamChangePanel/TeamChange/"));
+        Click(Ladder + "TeamChangePanel/TeamChange/Team3");
+        Click(Ladder + "Btn_close");
+        Run(0.1f);
+        Assert.Equal(2, PlayerPrefs.GetInt(PlayerConfig.UserBasic.user_id + "LadderTeamID"));
+        Click(Ladder + "Btn_close");
+        Engine.Frame(FrameTime);
+        Assert.False(Shown(Ladder));
+
+        OpenLadder();
+        Assert.Equal("3", Label(Ladder + "lblTeamNo"));
+        Assert.Equal("004_xiaoduiC_1", Find(Ladder + "TeamChangePanel/TeamChange/Team3").GetComponent<UISprite>().spriteName);
     }
 }

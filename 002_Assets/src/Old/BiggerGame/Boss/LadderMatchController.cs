@@ -46,7 +46,7 @@ public class LadderMatchController : MonoBehaviour
 
     int TeamNo()
     {
-        return PlayerPrefs.GetInt(PlayerConfig.UserID + "LadderTeamID", 0) + 1;
+        return PlayerPrefs.GetInt(PlayerConfig.UserBasic.user_id + "LadderTeamID", 0) + 1;
     }
 
     void BindTeamInfo()

@@ -22,6 +22,15 @@ public class PVEContoller : MonoBehaviour
 
     void Start()
     {
+        //活动要求打开天梯（UIClass.NeedOpenPvp）：换成天梯匹配面板；NeedOpenPve 留在竞技场
+        if (UIClass.NeedOpenPvp)
+        {
+            UIClass.NeedOpenPvp = false;
+            MainSceneContoller.Instance.currentPanel = NGUITools.AddChild(transform.parent.gameObject, NetworkResources.GetInstance().UIBundle.Load("LadderMatchPanel") as GameObject);
+            Destroy(gameObject);
+            return;
+        }
+        UIClass.NeedOpenPve = false;
         btnChangeTeam.onClick = ShowTeamChange;
         NGUITools.SetActive(TeamChangePanel, false);
         BindDefaultTeamInfo();
