@@ -230,4 +230,25 @@ public class ActStageTests : GameTest
         OpenList();
         Assert.Equal(limit == 0 ? "无限制" : "0", Label(List + map + "/lblNums"));
     }
+
+    [Fact]
+    public void TheBossPanelsTeamPowerIsTheLibrarysTeamFight()
+    {
+        EnterMain();
+        Click("UIRoot/btnGenaku");
+        WaitFor("UIRoot/WagnerLibraryPanel(Clone)/TeamPetPal/PetTeamList/MemberDetail(Clone)");
+        string fight = Label("UIRoot/WagnerLibraryPanel(Clone)/TeamPetPal/TeamFight");
+        Click("UIRoot/WagnerLibraryPanel(Clone)/Btn_back");
+        Run(0.1f);
+        Click("UIRoot/btnActivity");
+        WaitFor("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem5");
+        Click("UIRoot/ActivityShowPanel(Clone)/Grid/ActivityShowItem5/Btn_Get");
+        WaitFor(List + "2009");
+        Click(List + "2009");
+        Shows(Act + "FightTimes");
+        Click(Act + "1");
+        WaitFor("UIRoot/BossTiaozhanPanel(Clone)/TeamPanel/pet3");
+        Assert.Equal("1755", fight);
+        Assert.Equal(fight, Label("UIRoot/BossTiaozhanPanel(Clone)/Zhandouli"));
+    }
 }

@@ -228,6 +228,7 @@ public static class LoadData
         pet.AutoPetID = js[0].Str;
         pet.PetID = js[1].Str;
         pet.Level = js[2].Str;
+        pet.Fight = GlobalPetsController.GetCurrentPetDetail(pet).FightValue;
         return pet;
     }
 
