@@ -237,4 +237,40 @@ public class ActivityAwardTests : GameTest
         Assert.False(daily.Lab_Progress.enabled);
         Assert.True(daily.get_Button.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void TheStageInfoAndTheEvolutionRowShowTheirDropIconsWithNoAmount()
+    {
+        OpenStarMap();
+        Click(Map + "Grid/6003");
+        Assert.Equal(new[] { "", "" }, Find(Map + "WarGuanQiaPanel(Clone)/Grid").GetComponentsInChildren<TipItem>().Select(t => t.lblAmount.text));
+        var row = NGUITools.AddChild(Find("UIRoot"), NetworkResources.GetInstance().UIBundle.Load("EvolutionItem") as GameObject).GetComponent<PetPropertyEvolutionClass>();
+        row.ItemID = "30001";
+        Engine.Frame(FrameTime);
+        Assert.Equal("", row.GetComponentInChildren<TipItem>().lblAmount.text);
+    }
+
+    [Fact]
+    public void TheQuickRunsWinPanelClosesAndALaterRunListsOnlyItsOwnDrops()
+    {
+        string[] Drops() { return Find(Root + "UIFightWin(Clone)/Grid").GetComponentsInChildren<TipItem>().Select(t => t.lblAmount.text).ToArray(); }
+        OpenStarMap();
+        Click(Map + "btnQuickPlay");
+        WaitFor(Root + "UIFightWin(Clone)/btnClose");
+        Assert.Equal(new[] { "x600", "x1", "x700", "x1" }, Drops());   // the drops of 6001 and 6002
+        Click(Root + "UIFightWin(Clone)/btnClose");
+        Engine.Frame(FrameTime);
+        Assert.False(Shown(Root + "UIFightWin(Clone)"));
+        Assert.Empty(UIClass.CurrentStageDropItem);
+
+        server.Clock = () => System.DateTime.Now.AddDays(1);   // the next day's run
+        Run(3.1f);
+        Click(Root + "btnActivity");
+        WaitFor(Act + "2");
+        Click(Act + "2/Btn_Get");
+        WaitFor(Map + "btnQuickPlay");
+        Click(Map + "btnQuickPlay");
+        WaitFor(Root + "UIFightWin(Clone)/btnClose");
+        Assert.Equal(new[] { "x600", "x1", "x700", "x1" }, Drops());
+    }
 }

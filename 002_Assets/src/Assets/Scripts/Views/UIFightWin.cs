@@ -9,6 +9,19 @@ public class UIFightWin : MonoBehaviour
     public UILabel lblMoney;
     public UILabel lblExp;
     public GameObject Grid;
+    public UIEventListener btnClose;
+
+    void Start()
+    {
+        btnClose.onClick = Close;
+    }
+
+    //关闭时清掉显示过的掉落
+    void Close(GameObject go)
+    {
+        UIClass.CurrentStageDropItem.Clear();
+        Destroy(gameObject);
+    }
 
     public void ShowWin(int star, int money, int exp)
     {

@@ -14,12 +14,12 @@ public class TipItem : MonoBehaviour
     //战姬的信息按钮，奖励是战姬时显示
     public UIEventListener btnShowPetTip;
 
-    //金币、魔石等资源用资源表的图标，物品用自己的ID
+    //金币、魔石等资源用资源表的图标，物品用自己的ID；数量为 0 时不显示数量
     public void BindIcon(string itemID, int amount)
     {
         SystemStruct.ResourceType res = SystemConfig.ResTable[itemID] as SystemStruct.ResourceType;
         spIcon.spriteName = res != null ? res.Icon : itemID;
-        lblAmount.text = "x" + amount;
+        lblAmount.text = amount == 0 ? string.Empty : "x" + amount;
         NGUITools.SetActive(btnShowPetTip.gameObject, res != null && res.Type == "1");
     }
 
