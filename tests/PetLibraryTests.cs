@@ -259,4 +259,19 @@ public class PetLibraryTests : GameTest
         Assert.Subset(new HashSet<int>(allowed), orders);
         Assert.Equal(allowed.Length - 3, orders.Count);
     }
+
+    [Fact]
+    public void TheIconPageClosesBackToTheTabThatWasOpen()
+    {
+        OpenLibrary();
+        Click(Lib + "pet_btn");
+        Click(Lib + "icon_btn");
+        Engine.Frame(FrameTime);
+        Assert.Equal("x1", Label(Lib + "PetIconPal/IconGrid/10002/lblAmount"));
+        Assert.Equal("", Label(Lib + "PetIconPal/IconGrid/10003/lblAmount"));   // never got
+        Click(Lib + "PetIconPal/Btn_close");
+        Assert.False(Shown(Lib + "PetIconPal"));
+        Assert.True(Shown(Lib + "PetListPal"));
+        Assert.False(Shown(Lib + "TeamPetPal"));
+    }
 }

@@ -8,6 +8,18 @@ public class PetIconPanelControlls : MonoBehaviour
 {
     //每行5个
     public GameObject IconGrid;
+    public UIEventListener Btn_close;
+
+    void Start()
+    {
+        Btn_close.onClick = Close;
+    }
+
+    //关闭图标页，回到打开着的页
+    void Close(GameObject go)
+    {
+        NGUITools.SetActive(gameObject, false);
+    }
 
     public void ReSetThings()
     {
