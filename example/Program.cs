@@ -43,7 +43,11 @@ public static class Program
                 {
                     case "quit": server.Stop(); return 0;
                     case "show": Show(); break;
-                    case "click": Found(w[1])?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); break;
+                    case "click":
+                        GameObject tapped = Found(w[1]);
+                        if (tapped != null && !Tappable(tapped)) Console.WriteLine("click: " + w[1] + " has its collider off, the tap does nothing");
+                        else tapped?.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                        break;
                     case "type": Found(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? w[2] : ""; break;
                     case "wait":
                         double until = clock.Elapsed.TotalSeconds + double.Parse(w[1], CultureInfo.InvariantCulture);
@@ -96,6 +100,9 @@ public static class Program
         }
         return found;
     }
+
+    // A device's tap reaches an object only through its collider: one whose collider is off takes no tap.
+    public static bool Tappable(GameObject go) { return go.GetComponents<Collider>().All(c => c.enabled); }
 
     static GameObject Found(string path)
     {

@@ -61,7 +61,8 @@ public static class Scenes
             ["UIPetMakeUpTeam"] = "-UIPetMakeUpTeam", ["UIpetmakeZZ"] = "-UIpetmakeZZ", ["LeaderSkillShow"] = "-LeaderSkillShow",
             ["LeaderShow"] = "-LeaderShow", ["SaveTeamChange"] = "-SaveTeamChange", ["UIAdjustPanel"] = "-UIAdjustPanel",
             ["Btn_CloseAdjust"] = "UIAdjustPanel/cancle_btn,UIAdjustPanel/adjust_btn", ["AdjustPetsList"] = "UIAdjustPanel/AdjustPetsList",
-            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "=UIAdjustPanel/Seat" + i)),
+            // the seats in two rows of four, half a unit apart: a model dropped within 0.18 of a seat lands on it
+            ["AdjustSeats"] = string.Join(",", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "=UIAdjustPanel/Seat" + i + "@" + new[] { "-0.75", "-0.25", "0.25", "0.75" }[(i - 1) % 4] + (i < 5 ? " 0.25" : " -0.25"))),
             ["posLockIcon"] = "UIAdjustPanel/Seat7/0,UIAdjustPanel/Seat6/1,UIAdjustPanel/Seat5/2"
         };
         Engine.RegisterNames(typeof(PveTeamChangeControlls), team);
@@ -76,11 +77,20 @@ public static class Scenes
         Engine.RegisterPrefab("BlackShop", typeof(BlackShopController));
         Engine.RegisterPrefab("UILotteryPanel", typeof(LotteryController));
         // the activity, boss, hireling, black-market and lottery panels' arrays of buttons and places, as the prefabs hold them
+        // each world's view starts hidden and holds its own objects: hallo (Hallo), nohallo (gold, material: the stage tiles,
+        // hidden until used, hold their labels), boss, RandomTiaozhanObj (random), BossTiaozhanObj (boss challenge)
         Engine.RegisterNames(typeof(ActStageContoller), new Dictionary<string, string>
         {
-            ["allactstageitem"] = "stage1,stage2,stage3,stage4", ["lbldiffi"] = "lbldiffi1,lbldiffi2,lbldiffi3,lbldiffi4",
-            ["lblStageName"] = "lblStageName1,lblStageName2,lblStageName3,lblStageName4", ["RandomGaunqias"] = "Random1,Random2,Random3",
-            ["BossPlace"] = "BossPlace1,BossPlace2,BossPlace3", ["BossDi"] = "BossDi1,BossDi2,BossDi3", ["BossBg"] = "BossBg1,BossBg2,BossBg3"
+            ["allactstageitem"] = "-stage1,-stage2,-stage3,-stage4", ["lbldiffi"] = "stage1/lbldiffi1,stage2/lbldiffi2,stage3/lbldiffi3,stage4/lbldiffi4",
+            ["lblStageName"] = "stage1/lblStageName1,stage2/lblStageName2,stage3/lblStageName3,stage4/lblStageName4",
+            ["hallo"] = "-hallo", ["btnHallo"] = "hallo/btnHallo", ["hallomove"] = "hallo/hallomove", ["lblHalloDiff"] = "hallo/lblHalloDiff",
+            ["lblHalloName"] = "hallo/lblHalloName", ["nohallo"] = "-nohallo", ["lastcailiaojudian"] = "nohallo/lastcailiaojudian",
+            ["jinbijudian3"] = "nohallo/jinbijudian3", ["jinbijudian4"] = "nohallo/jinbijudian4", ["boss"] = "-boss", ["btnBoss"] = "boss/btnBoss",
+            ["lblBossTitle"] = "boss/lblBossTitle", ["lblBossStagename"] = "boss/lblBossStagename", ["RandomTiaozhanObj"] = "-RandomTiaozhanObj",
+            ["Random_Times"] = "RandomTiaozhanObj/Random_Times", ["RandomTips"] = "RandomTiaozhanObj/RandomTips",
+            ["RandomGaunqias"] = "RandomTiaozhanObj/Random1,RandomTiaozhanObj/Random2,RandomTiaozhanObj/Random3", ["BossTiaozhanObj"] = "-BossTiaozhanObj",
+            ["FightTimes"] = "BossTiaozhanObj/FightTimes", ["BossPlace"] = "BossTiaozhanObj/BossPlace1,BossTiaozhanObj/BossPlace2,BossTiaozhanObj/BossPlace3",
+            ["BossDi"] = "BossTiaozhanObj/BossDi1,BossTiaozhanObj/BossDi2,BossTiaozhanObj/BossDi3", ["BossBg"] = "BossTiaozhanObj/BossBg1,BossTiaozhanObj/BossBg2,BossTiaozhanObj/BossBg3"
         });
         Engine.RegisterNames(typeof(BossTiaoZhanControlls), new Dictionary<string, string> { ["TeamId"] = "1,2,3,4" });
         Engine.RegisterNames(typeof(UIHirelingScript), new Dictionary<string, string> { ["btnTeam"] = "btnTeam1,btnTeam2,btnTeam3,btnTeam4" });
@@ -88,5 +98,15 @@ public static class Scenes
         Engine.RegisterNames(typeof(LotteryController), new Dictionary<string, string> { ["btnCanGet"] = "1,2" });
         Engine.RegisterChildren("BlackShop", "ScrollView/grid");
         Engine.RegisterWithout("act", typeof(UIEventListener));
+        // the move arrows (bits 1 to 128), the position markers (seats 1 to 8), the pet warehouse's sort entries (the seventh
+        // cancels), the gem demo's buttons, a task row's claim button (hidden until the task is done), the captain choice's
+        // buttons (shown once a girl is chosen)
+        Engine.RegisterNames(typeof(UIDirecter), new Dictionary<string, string> { ["DirectorTag"] = "arrow1,arrow2,arrow3,arrow4,arrow5,arrow6,arrow7,arrow8" });
+        Engine.RegisterNames(typeof(UIMemberAdjust), new Dictionary<string, string> { ["DirecterController"] = null });
+        Engine.RegisterNames(typeof(UIStations), new Dictionary<string, string> { ["StationsTag"] = "Station1,Station2,Station3,Station4,Station5,Station6,Station7,Station8" });
+        Engine.RegisterNames(typeof(UIPetWarehouseSort), new Dictionary<string, string> { ["SortEventHandle"] = "sort1,sort2,sort3,sort4,sort5,sort6,cancel" });
+        Engine.RegisterNames(typeof(AvailableAward), new Dictionary<string, string> { ["Butns"] = "gem1,gem2,gem3,gem4,gem5,Close" });
+        Engine.RegisterNames(typeof(AwardShow), new Dictionary<string, string> { ["getBtn"] = "-getBtn", ["btnGetItem"] = "getBtn/btnGetItem" });
+        Engine.RegisterNames(typeof(UISelectGirlScript), new Dictionary<string, string> { ["btnBack"] = "-btnBack", ["btnSelect"] = "-btnSelect" });
     }
 }

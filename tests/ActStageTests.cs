@@ -66,8 +66,8 @@ public class ActStageTests : GameTest
         Assert.StartsWith("关闭倒计时  00:59:", Label(List + "2007/lblTime"));
         Click(List + "2007");
         WaitFor(Act.TrimEnd('/'));
-        Assert.Equal("Event Boss", Label(Act + "lblBossTitle"));
-        Assert.Equal("Titan", Label(Act + "lblBossStagename"));
+        Assert.Equal("Event Boss", Label(Act + "boss/lblBossTitle"));
+        Assert.Equal("Titan", Label(Act + "boss/lblBossStagename"));
         Assert.False(Shown("UIRoot/createParent/UIGuanQiaPanelAct(Clone)"));
     }
 
@@ -75,9 +75,9 @@ public class ActStageTests : GameTest
     public void HalloOpensItsStageAndTheHirelingScreenStartsTheFight()
     {
         OpenAct("2001");
-        Assert.Equal("Red Hallo", Shows(Act + "lblHalloName"));
-        Assert.Equal("01", Label(Act + "lblHalloDiff"));
-        Assert.Equal("003_honghaluojudian1", Find(Act + "2101").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Red Hallo", Shows(Act + "hallo/lblHalloName"));
+        Assert.Equal("01", Label(Act + "hallo/lblHalloDiff"));
+        Assert.Equal("003_honghaluojudian1", Find(Act + "hallo/2101").GetComponent<UISprite>().spriteName);
         const string Stage = Act + "UIActStagePanel(Clone)/";
         Assert.Equal("Red Hallo(01)", Shows(Stage + "lblStageName"));
         Assert.Equal("剩余挑战次数:3", Label(Stage + "lblTimes"));
@@ -104,8 +104,8 @@ public class ActStageTests : GameTest
         for (int i = 1; i <= 4; i++)
         {
             Assert.Equal("003_jinbiben" + i, Find(Act + "250" + i).GetComponent<UISprite>().spriteName);
-            Assert.Equal("0" + i, Label(Act + "lbldiffi" + i));
-            Assert.Equal("Gold Vault", Label(Act + "lblStageName" + i));
+            Assert.Equal("0" + i, Label(Act + "250" + i + "/lbldiffi" + i));
+            Assert.Equal("Gold Vault", Label(Act + "250" + i + "/lblStageName" + i));
         }
         Click(Act + "2503");
         WaitFor(Act + "UIActStagePanel(Clone)");
@@ -121,15 +121,15 @@ public class ActStageTests : GameTest
     public void TheRandomChallengeShowsTheDaysSlotsAndASlotEntersTheFight()
     {
         OpenAct("2008");
-        Assert.Equal("今日已挑战:0/3", Shows(Act + "Random_Times"));
+        Assert.Equal("今日已挑战:0/3", Shows(Act + "RandomTiaozhanObj/Random_Times"));
         Assert.Contains("/client/newact/randtask", Paths());
-        Assert.Equal("Ambush", Label(Act + "Random2/Random3_Name"));
-        Assert.Equal("难度II", Label(Act + "Random2/Random3_Level"));
-        Assert.Equal("003_suiji3", Find(Act + "Random3/Random3_Bg").GetComponent<UISprite>().spriteName);
-        Assert.Equal("002_daoju7", Find(Act + "Random2/GetItem(Clone)[1]/spIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Ambush", Label(Act + "RandomTiaozhanObj/Random2/Random3_Name"));
+        Assert.Equal("难度II", Label(Act + "RandomTiaozhanObj/Random2/Random3_Level"));
+        Assert.Equal("003_suiji3", Find(Act + "RandomTiaozhanObj/Random3/Random3_Bg").GetComponent<UISprite>().spriteName);
+        Assert.Equal("002_daoju7", Find(Act + "RandomTiaozhanObj/Random2/GetItem(Clone)[1]/spIcon").GetComponent<UISprite>().spriteName);
 
-        Click(Act + "Random2/Random3_Tiaozhan");
-        RunUntil(() => Shown(Act + "UILoadingClose(Clone)"));
+        Click(Act + "RandomTiaozhanObj/Random2/Random3_Tiaozhan");
+        RunUntil(() => Shown(Act + "RandomTiaozhanObj/UILoadingClose(Clone)"));
         GameServer.Request entry = server.Received.Last(r => r.Path == "/client/stage/entry");
         Assert.Equal("rand_task", entry["battle_type"]);
         Assert.Equal("2", entry["battle_id"]);
@@ -144,9 +144,9 @@ public class ActStageTests : GameTest
         for (int i = 0; i < 3; i++) Post("/client/stage/entry", "userid=100001&stageid=3001&battle_type=rand_task&battle_id=1");
 
         OpenAct("2008");
-        Assert.Equal("今日已挑战:3/3", Shows(Act + "Random_Times"));
+        Assert.Equal("今日已挑战:3/3", Shows(Act + "RandomTiaozhanObj/Random_Times"));
         int entries = Paths().Count(p => p == "/client/stage/entry");
-        Click(Act + "Random1/Random3_Tiaozhan");
+        Click(Act + "RandomTiaozhanObj/Random1/Random3_Tiaozhan");
         Assert.Equal("您当前的挑战次数已使用完毕", TakeAlert());
         Assert.Equal(entries, Paths().Count(p => p == "/client/stage/entry"));
     }
@@ -155,15 +155,15 @@ public class ActStageTests : GameTest
     public void TheBossChallengeShowsTheBossesLocksAndTheChallengeEntersTheFight()
     {
         OpenAct("2009");
-        Assert.Equal("剩余挑战次数:3/3", Shows(Act + "FightTimes"));
+        Assert.Equal("剩余挑战次数:3/3", Shows(Act + "BossTiaozhanObj/FightTimes"));
         Assert.Contains("/client/newact/bosschallenge", Paths());
-        Assert.Equal("YZ_ZD_061_GSQ", Find(Act + "BossPlace1").transform.GetChild(0).name);
+        Assert.Equal("YZ_ZD_061_GSQ", Find(Act + "BossTiaozhanObj/BossPlace1").transform.GetChild(0).name);
         // unlocked by level 10 (player1 is 12), by clearing 1102 (cleared); level 30 is not reached
-        Assert.True(Shown(Act + "BossBg1"));
-        Assert.True(Shown(Act + "BossBg2"));
-        Assert.False(Shown(Act + "BossBg3"));
+        Assert.True(Shown(Act + "BossTiaozhanObj/BossBg1"));
+        Assert.True(Shown(Act + "BossTiaozhanObj/BossBg2"));
+        Assert.False(Shown(Act + "BossTiaozhanObj/BossBg3"));
 
-        Click(Act + "3");
+        Click(Act + "BossTiaozhanObj/3");
         WaitFor("UIRoot/BossTiaozhanPanel(Clone)");
         const string Boss = "UIRoot/BossTiaozhanPanel(Clone)/";
         Assert.Equal("Void Leviathan", Label(Boss + "BossNames"));
@@ -173,7 +173,7 @@ public class ActStageTests : GameTest
         Click(Boss + "Btn_quit");
         Run(0.1f);
 
-        Click(Act + "1");
+        Click(Act + "BossTiaozhanObj/1");
         WaitFor(Boss + "AwardObj/GetItem(Clone)");
         Assert.False(Shown(Boss + "JiesuoObj"));
         Assert.Equal("001_moshi", Find(Boss + "AwardObj/GetItem(Clone)/spIcon").GetComponent<UISprite>().spriteName);
@@ -208,8 +208,8 @@ public class ActStageTests : GameTest
         for (int i = 0; i < 3; i++) Post("/client/stage/entry", "userid=100001&stageid=3101&battle_type=boss&battle_id=1");
 
         OpenAct("2009");
-        Assert.Equal("剩余挑战次数:0/3", Shows(Act + "FightTimes"));
-        Click(Act + "1");
+        Assert.Equal("剩余挑战次数:0/3", Shows(Act + "BossTiaozhanObj/FightTimes"));
+        Click(Act + "BossTiaozhanObj/1");
         WaitFor("UIRoot/BossTiaozhanPanel(Clone)/Btn_Tiaozhan");
         Click("UIRoot/BossTiaozhanPanel(Clone)/Btn_Tiaozhan");
         WaitFor("UIRoot/AlertTwoBtn(Clone)");

@@ -75,7 +75,7 @@ public class ActivityAwardTests : GameTest
         Assert.Equal("80%", Label(Award + "addParent/2002/schedule"));
         Assert.Equal("004_anniu10", Sprite(Award + "Btn_allGet"));
 
-        Click(Award + "addParent/2001/btnGetItem");
+        Click(Award + "addParent/2001/getBtn/btnGetItem");
         WaitFor(Award + "AwardInfo(Clone)");
         Assert.Equal("1", server.Received.Single(r => r.Path == "/client/task/award")["tid"]);
         Assert.Equal("x2000", Label(Award + "AwardInfo(Clone)/insParent/GetItem(Clone)/lblAmount"));
@@ -218,15 +218,14 @@ public class ActivityAwardTests : GameTest
     public void TheGemPanelShowsAGemWhilePressedAndTheDailyRowItsState()
     {
         EnterMain();
-        Engine.RegisterNames(typeof(AvailableAward), new System.Collections.Generic.Dictionary<string, string> { ["Butns"] = "Close,Gem1,Gem2" });
         GameObject panel = NGUITools.AddChild(Find("UIRoot"), NetworkResources.GetInstance().UIBundle.Load("AvailableAward") as GameObject);
         panel.AddComponent<AvailableAward>();
         Engine.Frame(FrameTime);
         const string P = Root + "AvailableAward(Clone)/";
-        Find(P + "Gem2").GetComponent<UISprite>().spriteName = "006_icon";
-        Find(P + "Gem2").SendMessage("OnPress", true);
+        Find(P + "gem2").GetComponent<UISprite>().spriteName = "006_icon";
+        Find(P + "gem2").SendMessage("OnPress", true);
         Assert.Equal("钻石核心2", Label(P + "GemInfo/title"));
-        Find(P + "Gem2").SendMessage("OnPress", false);
+        Find(P + "gem2").SendMessage("OnPress", false);
         Assert.False(Shown(P + "GemInfo"));
         Find(P + "Close").SendMessage("OnPress", true);
         Assert.False(Shown(Root + "AvailableAward(Clone)"));

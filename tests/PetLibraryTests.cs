@@ -189,7 +189,6 @@ public class PetLibraryTests : GameTest
         PlayerConfig.UserBasic.Unlock_times = unlocked;
         Click(Lib + "TeamPetPal/Btn_ZhanWei");
         WaitFor(Adjust + "Seat3/AdjustMember");
-        for (int i = 0; i < 8; i++) Find(Adjust + "Seat" + (i + 1)).transform.position = new Vector3(-1 + 0.5f * (i % 4), 0.5f - 0.5f * (i / 4), 0);
         Vector3 seat(int n) { Vector3 p = Find(Adjust + "Seat" + n).transform.position; return ScreenOf(p.x, p.y); }
 
         Drag(Adjust + "Seat2/AdjustMember", seat(1));   // onto Seat1: the two change places

@@ -9,15 +9,12 @@ public class WidgetScriptTests : Play
     [Fact]
     public void DirecterShowsHighAndNormalArrowsAndTheOrderBadge()
     {
-        var root = new GameObject("Directer");
-        var sprites = Enumerable.Range(0, 8).Select(i => Child(root, "arrow" + i).AddComponent<UISprite>()).ToList();
-        UISprite order = Child(root, "order").AddComponent<UISprite>();
-        UIDirecter directer = root.AddComponent<UIDirecter>();
-        directer.DirectorTag = sprites;
+        UIDirecter directer = ((GameObject)Object.Instantiate(Resources.Load("AdjustModleUI"))).GetComponent<UIDirecter>();
+        List<UISprite> sprites = directer.DirectorTag;
 
         directer.SetCurrentDirectorTag("3", "1", 2);
 
-        Assert.Equal("004_biaoji2", order.spriteName);
+        Assert.Equal("004_biaoji2", directer.transform.FindChild("order").GetComponent<UISprite>().spriteName);
         Assert.Equal("010_jt2", sprites[0].spriteName);
         Assert.Equal("010_jt1", sprites[1].spriteName);
         Assert.True(sprites[1].gameObject.activeSelf);
@@ -28,10 +25,8 @@ public class WidgetScriptTests : Play
     [Fact]
     public void DirecterWithoutOrderLeavesScaleAndBadgeAlone()
     {
-        var root = new GameObject("Directer");
-        var sprites = Enumerable.Range(0, 8).Select(i => Child(root, "arrow" + i).AddComponent<UISprite>()).ToList();
-        UIDirecter directer = root.AddComponent<UIDirecter>();
-        directer.DirectorTag = sprites;
+        UIDirecter directer = ((GameObject)Object.Instantiate(Resources.Load("AdjustModleUI"))).GetComponent<UIDirecter>();
+        List<UISprite> sprites = directer.DirectorTag;
 
         directer.SetCurrentDirectorTag("128", "0", 0);
 
@@ -76,13 +71,11 @@ public class WidgetScriptTests : Play
     [Fact]
     public void StationsShowOnlyTheChosenMarker()
     {
-        var go = new GameObject("Stations");
-        var stations = go.AddComponent<UIStations>();
-        stations.StationsTag = Enumerable.Range(0, 4).Select(i => Child(go, "s" + i)).ToList();
+        UIStations stations = ((GameObject)Object.Instantiate(Resources.Load("MemberDetail"))).GetComponent<UIMemberDetails>().StationsController;
 
         stations.SetCurrentMemberStations(3);
 
-        Assert.Equal(new[] { false, false, true, false }, stations.StationsTag.Select(s => s.activeSelf));
+        Assert.Equal(new[] { false, false, true, false, false, false, false, false }, stations.StationsTag.Select(s => s.activeSelf));
     }
 
     [Fact]
@@ -149,10 +142,8 @@ public class WidgetScriptTests : Play
     {
         GameObject panel = (GameObject)Object.Instantiate(Resources.Load("AvailableAward"));
         var award = panel.AddComponent<AvailableAward>();
-        GameObject gem2 = Child(panel, "gem2");
-        gem2.AddComponent<UISprite>().spriteName = "006_icon";
-        GameObject close = Child(panel, "Close");
-        award.Butns = new[] { UIEventListener.Get(gem2), UIEventListener.Get(close) };
+        GameObject gem2 = award.Butns[1].gameObject, close = award.Butns[5].gameObject;
+        gem2.GetComponent<UISprite>().spriteName = "006_icon";
         Engine.Frame(FrameTime);
 
         gem2.SendMessage("OnPress", true);
@@ -192,9 +183,8 @@ public class WidgetScriptTests : Play
     {
         GameObject noPet = (GameObject)Object.Instantiate(Resources.Load("NoChoosePet"));
         var script = noPet.AddComponent<NoChoosePet>();
-        GameObject sort = new GameObject("Sort");
-        var sorter = sort.AddComponent<UIPetWarehouseSort>();
-        sorter.SortEventHandle = Enumerable.Range(0, 7).Select(i => UIEventListener.Get(Child(sort, "sort" + i))).ToList();
+        GameObject sort = (GameObject)Object.Instantiate(Resources.Load("PetWarehouseSort"));
+        var sorter = sort.GetComponent<UIPetWarehouseSort>();
         Engine.Frame(FrameTime);
 
         script.BtnQuit.gameObject.SendMessage("OnClick");
