@@ -89,7 +89,7 @@ public static class Scenes
             ["lblBossTitle"] = "boss/lblBossTitle", ["lblBossStagename"] = "boss/lblBossStagename", ["RandomTiaozhanObj"] = "-RandomTiaozhanObj",
             ["Random_Times"] = "RandomTiaozhanObj/Random_Times", ["RandomTips"] = "RandomTiaozhanObj/RandomTips",
             ["RandomGaunqias"] = "RandomTiaozhanObj/Random1,RandomTiaozhanObj/Random2,RandomTiaozhanObj/Random3", ["BossTiaozhanObj"] = "-BossTiaozhanObj",
-            ["FightTimes"] = "BossTiaozhanObj/FightTimes", ["BossPlace"] = "BossTiaozhanObj/BossPlace1,BossTiaozhanObj/BossPlace2,BossTiaozhanObj/BossPlace3",
+            ["FightTimes"] = "BossTiaozhanObj/FightTimes", ["Btn_BossShow"] = "BossTiaozhanObj/Btn_BossShow", ["BossPlace"] = "BossTiaozhanObj/BossPlace1,BossTiaozhanObj/BossPlace2,BossTiaozhanObj/BossPlace3",
             ["BossDi"] = "BossTiaozhanObj/BossDi1,BossTiaozhanObj/BossDi2,BossTiaozhanObj/BossDi3", ["BossBg"] = "BossTiaozhanObj/BossBg1,BossTiaozhanObj/BossBg2,BossTiaozhanObj/BossBg3"
         });
         Engine.RegisterNames(typeof(BossTiaoZhanControlls), new Dictionary<string, string> { ["TeamId"] = "1,2,3,4" });

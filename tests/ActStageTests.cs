@@ -170,6 +170,9 @@ public class ActStageTests : GameTest
         Assert.True(Shown(Boss + "JiesuoObj"));
         Assert.Equal("Reach level 30", Label(Boss + "tiaojianLbl"));
         Assert.Equal("004_anniu26", Find(Boss + "Btn_Tiaozhan").GetComponent<UISprite>().spriteName);
+        Click(Boss + "Btn_Tiaozhan");   // its collider is off: the tap does nothing
+        Run(0.2f);
+        Assert.DoesNotContain("/client/stage/entry", Paths());
         Click(Boss + "Btn_quit");
         Run(0.1f);
 
@@ -229,5 +232,21 @@ public class ActStageTests : GameTest
         for (int i = 0; i < 4; i++) Post("/client/stage/entry", "userid=100001&stageid=" + stage);
         OpenList();
         Assert.Equal(limit == 0 ? "无限制" : "0", Label(List + map + "/lblNums"));
+    }
+
+    // Each world shows only its own view, the others held hidden.
+    [Fact]
+    public void EachWorldShowsOnlyItsOwnView()
+    {
+        OpenList();
+        string[] views = { "hallo", "nohallo", "boss", "RandomTiaozhanObj", "BossTiaozhanObj" };
+        foreach (string[] world in new[] { new[] { "2001", "hallo" }, new[] { "2006", "nohallo" }, new[] { "2008", "RandomTiaozhanObj" }, new[] { "2009", "BossTiaozhanObj" } })
+        {
+            Click(List + world[0]);
+            WaitFor(Act + world[1]);
+            Assert.Equal(new[] { world[1] }, views.Where(v => Shown(Act + v)));
+            Click("UIRoot/btnReturn");
+            WaitFor(List + "2010");
+        }
     }
 }

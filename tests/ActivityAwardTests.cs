@@ -73,6 +73,7 @@ public class ActivityAwardTests : GameTest
         WaitFor(Award + "addParent/2001");
         Assert.Equal(new[] { "richangRed", "renwuRed" }, new[] { "richangRed", "renwuRed", "huodongRed", "chengjiuRed", "collectRed" }.Where(r => Shown(Award + r)));
         Assert.Equal("80%", Label(Award + "addParent/2002/schedule"));
+        Assert.False(Shown(Award + "addParent/2002/getBtn"));
         Assert.Equal("004_anniu10", Sprite(Award + "Btn_allGet"));
 
         Click(Award + "addParent/2001/getBtn/btnGetItem");

@@ -257,6 +257,7 @@ public class LoginTests : GameTest
         Assert.Equal(nickname, server.Received.Last(r => r.Path == "/client/user/nickname")["nname"]);
         Assert.Equal("1", PlayerConfig.UserBasic.sex);
 
+        Assert.False(Shown("UIRoot/UISelectGirl(Clone)/btnSelect"));
         Click("UIRoot/UISelectGirl(Clone)/0");
         Run(3f);
         Assert.Equal("004_dengji_3", Find("UIRoot/UISelectGirl(Clone)/spPinzhi").GetComponent<UISprite>().spriteName);

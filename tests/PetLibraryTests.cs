@@ -258,4 +258,22 @@ public class PetLibraryTests : GameTest
         Assert.Subset(new HashSet<int>(allowed), orders);
         Assert.Equal(allowed.Length - 3, orders.Count);
     }
+
+    // Each member card marks its seat; each model of the formation shows its pet's moves (010_jt2 where the speed move
+    // has it too: Akane 85/5, Mio 85/1, Yui 255/0) and its place in the team.
+    [Fact]
+    public void TheCardsMarkTheirSeatsAndTheFormationsModelsShowTheirMoves()
+    {
+        OpenLibrary();
+        string shown(string path) { return string.Join(" ", Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
+            .Select(t => t.name + string.Concat(t.GetComponents<UISprite>().Select(sp => "=" + sp.spriteName)))); }
+        Assert.Equal(new[] { "Station1", "Station2", "Station3" }, new[] { "", "[1]", "[2]" }.Select(i => shown(Grid + "MemberDetail(Clone)" + i + "/StationsController")));
+
+        Click(Lib + "TeamPetPal/Btn_ZhanWei");
+        WaitFor(Adjust + "Seat3/AdjustMember");
+        const string Model = "/AdjustMember/AdjustModleUI(Clone)";
+        Assert.Equal("arrow1=010_jt2 arrow3=010_jt2 arrow5=010_jt1 arrow7=010_jt1 order=004_biaoji1", shown(Adjust + "Seat1" + Model));
+        Assert.Equal("arrow1=010_jt2 arrow3=010_jt1 arrow5=010_jt1 arrow7=010_jt1 order=004_biaoji2", shown(Adjust + "Seat2" + Model));
+        Assert.Equal(string.Join(" ", Enumerable.Range(1, 8).Select(i => "arrow" + i + "=010_jt1")) + " order=004_biaoji3", shown(Adjust + "Seat3" + Model));
+    }
 }
