@@ -189,7 +189,6 @@ public class PetLibraryTests : GameTest
         PlayerConfig.UserBasic.Unlock_times = unlocked;
         Click(Lib + "TeamPetPal/Btn_ZhanWei");
         WaitFor(Adjust + "Seat3/AdjustMember");
-        for (int i = 0; i < 8; i++) Find(Adjust + "Seat" + (i + 1)).transform.position = new Vector3(-1 + 0.5f * (i % 4), 0.5f - 0.5f * (i / 4), 0);
         Vector3 seat(int n) { Vector3 p = Find(Adjust + "Seat" + n).transform.position; return ScreenOf(p.x, p.y); }
 
         Drag(Adjust + "Seat2/AdjustMember", seat(1));   // onto Seat1: the two change places
@@ -273,5 +272,23 @@ public class PetLibraryTests : GameTest
         Assert.False(Shown(Lib + "PetIconPal"));
         Assert.True(Shown(Lib + "PetListPal"));
         Assert.False(Shown(Lib + "TeamPetPal"));
+    }
+
+    // Each member card marks its seat; each model of the formation shows its pet's moves (010_jt2 where the speed move
+    // has it too: Akane 85/5, Mio 85/1, Yui 255/0) and its place in the team.
+    [Fact]
+    public void TheCardsMarkTheirSeatsAndTheFormationsModelsShowTheirMoves()
+    {
+        OpenLibrary();
+        string shown(string path) { return string.Join(" ", Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
+            .Select(t => t.name + string.Concat(t.GetComponents<UISprite>().Select(sp => "=" + sp.spriteName)))); }
+        Assert.Equal(new[] { "Station1", "Station2", "Station3" }, new[] { "", "[1]", "[2]" }.Select(i => shown(Grid + "MemberDetail(Clone)" + i + "/StationsController")));
+
+        Click(Lib + "TeamPetPal/Btn_ZhanWei");
+        WaitFor(Adjust + "Seat3/AdjustMember");
+        const string Model = "/AdjustMember/AdjustModleUI(Clone)";
+        Assert.Equal("arrow1=010_jt2 arrow3=010_jt2 arrow5=010_jt1 arrow7=010_jt1 order=004_biaoji1", shown(Adjust + "Seat1" + Model));
+        Assert.Equal("arrow1=010_jt2 arrow3=010_jt1 arrow5=010_jt1 arrow7=010_jt1 order=004_biaoji2", shown(Adjust + "Seat2" + Model));
+        Assert.Equal(string.Join(" ", Enumerable.Range(1, 8).Select(i => "arrow" + i + "=010_jt1")) + " order=004_biaoji3", shown(Adjust + "Seat3" + Model));
     }
 }
