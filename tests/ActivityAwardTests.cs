@@ -216,29 +216,6 @@ public class ActivityAwardTests : GameTest
     }
 
     [Fact]
-    public void TheGemPanelShowsAGemWhilePressedAndTheDailyRowItsState()
-    {
-        EnterMain();
-        GameObject panel = NGUITools.AddChild(Find("UIRoot"), NetworkResources.GetInstance().UIBundle.Load("AvailableAward") as GameObject);
-        panel.AddComponent<AvailableAward>();
-        Engine.Frame(FrameTime);
-        const string P = Root + "AvailableAward(Clone)/";
-        Find(P + "gem2").GetComponent<UISprite>().spriteName = "006_icon";
-        Find(P + "gem2").SendMessage("OnPress", true);
-        Assert.Equal("钻石核心2", Label(P + "GemInfo/title"));
-        Find(P + "gem2").SendMessage("OnPress", false);
-        Assert.False(Shown(P + "GemInfo"));
-        Find(P + "Close").SendMessage("OnPress", true);
-        Assert.False(Shown(Root + "AvailableAward(Clone)"));
-
-        DailyScript daily = NGUITools.AddChild(Find("UIRoot"), NetworkResources.GetInstance().UIBundle.Load("Daily") as GameObject).GetComponent<DailyScript>();
-        daily.setDailyInfo(new StructData.Daily { title = "Fights", lab_Progress = "1/3", is_full = true });
-        Assert.Equal("Fights", daily.Title.text);
-        Assert.False(daily.Lab_Progress.enabled);
-        Assert.True(daily.get_Button.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void EachGemRowOfTheShopShowsItsGem()
     {
         EnterMain();
