@@ -83,7 +83,7 @@ public abstract class GameTest : Play
     }
 
     protected static GameObject Find(string path) { return Program.Find(path); }
-    protected static void Click(string path) { if (Program.Tappable(Find(path))) Find(path).SendMessage("OnClick"); }
+    protected static void Click(string path) { GameObject go = Find(path); if (Program.Tappable(go)) go.SendMessage("OnClick"); }
     protected static void Type(string path, string text) { Find(path).GetComponent<UIInput>().value = text; }
     protected static string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
     protected static bool Shown(string path) { return Program.Find(path) != null; }
