@@ -32,10 +32,12 @@ public class ActStageTests : GameTest
         WaitFor(Act.TrimEnd('/'));
     }
 
-    // waits until the label shows its text (the panel's data is downloaded)
+    // waits until the label shows its text (the panel's data is downloaded), then one frame more: the scripts of the view
+    // just shown start, as before a player's tap
     static string Shows(string path)
     {
         RunUntil(() => Shown(path) && !string.IsNullOrEmpty(Label(path)));
+        Engine.Frame(FrameTime);
         return Label(path);
     }
 
