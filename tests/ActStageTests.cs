@@ -129,6 +129,8 @@ public class ActStageTests : GameTest
         Assert.Equal("难度II", Label(Act + "RandomTiaozhanObj/Random2/Random3_Level"));
         Assert.Equal("003_suiji3", Find(Act + "RandomTiaozhanObj/Random3/Random3_Bg").GetComponent<UISprite>().spriteName);
         Assert.Equal("002_daoju7", Find(Act + "RandomTiaozhanObj/Random2/GetItem(Clone)[1]/spIcon").GetComponent<UISprite>().spriteName);
+        Assert.True(Shown(Act + "RandomTiaozhanObj/Random1/GetItem(Clone)[1]"));
+        Assert.False(Shown(Act + "RandomTiaozhanObj/Random1/GetItem(Clone)[2]"));
 
         Click(Act + "RandomTiaozhanObj/Random2/Random3_Tiaozhan");
         RunUntil(() => Shown(Act + "RandomTiaozhanObj/UILoadingClose(Clone)"));

@@ -54,6 +54,7 @@ public class LoginTests : GameTest
         Assert.Equal("1", Label("UIRoot/UIWelcome(Clone)/serverNo"));
         Assert.Equal("123456", server.Received.Single(r => r.Path == "/user/login")["pwd"]);
         Assert.Equal(0, PlayerPrefs.GetInt("RememberLoginState", -1));
+        Assert.Equal("", PlayerPrefs.GetString("UserPassWord"));
         Assert.Equal(server.Url + "/client/user", BasicConfig.ClientUserApi);
     }
 
@@ -68,6 +69,15 @@ public class LoginTests : GameTest
         Run(0.5f);
         Assert.False(Shown("UIRoot/UIWelcome(Clone)"));
         Assert.False(PlayerPrefs.HasKey("UserID"));
+
+        // a separator in the password goes to the server as part of it
+        Run(1f);
+        Type("UIRoot/UILogin/txtPassword", "123456&x");
+        Click("UIRoot/UILogin/btnLogin");
+        RunUntil(() => server.Received.Count == 2);
+        Run(0.5f);
+        Assert.False(Shown("UIRoot/UIWelcome(Clone)"));
+        Assert.Equal("123456&x", server.Received.Last()["pwd"]);
     }
 
     [Theory]
@@ -102,10 +112,11 @@ public class LoginTests : GameTest
 
         Click("UIRoot/UILogin/btnRegister");
         Type("UIRoot/UIRegister(Clone)/txtUserName", "maiden7");
-        Type("UIRoot/UIRegister(Clone)/txtUserPassWord", "secret7");
-        Type("UIRoot/UIRegister(Clone)/txtUserMobile", "secret7");
+        Type("UIRoot/UIRegister(Clone)/txtUserPassWord", "secret&7");
+        Type("UIRoot/UIRegister(Clone)/txtUserMobile", "secret&7");
         Click("UIRoot/UIRegister(Clone)/btnRegister");
         WaitFor("UIRoot/UIWelcome(Clone)");
+        Assert.Equal("secret&7", server.Received.Single(r => r.Path == "/user/register")["pwd"]);
 
         Assert.Equal("maiden7", Label("UIRoot/UIWelcome(Clone)/lblusername"));
         Assert.Equal("Eridanus", Label("UIRoot/UIWelcome(Clone)/serverName"));
@@ -225,6 +236,7 @@ public class LoginTests : GameTest
         RunUntil(() => InitSystemData.startStep < 0);
         Assert.Equal(string.Format(ChineseConfig.LoadingStr[0][1], "100.00%"), Label("UIRoot/TipsLabel"));
         Assert.NotNull(NetworkResources.GetInstance().UIBundle);
+        Assert.Contains("/res2/UI.assetbundle", Paths());
 
         RunUntil(() => Application.loadedLevelName == "Main");
         Assert.Equal(new[] { "/user/login", "/system/config", "/system/config", "/client/user/serversel", "/client/user/pet", "/client/user/item",
@@ -312,6 +324,60 @@ public class LoginTests : GameTest
         WaitFor("UIRoot/UIWelcome(Clone)");
         Assert.False(Shown("UIRoot/NetError(Clone)"));
         Assert.Equal(new[] { "/down/user/login", "/user/login" }, Paths());
+    }
+
+    // The system data read to the end of the reply with no empty line after it.
+    [Fact]
+    public void SystemDataEndingWithTheReplyIsLoaded()
+    {
+        string count = Post("/system/config", "act=count"), list = Post("/system/config", "act=list").TrimEnd('\n');
+        server.Route("/system/config", r => r["act"] == "count" ? count : list);
+        LoadLogin();
+        LogIn("player1", "123456");
+        Click("UIRoot/UIWelcome(Clone)/btnGameStart");
+        RunUntil(() => InitSystemData.startStep < 0);
+        Assert.True(SystemConfig.PetTable.Count > 0);
+    }
+
+    [Fact]
+    public void AReplyCutOffMidwayShowsTheRetryAlert()
+    {
+        var cut = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        cut.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            using var client = cut.AcceptTcpClient();
+            var stream = client.GetStream();
+            stream.Read(new byte[4096], 0, 4096);
+            byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100\r\n\r\n{\"error\":0,");
+            stream.Write(reply, 0, reply.Length);
+        });
+        LoadLogin();
+        BasicConfig.LoginDomain = "http://127.0.0.1:" + ((System.Net.IPEndPoint)cut.LocalEndpoint).Port;
+        Type("UIRoot/UILogin/txtUserName", "player1");
+        Type("UIRoot/UILogin/txtPassword", "123456");
+        Click("UIRoot/UILogin/btnLogin");
+        WaitFor("UIRoot/NetError(Clone)");
+        cut.Stop();
+    }
+
+    // A bundle that fails to download asks to retry, and the loading goes on only once it has come.
+    [Fact]
+    public void AFailedBundleDownloadShowsTheRetryAlert()
+    {
+        server.Route("/res1/Model.assetbundle", r => throw new System.IO.IOException("down"));
+        LoadLogin();
+        LogIn("player1", "123456");
+        Click("UIRoot/UIWelcome(Clone)/btnGameStart");
+        WaitFor("UIRoot/NetError(Clone)");
+        Run(0.5f);
+        Assert.Equal(2, InitSystemData.startDownStep);
+        Assert.Null(NetworkResources.GetInstance().ModelBundle);
+
+        server.Route("/res1/Model.assetbundle", r => "");
+        Click("UIRoot/NetError(Clone)/clickEvent");
+        RunUntil(() => Application.loadedLevelName == "Main");
+        Assert.NotNull(NetworkResources.GetInstance().ModelBundle);
     }
 
     [Fact]

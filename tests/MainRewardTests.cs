@@ -140,6 +140,22 @@ public class MainRewardTests : GameTest
     }
 
     [Fact]
+    public void OnlineRewardsWithNoBonusListShowNoRows()
+    {
+        EnterMain();
+        server.Route("/client/activity/onlinetime", r => "{\"error\":0}");
+        var errors = new System.Collections.Generic.List<string>();
+        Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) errors.Add(text); });
+        Click(Root + "btnOnlineBouns");
+        RunUntil(() => Paths().Contains("/client/activity/onlinetime"));
+        Run(0.5f);
+        Application.RegisterLogCallback(null);
+        Assert.True(Shown(Root + "OnlineAwardPanel(Clone)"));
+        Assert.False(Shown(Root + "OnlineAwardPanel(Clone)/Gird/OnlineAwardItems(Clone)"));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
     public void ActivitiesOpenTheirPanelOrSayThereIsNone()
     {
         EnterMain();
@@ -176,6 +192,7 @@ public class MainRewardTests : GameTest
         RunUntil(() => UIClass.LadderPPStationDone, 10f);
         Assert.Equal(2, server.Received.Count(r => r.Path == "/pvp/match"));
         Assert.NotEmpty(PvpConfig.RandNumber);
+        Assert.Equal("Shion", PvpConfig.Opponent[1]);
         Assert.True(UIClass.pvp_end);
 
         MusicController.Instance.PvpReadyOk();

@@ -31,6 +31,9 @@ public class MainTests : GameTest
         float x = news.transform.localPosition.x;
         Run(1f);
         Assert.True(news.transform.localPosition.x < x);
+        // the next news scrolls in after the time the last one takes
+        for (int i = 0; i < 160 && !Shown(Root + "noticeParent/Label(Clone)[1]"); i++) Engine.Frame(1f);
+        Assert.Equal(SystemConfig.NewsList[0].content, Label(Root + "noticeParent/Label(Clone)[1]"));
         Assert.False(Shown(Root + "SevenDaysQianDaoPanel(Clone)"));
     }
 

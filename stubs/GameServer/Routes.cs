@@ -91,6 +91,7 @@ namespace GameServer
                 ["/res1/Music.assetbundle"] = "stage.ogg\nboss.ogg\nlogin.ogg\n",
                 ["/res1/Model.assetbundle"] = "",
                 ["/res2/Scenes.unity3d"] = "",
+                ["/res2/UI.assetbundle"] = "",
             };
             foreach (KeyValuePair<string, string> bundle in bundles)
                 server.Route(bundle.Key, _ => bundle.Value);

@@ -48,7 +48,7 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static bool quitRequested { get; private set; }
 
-        // The data folder of the player (where the UI bundle of the APK path is read); set by the setting UNITY_DATA_PATH.
+        // The data folder of the player (its Resources folder, and the file a jar: URL names); set by the setting UNITY_DATA_PATH.
         public static string dataPath
         {
             get { return Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Data"); }

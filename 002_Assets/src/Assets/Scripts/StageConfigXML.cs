@@ -14,6 +14,7 @@ public class StageConfigXML
 
     public StageConfigXML()
     {
+        Read("stage_config", list);
         Read("yz_stage_config", yzlist);
     }
 

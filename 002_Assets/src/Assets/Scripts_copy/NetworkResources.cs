@@ -153,10 +153,14 @@ public class NetworkResources : MonoBehaviour
 		
 		ModelBundle = modelBundleWWW.assetBundle;
 		
-		if(modelBundleWWW.isDone)
+		if(modelBundleWWW.error == null)
 		{
 			InitSystemData.startDownStep = 3;
 			InitSystemData.startDown = false;
+		}
+		else
+		{
+			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadModelRes");
 		}
 		
 		
@@ -199,10 +203,14 @@ public class NetworkResources : MonoBehaviour
 		MusicBundle = musicBundleWWW.assetBundle;
 		
 		
-		if(musicBundleWWW.isDone)
+		if(musicBundleWWW.error == null)
 		{
 			InitSystemData.startDownStep = 2;
 			InitSystemData.startDown = false;
+		}
+		else
+		{
+			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadMusic");
 		}
 		
 		
@@ -221,8 +229,15 @@ public class NetworkResources : MonoBehaviour
 		string path = Path.Combine(loadRes2Path, uiRes);
 		
 		string pf = Application.platform == RuntimePlatform.IPhonePlayer ? "iPhone" : "Android";
-		path = "file://" + Application.streamingAssetsPath + "/" + uiRes;
-		path = "jar:file://" + Application.dataPath + "!/assets/Android/" + uiRes;
+		//包内的UI资源包只在手机上读取，其他平台从配置的地址下载
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			path = "file://" + Application.streamingAssetsPath + "/" + uiRes;
+		}
+		else if(Application.platform == RuntimePlatform.Android)
+		{
+			path = "jar:file://" + Application.dataPath + "!/assets/Android/" + uiRes;
+		}
 			
 		
 		Debug.Log(path);
@@ -239,11 +254,15 @@ public class NetworkResources : MonoBehaviour
 		Debug.Log(uiBundleWWW.isDone);
 		UIBundle = uiBundleWWW.assetBundle;
 		
-		if(uiBundleWWW.isDone)
+		if(uiBundleWWW.error == null)
 		{
 			InitSystemData.startDownStep = 5;
 			InitSystemData.startStep = 1;
 			InitSystemData.startDown = false;	
+		}
+		else
+		{
+			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadUI");
 		}
 		
 	}
@@ -283,10 +302,14 @@ public class NetworkResources : MonoBehaviour
 		
 		SceneBundle = sceneBundleWWW.assetBundle;
 		
-		if(sceneBundleWWW.isDone)
+		if(sceneBundleWWW.error == null)
 		{
 			InitSystemData.startDownStep = 4;
 			InitSystemData.startDown = false;	
+		}
+		else
+		{
+			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadScene");
 		}
 	}
 	

@@ -90,8 +90,11 @@ public class MusicController : MonoBehaviour
             skeletonAnimation.state.SetAnimation(0, "animation", false);
 
             skeletonAnimation.state.Event += Event;
-            skeletonAnimation.state.End += delegate (Spine.AnimationState state, int trackIndex) {
+            Spine.AnimationState.StartEndDelegate end = null;
+            skeletonAnimation.state.End += end = delegate (Spine.AnimationState state, int trackIndex) {
                 isPlay = false;
+                state.Event -= Event;
+                state.End -= end;
             };
         }
 
@@ -142,6 +145,7 @@ public class MusicController : MonoBehaviour
                 Debug.Log("Now Can Debug.Log");
             }
             CancelInvoke("AddPresstime");
+            PressTimes = 0;
         }
     }
 
@@ -793,7 +797,11 @@ public class MusicController : MonoBehaviour
             {
                 base.CancelInvoke("getChargeCallback");
                 PlayerConfig.UserBasic.TotleRMB = json["total_charge"].Str;
-                GameObject.Find("Shop(Clone)").GetComponent<Shop>().InitVip();
+                GameObject shop = GameObject.Find("Shop(Clone)");
+                if (shop != null)
+                {
+                    shop.GetComponent<Shop>().InitVip();
+                }
             }
         }
     }
@@ -916,7 +924,7 @@ public class MusicController : MonoBehaviour
         else
         {
             System.TimeSpan TS = NeedTime - System.DateTime.Now;
-            string time = TS.Hours.ToString();
+            string time = ((int)TS.TotalHours).ToString();
             string Fen = TS.Minutes.ToString();
             string Miao = TS.Seconds.ToString();
             if (int.Parse(Fen) < 10)

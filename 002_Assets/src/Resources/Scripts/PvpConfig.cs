@@ -23,7 +23,7 @@ public static class PvpConfig
         Opponent.Clear();
         foreach (JSONValue val in opponent)
         {
-            Opponent.Add(val.ToString());
+            Opponent.Add(val.Str);
         }
     }
 }

@@ -1281,6 +1281,7 @@ public class MainSceneContoller : MonoBehaviour
         TweenPosition.Begin(tempMsg, labelMoveTime, Vector3.left * 10000);
         time += msg[index].Length * 1.5f;
         index++;
+        Invoke("CreateMsg", time);
     }
     /// <summary>
     /// 打开html
@@ -1376,6 +1377,7 @@ public class MainSceneContoller : MonoBehaviour
         JSONObject json = HttpClass.WebReturnDelegate(requestString, this, "getServerNewbieGift");
         if (json == null)
         {
+            btnXSLB.gameObject.collider.enabled = true;
             yield break;
         }
         LoadData.LoadBasic(json.GetArray("basic"));

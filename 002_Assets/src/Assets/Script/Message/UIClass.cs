@@ -447,7 +447,7 @@ public class UIClass : MonoBehaviour
 
     public static void addTimeNotification(string key ,string title, string content, int intval , string map_id = null)
     {
-        if (Application.platform != RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -457,7 +457,7 @@ public class UIClass : MonoBehaviour
 
     public static void ShowWebViewActivity(string url)
     {
-        if (Application.platform != RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");

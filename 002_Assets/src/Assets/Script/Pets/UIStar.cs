@@ -102,6 +102,7 @@ public class UIStar : MonoBehaviour
         {
             Destroy(this.starList[i].gameObject);
         }
+        this.starList.Clear();
     }
 
 

@@ -269,7 +269,7 @@ public class LoginController : MonoBehaviour {
 			NGUITools.SetActive(UILogin,true);
 			yield break;
 		}
-		string postString = "uname=" + uiloginScript.txtUserName.value + "&pwd=" + uiloginScript.txtPassword.value+ "&pt=" + BasicConfig.Platform;
+		string postString = "uname=" + Uri.EscapeDataString(uiloginScript.txtUserName.value) + "&pwd=" + Uri.EscapeDataString(uiloginScript.txtPassword.value)+ "&pt=" + BasicConfig.Platform;
 		string
 			[]
 				httpString = HttpClass.FilterPostString (BasicConfig.LoginDomain + "/user/login", postString, false);
@@ -293,7 +293,7 @@ public class LoginController : MonoBehaviour {
 			PlayerConfig.UserID = getBackJson["userid"].Str;
 			
 			PlayerPrefs.SetString("UserName",uiloginScript.txtUserName.value);
-			PlayerPrefs.SetString("UserPassWord",uiloginScript.txtPassword.value);
+			PlayerPrefs.SetString("UserPassWord",uiloginScript.isSaveLoginInfo.value ? uiloginScript.txtPassword.value : string.Empty);
 			PlayerConfig.UserName = uiloginScript.txtUserName.value;
 			PlayerConfig.PassWord = uiloginScript.txtPassword.value;
 			if (uiloginScript.isSaveLoginInfo.value == true) {
@@ -408,7 +408,7 @@ public class LoginController : MonoBehaviour {
 	}
 
 	public IEnumerator OnRegister(){
-		string postString = "uname="+uiregisterScript.txtUserName.value+"&pwd="+uiregisterScript.txtUserPassWord.value+"&mobile="+uiregisterScript.txtUserMobile.value + "&pt=" + BasicConfig.Platform;
+		string postString = "uname="+Uri.EscapeDataString(uiregisterScript.txtUserName.value)+"&pwd="+Uri.EscapeDataString(uiregisterScript.txtUserPassWord.value)+"&mobile="+Uri.EscapeDataString(uiregisterScript.txtUserMobile.value) + "&pt=" + BasicConfig.Platform;
 		string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain + "/user/register",postString,false);
 		string requsetText =string.Empty;
 		yield return StartCoroutine (WebAsync.CheckForMissingURL( 
@@ -424,7 +424,7 @@ public class LoginController : MonoBehaviour {
 			PlayerPrefs.SetString("UserID",getBackJson["userid"].Str);
 			PlayerConfig.UserID = getBackJson["userid"].Str;
 			PlayerPrefs.SetString("UserName",uiregisterScript.txtUserName.value);
-			PlayerPrefs.SetString("UserPassWord",uiregisterScript.txtUserPassWord.value);
+			PlayerPrefs.SetString("UserPassWord",uiloginScript.isSaveLoginInfo.value ? uiregisterScript.txtUserPassWord.value : string.Empty);
 			PlayerConfig.UserName = uiregisterScript.txtUserName.value;
 			PlayerConfig.PassWord = uiregisterScript.txtUserPassWord.value;
 			PlayerConfig.ClientKey = getBackJson["key"].Str;
@@ -542,6 +542,7 @@ public class LoginController : MonoBehaviour {
 		if(getBackJson.ContainsKey("count_bonus")&&getBackJson.GetArray("count_bonus")!=null)
 		{
 			PlayerConfig.EveryMongthQiandaoAward.Clear();
+			XiaoBiao = 0;
 			AddHastble(getBackJson["count_bonus"].Array);
 		}
 		if(getBackJson.ContainsKey("sign_bonus")&&getBackJson.GetArray("sign_bonus")!=null)

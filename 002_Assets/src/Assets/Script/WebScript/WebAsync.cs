@@ -42,6 +42,7 @@ public class WebAsync
 
             Stream newStream = webRequest.GetRequestStream();
             newStream.Write(byte_data, 0, byte_data.Length);
+            newStream.Close();
         }
         else
         {
@@ -56,17 +57,24 @@ public class WebAsync
         }
         IAsyncResult async_result = webRequest.BeginGetResponse(new AsyncCallback(RespCallback), requestState);
 
+        RegisteredWaitHandle loadingWait = null;
         if (showLoaingForWait)
         {
-            ThreadPool.RegisterWaitForSingleObject(async_result.AsyncWaitHandle, ScanLoadingCallback, requestState, LOADING * 1000, true);
+            loadingWait = ThreadPool.RegisterWaitForSingleObject(async_result.AsyncWaitHandle, ScanLoadingCallback, requestState, LOADING * 1000, true);
         }
 
-        ThreadPool.RegisterWaitForSingleObject(async_result.AsyncWaitHandle, ScanTimeoutCallback, requestState, TIMEOUT * 1000, true);
+        RegisteredWaitHandle timeoutWait = ThreadPool.RegisterWaitForSingleObject(async_result.AsyncWaitHandle, ScanTimeoutCallback, requestState, TIMEOUT * 1000, true);
 
         while(!async_result.IsCompleted || requestState.errorMessage == null)
         {
             yield return null;
         }
+        //请求完成后注销等待
+        if (loadingWait != null)
+        {
+            loadingWait.Unregister(null);
+        }
+        timeoutWait.Unregister(null);
 
         if (showLoaingForWait)
         {
@@ -104,7 +112,7 @@ public class WebAsync
                         line = readStream.ReadLine();
                         InitSystemData.CurrentLineCount++;
                     }
-                    responseString = line;
+                    responseString = line ?? string.Empty;
 
                 }
                 else
@@ -116,7 +124,7 @@ public class WebAsync
             }
             requestState.errorMessage = responseString;
         }
-        catch (WebException exception)
+        catch (Exception exception)
         {
             requestState.errorMessage = exception.Message;
         }

@@ -32,6 +32,7 @@ public class UIGuanQiaPrefabScript : MonoBehaviour
         }
         set
         {
+            isNew = value;
             if (value)
             {
                 if (isActivity)
@@ -61,6 +62,7 @@ public class UIGuanQiaPrefabScript : MonoBehaviour
         }
         set
         {
+            isSelect = value;
             if (!value)
             {
                 NGUITools.SetActive(spIsSelect.gameObject, false);

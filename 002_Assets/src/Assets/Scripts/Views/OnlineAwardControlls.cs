@@ -86,7 +86,7 @@ public class OnlineAwardControlls : MonoBehaviour
 	{
 		AllAward.Clear ();
 
-		List<string[]> awards = (List<string[]>)PlayerConfig.onlineBonus [keys];
+		List<string[]> awards = (List<string[]>)PlayerConfig.onlineBonus [keys] ?? new List<string[]> ();
 		for (int i = 0; i < awards.Count; i++) {
 			GameObject giftitem = NGUITools.AddChild (Gird, NetworkResources.GetInstance ().UIBundle.Load ("OnlineAwardItems") as GameObject);
 			giftitem.transform.localPosition = new Vector3 (0, 125 - 110 * i);

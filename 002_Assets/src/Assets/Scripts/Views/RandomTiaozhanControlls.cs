@@ -42,7 +42,7 @@ public class RandomTiaozhanControlls : MonoBehaviour
 		
 		List<string> Item = (List<string>)SystemConfig.StageDropTable [Guanqia.Stage_id];
 		Debug.Log ("Droplist=" + Item.Count);
-		for (int i=0; i<3; i++) {			
+		for (int i=0; i<3 && i<Item.Count; i++) {			
 			GameObject giftitem = NGUITools.AddChild (gameObject, NetworkResources.GetInstance ().UIBundle.Load ("GetItem") as GameObject);
 			
 			giftitem.GetComponent<TipItem> ().BindIcon (Item [i], 0);

@@ -82,7 +82,7 @@ public class AwardShow : MonoBehaviour {
         }
         else
         {
-            icon.spriteName = temps.Icon;
+            icon.spriteName = awardInfo.get_bonus == "1" ? string.Empty : temps.Icon;
             icon.gameObject.AddComponent<UIEventListener>().onClick = ClickFace;
         }
         btnGetItem.onClick = GetAward;

@@ -249,6 +249,8 @@ public class PveTeamChangeControlls : MonoBehaviour {
         SaveTeamChange.gameObject.SetActive(false);
         LeaderSkillShow.gameObject.SetActive(false);
         LeaderShow.gameObject.SetActive(false);
+        IsSkillShow = false;
+        IsLeaderShow = false;
         if (PVEContoller.Instance != null)
         {
             PVEContoller.Instance.btnClose.onClick = UpDateTeamMemberToWWW;
@@ -1432,6 +1434,11 @@ public class PveTeamChangeControlls : MonoBehaviour {
             {
                 ShowAdjustPanel();
             }
+        }
+        else
+        {
+            isShowZhanwei = false;
+            CanClick = true;
         }
         Debug.Log("his is be down");
     }

@@ -16,8 +16,8 @@ public class InitUserData : MonoBehaviour {
 	
     public IEnumerator SimpleLogin()
     {
-        string postString = "uname=" + PlayerConfig.UserName
-            + "&pwd=" + PlayerConfig.PassWord;
+        string postString = "uname=" + System.Uri.EscapeDataString(PlayerConfig.UserName)
+            + "&pwd=" + System.Uri.EscapeDataString(PlayerConfig.PassWord);
         string[] httpString = HttpClass.FilterPostString(BasicConfig.ClientUserApi + "/login", postString, false);
 
         string requestString = string.Empty;
@@ -43,9 +43,9 @@ public class InitUserData : MonoBehaviour {
 	public IEnumerator UserRegister() 
 	{
 		
-		string postString = "uname=" + PlayerConfig.UserName + 
+		string postString = "uname=" + System.Uri.EscapeDataString(PlayerConfig.UserName) + 
 			"&mobile=111" +
-				"&pwd=" + PlayerConfig.PassWord;
+				"&pwd=" + System.Uri.EscapeDataString(PlayerConfig.PassWord);
         string[] httpString = HttpClass.FilterPostString(BasicConfig.ClientUserApi + "/register", postString, false);
 
         string requestString = string.Empty;

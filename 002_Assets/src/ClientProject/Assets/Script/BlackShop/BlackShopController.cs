@@ -247,6 +247,7 @@ public class BlackShopController : MonoBehaviour
 	
 	private void showCurrentSaleList()
 	{
+		StopCoroutine ("_showSalePetList");
 		StartCoroutine ("_showSalePetList");
 	}		
 	

@@ -47,9 +47,9 @@ public class UIRegisterScript : MonoBehaviour
 
     public IEnumerator OnRegister()
     {
-        string postString = "uname=" + txtUserName.value
-            + "&pwd=" + txtUserPassWord.value
-            + "&mobile=" + txtUserMobile.value;
+        string postString = "uname=" + System.Uri.EscapeDataString(txtUserName.value)
+            + "&pwd=" + System.Uri.EscapeDataString(txtUserPassWord.value)
+            + "&mobile=" + System.Uri.EscapeDataString(txtUserMobile.value);
 
         string[] httpString = HttpClass.FilterPostString(BasicConfig.LoginDomain + "/user/register", postString, false);
 
@@ -72,8 +72,8 @@ public class UIRegisterScript : MonoBehaviour
             PlayerPrefs.SetString("UserID", json["userid"].Str);
             PlayerConfig.UserID = json["userid"].Str;
             PlayerConfig.UserBasic.pwd = SystemTools.MDFive(txtUserPassWord.value);
+			LoginController.instance.gameObject.AddComponent<InitUserData>();
         }
-		LoginController.instance.gameObject.AddComponent<InitUserData>();
     }
 
     private bool Check()

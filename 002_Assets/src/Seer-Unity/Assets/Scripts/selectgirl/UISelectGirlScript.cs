@@ -94,7 +94,7 @@ public class UISelectGirlScript : MonoBehaviour
             bc.center = new Vector3(0, 0.01f, 0);
             bc.size = new Vector3(0.04f, 0.05f, 0.03f);
 
-            string str = UIClass.GetModelAnimatorName(pet.pet_model);
+            string str = UIClass.GetModelAnimatorName(captainPet.pet_model);
             RuntimeAnimatorController raC = Resources.Load("animator/" + str) as RuntimeAnimatorController;
             
             g.GetComponent<Animator>().runtimeAnimatorController=raC;
