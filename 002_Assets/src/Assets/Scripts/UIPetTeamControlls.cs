@@ -1153,6 +1153,9 @@ public class UIPetTeamControlls : MonoBehaviour
 			if (isShowZhanwei) {
 				ShowAdjustPanel ();
 			}
+		} else {
+			isShowZhanwei = false;
+			CanClick = true;
 		}
 		IsCanBack = true;
 		UnityEngine.Debug.Log ("his is be down");
