@@ -160,7 +160,7 @@ public class NetworkResources : MonoBehaviour
 		}
 		else
 		{
-			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadModelRes");
+			HttpClass.ShowRetry(this, "downloadModelRes");
 		}
 		
 		
@@ -210,7 +210,7 @@ public class NetworkResources : MonoBehaviour
 		}
 		else
 		{
-			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadMusic");
+			HttpClass.ShowRetry(this, "downloadMusic");
 		}
 		
 		
@@ -262,7 +262,7 @@ public class NetworkResources : MonoBehaviour
 		}
 		else
 		{
-			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadUI");
+			HttpClass.ShowRetry(this, "downloadUI");
 		}
 		
 	}
@@ -309,7 +309,7 @@ public class NetworkResources : MonoBehaviour
 		}
 		else
 		{
-			HttpClass.WebReturnDelegate("{\"error\":4}", this, "downloadScene");
+			HttpClass.ShowRetry(this, "downloadScene");
 		}
 	}
 	

@@ -69,7 +69,7 @@ public static class HttpClass
     }
 
     //网络异常，点击重新请求
-    static void ShowRetry(MonoBehaviour owner, string coroutineName)
+    public static void ShowRetry(MonoBehaviour owner, string coroutineName)
     {
         GameObject alert = AlertController.Create("Prefabs/Alert/NetError", ChineseConfig.NetInfo[UIClass.LanguangType][0] + ChineseConfig.NetInfo[UIClass.LanguangType][1]);
         WebError webError = alert.GetComponent<WebError>();
