@@ -1,5 +1,4 @@
 using System;
-using System.Security.Cryptography;
 using System.Text;
 
 public static class SystemTools
@@ -22,9 +21,9 @@ public static class SystemTools
         return DateTime.Now.ToString("yyyy-MM-dd");
     }
 
-    public static string MDFive(string s)
+    public static string MD5(string s)
     {
-        byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s));
+        byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s));
         StringBuilder sb = new StringBuilder();
         foreach (byte b in hash)
         {

@@ -71,7 +71,7 @@ public class UIRegisterScript : MonoBehaviour
            
             PlayerPrefs.SetString("UserID", json["userid"].Str);
             PlayerConfig.UserID = json["userid"].Str;
-            PlayerConfig.UserBasic.pwd = SystemTools.MDFive(txtUserPassWord.value);
+            PlayerConfig.UserBasic.pwd = SystemTools.MD5(txtUserPassWord.value);
 			LoginController.instance.gameObject.AddComponent<InitUserData>();
         }
     }
