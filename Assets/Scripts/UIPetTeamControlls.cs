@@ -127,7 +127,7 @@ public class UIPetTeamControlls : MonoBehaviour
         List<WagnerPet> star4List = new List<WagnerPet>();
 		star4List.Clear ();
 		foreach (WagnerPet uwp in star3List) {
-			if (uwp.MaxLevel != "1" && IsInNowTeam (uwp.AutoPetID)) {
+			if (uwp.MaxLevel != "1" && IsNotInNowTeam (uwp.AutoPetID)) {
 				star4List.Add (uwp);
 			}
 		} 
@@ -269,8 +269,8 @@ public class UIPetTeamControlls : MonoBehaviour
 		leaderValue = 0;
 		fightValue = 0;
 		for (int kkk = 0; kkk < PetTeamList.transform.childCount; kkk++) {
-			GameObject obj1 = PetTeamList.transform.GetChild (kkk).gameObject;
-			Destroy (obj1);
+			GameObject child = PetTeamList.transform.GetChild (kkk).gameObject;
+			Destroy (child);
 		}
 		UnityEngine.Debug.Log ("Now Show Team");
 		if (PetTeamAutoIds.ContainsKey (PetsTeamNum.ToString ()) == true) {
@@ -532,8 +532,8 @@ public class UIPetTeamControlls : MonoBehaviour
 			IsNullOrNot = false;
 		}
 		for (int j = 0; j < RepacePetLIst.transform.childCount; j++) {
-			GameObject obj1 = RepacePetLIst.transform.GetChild (j).gameObject;
-			Destroy (obj1);
+			GameObject child = RepacePetLIst.transform.GetChild (j).gameObject;
+			Destroy (child);
 		}
 		UIPetMakeUpTeam.transform.FindChild ("replaceAncle").gameObject.SetActive (false);
 		RepacePetLIst.transform.parent.gameObject.GetComponent<UIScrollView> ().ResetPosition ();
@@ -546,7 +546,7 @@ public class UIPetTeamControlls : MonoBehaviour
 		}
 	}
 
-	private bool IsInNowTeam (string PetId)
+	private bool IsNotInNowTeam (string PetId)
 	{
 		int i = 0;
 		List<UIMemberDetails> ceshi = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];
@@ -575,7 +575,7 @@ public class UIPetTeamControlls : MonoBehaviour
 
 		star4List.Clear ();
 		foreach (WagnerPet uwp in star3List) {
-			if (uwp.MaxLevel != "1" && IsInNowTeam (uwp.AutoPetID)) {
+			if (uwp.MaxLevel != "1" && IsNotInNowTeam (uwp.AutoPetID)) {
 				star4List.Add (uwp);
 			}
 		}
@@ -739,13 +739,13 @@ public class UIPetTeamControlls : MonoBehaviour
 	{
 		BackToTeamPanel (go);		
 		List<UIMemberDetails> TeamForAdjust = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];
-		int PetId = -1;
+		int petIndex = -1;
 		for (int i = 0; i < TeamForAdjust.Count; i++) {
 			if (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.AutoPetID == TeamForAdjust [i].CurrentActionMember.AutoPetID) {
-				PetId = i;
+				petIndex = i;
 			}
 		}
-		TeamForAdjust.RemoveAt (PetId);
+		TeamForAdjust.RemoveAt (petIndex);
 		PetTeamAutoIds [PetsTeamNum.ToString ()] = TeamForAdjust;
 		currentTeamOrderList.Remove (int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder));
 		GameObject go1 = UIClass.GenerateCurrentObj ("EmptyMember", PetTeamList.transform);
@@ -885,14 +885,14 @@ public class UIPetTeamControlls : MonoBehaviour
 
 		List<UIMemberDetails> ceshi = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];
 		foreach (UIMemberDetails umd in ceshi) {
-			string NomalMove = umd.CurrentActionMember.ModleID;
+			string modelId = umd.CurrentActionMember.ModleID;
 
-			if (NetworkResources.GetInstance ().getPetModelPrefab (NomalMove) == null) {
-				NomalMove = "YZ_ZD_000";
+			if (NetworkResources.GetInstance ().getPetModelPrefab (modelId) == null) {
+				modelId = "YZ_ZD_000";
 			}
 			
 
-			GameObject go = NGUITools.AddChild (AdjustSeats [umd.CurrentOrder - 1], NetworkResources.GetInstance ().getPetModelPrefab (NomalMove));
+			GameObject go = NGUITools.AddChild (AdjustSeats [umd.CurrentOrder - 1], NetworkResources.GetInstance ().getPetModelPrefab (modelId));
 			go.transform.localPosition = new Vector3 (15, -30, -500);
 			go.transform.eulerAngles = new Vector3 (30, -151, 17);
 			go.transform.localScale = new Vector3 (2300, 2300, 2300);
@@ -906,7 +906,7 @@ public class UIPetTeamControlls : MonoBehaviour
 				}
 			}
 
-			string AnimaName = UIClass.GetModelAnimatorName (NomalMove);
+			string AnimaName = UIClass.GetModelAnimatorName (modelId);
 			RuntimeAnimatorController run = Resources.Load ("animator/" + AnimaName) as RuntimeAnimatorController;
 			go.GetComponent<Animator> ().runtimeAnimatorController = run; 
 			go.GetComponent<Animator> ().SetInteger ("state", 0);
@@ -954,11 +954,11 @@ public class UIPetTeamControlls : MonoBehaviour
         }
 		if (Input.GetMouseButtonUp (0)) {
 			MoveState = false;
-			bool ss = false;
+			bool placed = false;
 			for (int i = 0; i < AdjustSeats.Length; i++) {
 				if (Vector3.Distance (AdjustSeats [i].transform.position, currentAdjustMember.gameObject.transform.position) < 0.18f) {
-					ss = true;
-					if ((bool)AdjustSeats [i].transform.FindChild ("AdjustMember")) {
+					placed = true;
+					if (AdjustSeats [i].transform.FindChild ("AdjustMember")) {
 						UIMemberAdjust otherPet = AdjustSeats [i].transform.FindChild ("AdjustMember").GetComponent<UIMemberAdjust> ();
 						int tmpCurrentOrder = otherPet.CurrentOrder;
 						otherPet.CurrentOrder = currentAdjustMember.CurrentOrder;
@@ -969,21 +969,21 @@ public class UIPetTeamControlls : MonoBehaviour
 						switch (PlayerConfig.UserBasic.Unlock_times) {
 						case 0:
 							if (i == 4 || i == 5 || i == 6) {
-								ss = false;
+								placed = false;
 							} else {
 								currentAdjustMember.CurrentOrder = i + 1;
 							}
 							break;
 						case 1:
 							if (i == 4 || i == 5) {
-								ss = false;
+								placed = false;
 							} else {
 								currentAdjustMember.CurrentOrder = i + 1;
 							}
 							break;
 						case 2:
 							if (i == 4) {
-								ss = false;
+								placed = false;
 							} else {
 								currentAdjustMember.CurrentOrder = i + 1;
 							}
@@ -993,7 +993,7 @@ public class UIPetTeamControlls : MonoBehaviour
 							break;
 						}
 					}
-					if (ss) {
+					if (placed) {
 						initialDragTrans = currentAdjustMember.transform.parent.transform;
 					}
 					currentAdjustMember.transform.parent = AdjustSeats [i].transform;
@@ -1001,7 +1001,7 @@ public class UIPetTeamControlls : MonoBehaviour
 					break;
 				}
 			}
-			if (!ss) {
+			if (!placed) {
 				currentAdjustMember.transform.parent = initialDragTrans;
 				currentAdjustMember.transform.localPosition = new Vector3 (15, -30, -500);
 			}
@@ -1017,13 +1017,13 @@ public class UIPetTeamControlls : MonoBehaviour
     /// </summary>
     private void BuyLockPos(GameObject go)
     {
-        int txt_number = PlayerConfig.UserBasic.Unlock_times;
+        int unlockTimes = PlayerConfig.UserBasic.Unlock_times;
         needMoney = SystemConfig.UnlockPosPriceList[int.Parse(go.name)].ToString();
         string txt=string.Empty;
         bool otherConsume=false;
-        if(txt_number==0&&(go.name=="1"||go.name=="2")){
+        if(unlockTimes==0&&(go.name=="1"||go.name=="2")){
             txt= ChineseConfig.BuyPos [UIClass.LanguangType] [0];             
-        }else if(txt_number==1&&go.name=="2"){
+        }else if(unlockTimes==1&&go.name=="2"){
             txt= ChineseConfig.BuyPos [UIClass.LanguangType] [0];
         }else{
             txt= string.Format(ChineseConfig.BuyPos [UIClass.LanguangType] [1], needMoney);
@@ -1094,8 +1094,6 @@ public class UIPetTeamControlls : MonoBehaviour
 
 	private string CreatNewJason ()
 	{
-		string okk = string.Empty;
-		string poolKeyString = string.Empty;
 		JSONArray jsonObj = new JSONArray ();
 		int keyIndex = 0;
 		foreach (string keys in PetTeamAutoIds.Keys) {
@@ -1112,15 +1110,13 @@ public class UIPetTeamControlls : MonoBehaviour
 				}
 				jsonPets.Add (petWagner);
 			}
-			poolKeyString = keys;
 			JSONObject pp = new JSONObject ();
-			pp.Add ("team_id", new JSONValue (poolKeyString));
+			pp.Add ("team_id", new JSONValue (keys));
 			pp.Add ("team", jsonPets);
 			jsonObj.Add (pp);
 			keyIndex++;
 		}
-		okk = jsonObj.ToString ();
-		return okk;
+		return jsonObj.ToString ();
 	}
     /// <summary>
     /// 更新队伍

@@ -116,7 +116,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
         nowPets.Clear();
         foreach (PlayerStruct.WagnerPet wp in LessPet)
         {
-            if (wp.MaxLevel != "1" && IsInNowTeam(wp.AutoPetID))
+            if (wp.MaxLevel != "1" && IsNotInNowTeam(wp.AutoPetID))
             {
                 nowPets.Add(wp);
             }
@@ -513,18 +513,18 @@ public class PveTeamChangeControlls : MonoBehaviour {
                         //宠物出战位置
                         if (uilList[NowPosIndex].CurrentActionMember.TeamOrder != go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder)
                         {
-                            int nint = 100;
+                            int pressIndex = 100;
                             for (int i = 0; i < uilList.Count; i++)
                             {
                                 if (uilList[i].CurrentActionMember.TeamOrder == go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder)
                                 {
-                                    nint = i;
+                                    pressIndex = i;
                                 }
                             }
                             //如果原始出战位置为领导位置的话
-                            if (uilList[nint].CurrentActionMember.IsLeader == "1")
+                            if (uilList[pressIndex].CurrentActionMember.IsLeader == "1")
                             {
-                                uilList[nint].CurrentActionMember.IsLeader = "0";
+                                uilList[pressIndex].CurrentActionMember.IsLeader = "0";
                                 uilList[NowPosIndex].CurrentActionMember.IsLeader = "1";
                                 
                             }
@@ -532,18 +532,18 @@ public class PveTeamChangeControlls : MonoBehaviour {
                             {
                                 if (uilList[NowPosIndex].CurrentActionMember.IsLeader == "1")
                                 {
-                                    uilList[nint].CurrentActionMember.IsLeader = "1";
+                                    uilList[pressIndex].CurrentActionMember.IsLeader = "1";
                                     uilList[NowPosIndex].CurrentActionMember.IsLeader = "0";
                                 }
                             }
-                            int TeamOrder = int.Parse(uilList[nint].CurrentActionMember.TeamOrder);
+                            int TeamOrder = int.Parse(uilList[pressIndex].CurrentActionMember.TeamOrder);
                             int NowPosition = int.Parse(uilList[NowPosIndex].CurrentActionMember.TeamOrder);
-                            UIMemberDetails uims = uilList[nint];
-                            uilList[nint] = uilList[NowPosIndex];
+                            UIMemberDetails uims = uilList[pressIndex];
+                            uilList[pressIndex] = uilList[NowPosIndex];
                             uilList[NowPosIndex] = uims;
-                            uilList[nint].CurrentActionMember.TeamOrder = TeamOrder.ToString();
+                            uilList[pressIndex].CurrentActionMember.TeamOrder = TeamOrder.ToString();
                             uilList[NowPosIndex].CurrentActionMember.TeamOrder = NowPosition.ToString();
-                            uilList[nint].CurrentOrder = TeamOrder;
+                            uilList[pressIndex].CurrentOrder = TeamOrder;
                             uilList[NowPosIndex].CurrentOrder = NowPosition;
                             PetTeamAutoIds[PetsTeamNum.ToString()] = uilList;
                             Debug.Log("change");
@@ -713,7 +713,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
         }
     }
 
-    bool IsInNowTeam(string PetId)
+    bool IsNotInNowTeam(string PetId)
     {
         int i = 0;
         List<UIMemberDetails> uiL = (List<UIMemberDetails>)PetTeamAutoIds[PetsTeamNum.ToString()];
@@ -747,13 +747,13 @@ public class PveTeamChangeControlls : MonoBehaviour {
         nowPets.Clear();
         foreach (PlayerStruct.WagnerPet wp in LessPet)
         {
-            if (wp.MaxLevel != "1" && IsInNowTeam(wp.AutoPetID))
+            if (wp.MaxLevel != "1" && IsNotInNowTeam(wp.AutoPetID))
             {
                 nowPets.Add(wp);
             }
         }
-        List<GameObject> GetFivePet = new List<GameObject>();
-        List<GameObject> GetLastPet = new List<GameObject>();
+        List<GameObject> firstPagePets = new List<GameObject>();
+        List<GameObject> secondPagePets = new List<GameObject>();
         if (IsNullOrNot)
         {
             RepacePetLIst.transform.parent.gameObject.GetComponent<UIPanel>().clipOffset = new Vector2(0, 0);
@@ -782,11 +782,11 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 }
                 if (i < 3)
                 {
-                    GetFivePet.Add(ReplaceGame);
+                    firstPagePets.Add(ReplaceGame);
                 }
                 else
                 {
-                    GetLastPet.Add(ReplaceGame);
+                    secondPagePets.Add(ReplaceGame);
                 }
 
             }
@@ -828,18 +828,18 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 }
                 if (i < 2)
                 {
-                    GetFivePet.Add(ReplaceGame);
+                    firstPagePets.Add(ReplaceGame);
                 }
                 else
                 {
-                    GetLastPet.Add(ReplaceGame);
+                    secondPagePets.Add(ReplaceGame);
                 }
 
             }
         }
 
-        AllPetMessga.Add(PageNum.ToString(), GetFivePet);
-        AllPetMessga.Add((PageNum + 1).ToString(), GetLastPet);
+        AllPetMessga.Add(PageNum.ToString(), firstPagePets);
+        AllPetMessga.Add((PageNum + 1).ToString(), secondPagePets);
     }
     /// <summary>
     /// 替换队伍中的成员，注意处理领导和技能信息
@@ -969,31 +969,31 @@ public class PveTeamChangeControlls : MonoBehaviour {
     /// <returns>The order num.</returns>
     private int TeamOrderNum()
     {
-        List<int> a = new List<int>();
-        a.Add(1);
-        a.Add(2);
-        a.Add(3);
-        a.Add(4);
-        a.Add(8);
+        List<int> allorders = new List<int>();
+        allorders.Add(1);
+        allorders.Add(2);
+        allorders.Add(3);
+        allorders.Add(4);
+        allorders.Add(8);
         switch (PlayerConfig.UserBasic.Unlock_times) 
         {
         case 1:
-            a.Add (7);
+            allorders.Add (7);
             break;
         case 2:
-            a.Add (7);
-            a.Add (6);
+            allorders.Add (7);
+            allorders.Add (6);
             break;
         case 3:
-            a.Add (7);
-            a.Add (6);
-            a.Add (5);
+            allorders.Add (7);
+            allorders.Add (6);
+            allorders.Add (5);
             break;
         }
-        int i = a[Random.Range(0, a.Count)];
+        int i = allorders[Random.Range(0, allorders.Count)];
         while (currentTeamOrderList.Contains(i))
         {
-            i = a[Random.Range(0, a.Count)];
+            i = allorders[Random.Range(0, allorders.Count)];
         }
         Debug.Log("randomOrder");
         currentTeamOrderList.Add(i);//加入当前
@@ -1044,7 +1044,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
             Destroy(currentAdjustList[i].gameObject);
         for (int i = 0; i < AdjustPetsList.transform.childCount; i ++)
         {
-            GameObject oldGame = (GameObject)AdjustPetsList.transform.GetChild(i).gameObject;
+            GameObject oldGame = AdjustPetsList.transform.GetChild(i).gameObject;
             Destroy(oldGame);
         }
         currentAdjustList.Clear();
@@ -1261,17 +1261,17 @@ public class PveTeamChangeControlls : MonoBehaviour {
         int Unlock = PlayerConfig.UserBasic.Unlock_times;
         needMoney = SystemConfig.UnlockPosPriceList[int.Parse(go.name)].ToString();
         //NoBuy  
-        string alert1 = string.Empty;
+        string alertText = string.Empty;
         bool isHave = false;  //mean  can buy
         if (Unlock == 0)
         {
             if (go.name == "1" || go.name == "2")
             {
-                alert1 = ChineseConfig.BuyPos[UIClass.LanguangType][0];
+                alertText = ChineseConfig.BuyPos[UIClass.LanguangType][0];
             }
             else
             {
-                alert1 = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
+                alertText = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
                 isHave = true;
             }
         }
@@ -1279,26 +1279,26 @@ public class PveTeamChangeControlls : MonoBehaviour {
         {
             if (go.name == "2")
             {
-                alert1 = ChineseConfig.BuyPos[UIClass.LanguangType][0];
+                alertText = ChineseConfig.BuyPos[UIClass.LanguangType][0];
             }
             else
             {
-                alert1 = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
+                alertText = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
                 isHave = true;
             }
         }
         else
         {
-            alert1 = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
+            alertText = string.Format(ChineseConfig.BuyPos[UIClass.LanguangType][1], needMoney);
             isHave = true;
         }
         if (isHave)
         {
-            alert = AlertController.ErrorTwoBtn(alert1, BeforeBuyPosCheck, null);
+            alert = AlertController.ErrorTwoBtn(alertText, BeforeBuyPosCheck, null);
         }
         else
         {
-            AlertController.ErrorBtn(alert1, null);
+            AlertController.ErrorBtn(alertText, null);
         }
     }
 
@@ -1366,8 +1366,6 @@ public class PveTeamChangeControlls : MonoBehaviour {
 
     private string CreatNewJason()
     {
-        string postString = string.Empty;
-        string teamNumStr = string.Empty;
         JSONArray allTeamMessage = new JSONArray();
         int i = 0;
         foreach (string s in PetTeamAutoIds.Keys)
@@ -1389,15 +1387,13 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 }
                 oneTeam.Add(onePet);
             }
-            teamNumStr = (string)s;
             JSONObject mid_team = new JSONObject();
-            mid_team.Add("team_id", new JSONValue(teamNumStr));
+            mid_team.Add("team_id", new JSONValue(s));
             mid_team.Add("team", oneTeam);
             allTeamMessage.Add(mid_team);
             i++;
         }
-        postString = allTeamMessage.ToString();
-        return postString;
+        return allTeamMessage.ToString();
     }
     /// <summary>
     /// 更新队伍信息
