@@ -162,11 +162,9 @@ public class ActStageContoller : MonoBehaviour
         btnBoss.gameObject.name = item.stage_id;
         btnBoss.onClick = showactstageinfo;
 
-        var name = item.stage_name.Split('-');
-        var sid = name [1];
-        var str = name [0];
-        lblBossTitle.text = sid;
-        lblBossStagename.text = str;
+        var nameParts = item.stage_name.Split('-');
+        lblBossTitle.text = nameParts [1];
+        lblBossStagename.text = nameParts [0];
     }
     void GetBossMassage()
     {
@@ -332,7 +330,7 @@ public class ActStageContoller : MonoBehaviour
 	//点击进入该关卡
 	void showactstageinfo (GameObject go)
 	{
-		var actstageinfo = (GameObject)(NGUITools.AddChild(base.gameObject,NetworkResources.GetInstance().UIBundle.Load("UIActStagePanel",typeof(GameObject)) as GameObject));
+		var actstageinfo = NGUITools.AddChild(base.gameObject,NetworkResources.GetInstance().UIBundle.Load("UIActStagePanel",typeof(GameObject)) as GameObject);
 		actstageinfo.GetComponent<UIActStagePanel>().stageID=go.name;
 		actstageinfo.GetComponent<UIActStagePanel>().ActivityWorldType=ActivityWorldType;
 		actstageinfo.GetComponent<UIActStagePanel>().ResetTimes = RestTime;
@@ -358,7 +356,7 @@ public class ActStageContoller : MonoBehaviour
 		}
 
 		if (getBackJson.ContainsKey ("list")) {
-			int index = 0;
+			int fightsToday = 0;
             UIClass.BossMassage.Clear();
             foreach (var item in getBackJson.GetArray("list"))
             {
@@ -370,10 +368,10 @@ public class ActStageContoller : MonoBehaviour
                 UIClass.BossMassage.Add(Boss);
 				if(tempArray[1].Str=="2")
 				{
-					++index;
+					++fightsToday;
 				}
 			}
-			if((SystemConfig.ConfigInfo.daily_boss_challenge_times-index)<=0)
+			if((SystemConfig.ConfigInfo.daily_boss_challenge_times-fightsToday)<=0)
 			{
 				if(UIClass.BossMassage[UIClass.BossMassage.Count-1].status!="2")
 				{
@@ -384,7 +382,7 @@ public class ActStageContoller : MonoBehaviour
 				}
 			}else
 			{
-                UIClass.BossRestTimes = (SystemConfig.ConfigInfo.daily_boss_challenge_times-index).ToString();
+                UIClass.BossRestTimes = (SystemConfig.ConfigInfo.daily_boss_challenge_times-fightsToday).ToString();
 			}
             FightTimes.text = ChineseConfig.ActivityTips[UIClass.LanguangType][13] + UIClass.BossRestTimes + "/" + SystemConfig.ConfigInfo.daily_boss_challenge_times.ToString();
 		}

@@ -70,7 +70,7 @@ public class ModelCheckScene : GameUIBase
         {
                 pointer = 0;
         }
-        GameObject monster = ResourceCenter.createUI("" + modelNames[pointer], parent.gameObject);
+        GameObject monster = ResourceCenter.createUI(modelNames[pointer], parent.gameObject);
         NGUITools.Destroy(previous);
         this.safeGetCompontent<ModelCheck>(monster.transform);
         previous = monster;

@@ -172,9 +172,7 @@ public class NetworkResources : MonoBehaviour
 	{
 		Debug.Log("model id : " + modelId);
 		
-		GameObject model = ModelBundle.Load(modelId, typeof(GameObject)) as GameObject;
-		
-		return model;
+		return ModelBundle.Load(modelId, typeof(GameObject)) as GameObject;
 	}
 	
 	
@@ -272,9 +270,7 @@ public class NetworkResources : MonoBehaviour
 	{
 		Debug.Log("model id : " + modelId);
 		
-		GameObject model = UIBundle.Load(modelId, typeof(GameObject)) as GameObject;
-		
-		return model;
+		return UIBundle.Load(modelId, typeof(GameObject)) as GameObject;
 	}
 	
 	

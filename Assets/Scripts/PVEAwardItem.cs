@@ -19,7 +19,7 @@ public class PVEAwardItem : MonoBehaviour
 			SystemStruct.PVEAward award = list[i];
 			
 			GameObject obj = NGUITools.AddChild(AwardList,NetworkResources.GetInstance().UIBundle.Load("GetItem") as GameObject);
-			obj.transform.localPosition = new Vector3((float)(25 + 100 * i),3,0);
+			obj.transform.localPosition = new Vector3(25 + 100 * i,3,0);
 			UIPanel uip = obj.GetComponent<UIPanel>();
 			Destroy(uip);
 			TipItem tipItem = obj.GetComponent<TipItem>();

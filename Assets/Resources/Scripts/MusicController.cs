@@ -942,8 +942,7 @@ public class MusicController : MonoBehaviour
                 time = "0" + time;
             }
 
-            string RTime = time + ":" + Fen + ":" + Miao;
-            return RTime;
+            return time + ":" + Fen + ":" + Miao;
         }
     }
 

@@ -442,8 +442,8 @@ public class BlackShopController : MonoBehaviour
 	//设置按钮状态
 	private void setCurrentButton(int index, bool isHighlight) 
 	{
-		GameObject currentButton = EventListeners[index].transform.FindChild("highlight").gameObject;
-		currentButton.SetActive(isHighlight);
+		GameObject highlight = EventListeners[index].transform.FindChild("highlight").gameObject;
+		highlight.SetActive(isHighlight);
 	}
 	
 

@@ -281,7 +281,7 @@ public class UIClass : MonoBehaviour
     public static int LadderPPCountValue = 5;
 
     public static void LoadingClose(int ScenesID = 2) {
-		GameObject UIParent = GameObject.FindWithTag("UIParent") as GameObject;
+		GameObject UIParent = GameObject.FindWithTag("UIParent");
 		if(UIParent){
 			GameObject go = NGUITools.AddChild( UIParent,NetworkResources.GetInstance().UIBundle.Load("UILoadingClose") as GameObject);
             go.GetComponent<UILoading>().ScenesID = ScenesID;

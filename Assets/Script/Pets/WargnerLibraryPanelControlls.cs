@@ -83,8 +83,7 @@ public class WargnerLibraryPanelControlls : MonoBehaviour
             biaoqian_Name[i].transform.GetChild(0).GetComponent<UISprite>().MakePixelPerfect();
         }
 
-        string str = go.name;
-        switch (str)
+        switch (go.name)
         {
             case "depot_btn":
                 {

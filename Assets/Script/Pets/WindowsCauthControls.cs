@@ -75,10 +75,10 @@ public class WindowsCauthControls : MonoBehaviour
             this.CauthButton.transform.GetChild(0).GetComponent<UISprite>().spriteName = "002_jietu2";
             this.CauthButton.transform.GetChild(0).GetComponent<UISprite>().MakePixelPerfect();
            
-            TweenRotation aa = this.CauthButton.transform.GetChild(0).gameObject.AddComponent<TweenRotation>();
-            aa.from = new Vector3(0, 0, 0);
-            aa.to = new Vector3(0, 0, -360);
-            aa.style = UITweener.Style.Loop;
+            TweenRotation spin = this.CauthButton.transform.GetChild(0).gameObject.AddComponent<TweenRotation>();
+            spin.from = new Vector3(0, 0, 0);
+            spin.to = new Vector3(0, 0, -360);
+            spin.style = UITweener.Style.Loop;
             MusicController.Instance.captureWindowPicture();
             Debug.Log("Now Get Windows");
         }

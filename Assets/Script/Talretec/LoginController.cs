@@ -93,7 +93,7 @@ public class LoginController : MonoBehaviour {
 		
 		//播放背景音乐
 		if (MusicController.Instance == null) {
-			GameObject ct = (GameObject)NGUITools.AddChild(null, Resources.Load("Prefabs/Music") as GameObject);
+			GameObject ct = NGUITools.AddChild(null, Resources.Load("Prefabs/Music") as GameObject);
 			ct.name = "Music";
 		}
 		//初始化UI脚本
@@ -139,7 +139,7 @@ public class LoginController : MonoBehaviour {
 					#endif
 				}
 				//打开登陆SDK之后，添加一个防止重复打开的特效
-				GameObject ignoreEffect = (GameObject)NGUITools.AddChild(transform.parent.gameObject, Resources.Load("Prefabs/MaskForOpenSdkLogin", typeof(GameObject)) as GameObject);
+				GameObject ignoreEffect = NGUITools.AddChild(transform.parent.gameObject, Resources.Load("Prefabs/MaskForOpenSdkLogin", typeof(GameObject)) as GameObject);
 				ignoreEffect.name = "MaskForOpenSdkLogin";
 				UIEventListener.Get(ignoreEffect).onClick = ReOpenSdkLogin;
 			}
@@ -335,7 +335,7 @@ public class LoginController : MonoBehaviour {
 		MusicCtrl.PlayEffect("button");
 		Debug.Log("ForgotPassWord ");
 		NGUITools.SetActive(UILogin,false);
-		UIForgotPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIForgotPassword"),transform.gameObject.transform);
+		UIForgotPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIForgotPassword"),transform);
 		uiforgotpassword = UIForgotPassword.GetComponent<UIForgotPassword>();
 		uiforgotpassword.btnCancel.onClick = CancelUIForgotPassword;
 		uiforgotpassword.btnOK.onClick = ShowResetPWDPanel;
@@ -352,7 +352,7 @@ public class LoginController : MonoBehaviour {
 	{
 		MusicCtrl.PlayEffect("button");
 		NGUITools.SetActive(UIForgotPassword,false);
-		UIResetPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIResetPassWord"),transform.gameObject.transform);
+		UIResetPassword = UIClass.GenerateCurrentObj(Resources.Load("Prefabs/UIPrefab/Login/UIResetPassWord"),transform);
 		uiresetPanelscript = UIResetPassword.GetComponent<UIResetPanelScript>();
 		uiresetPanelscript.btnCancel.onClick = CancelResetPWD;
 		uiresetPanelscript.btnResetPWD.onClick = ResetPasswordReLogin;
@@ -537,7 +537,7 @@ public class LoginController : MonoBehaviour {
 		}
 		PlayerConfig.MonthToday = getBackJson["count_signed"].Str;
 		PlayerConfig.MonthDays = int.Parse(getBackJson["count_condition"].Str);
-		PlayerConfig.SevenToday = getBackJson["signed"].Str.ToString();
+		PlayerConfig.SevenToday = getBackJson["signed"].Str;
 		PlayerConfig.SevenDays = int.Parse(getBackJson["condition"].Str);
 		if(getBackJson.ContainsKey("count_bonus")&&getBackJson.GetArray("count_bonus")!=null)
 		{
@@ -930,10 +930,10 @@ public class LoginController : MonoBehaviour {
 
 	private void ShowRandomName(){
 		if(sex == 1){
-			uisetnicknameScript.inputNickName.value = SystemConfig.MaleNicknameList[0].ToString();
+			uisetnicknameScript.inputNickName.value = SystemConfig.MaleNicknameList[0];
 			SystemConfig.MaleNicknameList.RemoveAt(0);
 		}else if(sex == 2){
-			uisetnicknameScript.inputNickName.value = SystemConfig.FemaleNicknameList[0].ToString();
+			uisetnicknameScript.inputNickName.value = SystemConfig.FemaleNicknameList[0];
 			SystemConfig.FemaleNicknameList.RemoveAt(0);
 		}
 	}

@@ -9,7 +9,7 @@ using System.Threading;
 public class RequestState
 {
     public WebRequest webRequest = null;
-    public string errorMessage = null;
+    public string reply = null;
 }
 
 public class WebAsync
@@ -65,7 +65,7 @@ public class WebAsync
 
         RegisteredWaitHandle timeoutWait = ThreadPool.RegisterWaitForSingleObject(async_result.AsyncWaitHandle, ScanTimeoutCallback, requestState, TIMEOUT * 1000, true);
 
-        while(!async_result.IsCompleted || requestState.errorMessage == null)
+        while(!async_result.IsCompleted || requestState.reply == null)
         {
             yield return null;
         }
@@ -80,13 +80,13 @@ public class WebAsync
         {
             MusicController.Instance.showWebAsyncLoadingAlertState = 2;
         }
-        if (requestState.errorMessage == string.Empty)
+        if (requestState.reply == string.Empty)
         {
             result("{\"error\":4}");
         }
         else
         {
-            result(requestState.errorMessage);
+            result(requestState.reply);
         }
 
     }
@@ -94,7 +94,7 @@ public class WebAsync
     static private void RespCallback(IAsyncResult asyncResult)
     {
         RequestState requestState = (RequestState)asyncResult.AsyncState;
-        WebRequest webRequest = (WebRequest)requestState.webRequest;
+        WebRequest webRequest = requestState.webRequest;
         try
         {
             String responseString = string.Empty;
@@ -122,11 +122,11 @@ public class WebAsync
                 }
 				
             }
-            requestState.errorMessage = responseString;
+            requestState.reply = responseString;
         }
         catch (Exception exception)
         {
-            requestState.errorMessage = exception.Message;
+            requestState.reply = exception.Message;
         }
 
     }

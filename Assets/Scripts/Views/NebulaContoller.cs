@@ -40,12 +40,12 @@ public class NebulaContoller : MonoBehaviour
 	void Start ()
 	{
 
-        string filename = PlayerConfig.UserBasic.user_id + "Firstxingyun";
-        if (!PlayerPrefs.HasKey(filename))
+        string prefsKey = PlayerConfig.UserBasic.user_id + "Firstxingyun";
+        if (!PlayerPrefs.HasKey(prefsKey))
         {
             NGUITools.SetActive(current_fx_UI_10, false);
             yindaoalert = AlertController.Tips("XingYunDesc", showfx10);
-            PlayerPrefs.SetInt(filename, 1);
+            PlayerPrefs.SetInt(prefsKey, 1);
         }
 
 		shipid = (WarshipContoller.Instance.currentSelectTab + 1000).ToString ();
@@ -68,11 +68,11 @@ public class NebulaContoller : MonoBehaviour
 		}
 
 		
-		List<Stage> stagelist = (List<Stage>)SystemConfig.StageTable [yuanzhengMapID];
+		List<Stage> stages = (List<Stage>)SystemConfig.StageTable [yuanzhengMapID];
 
         for (int i = 0; i < WarshipContoller.Instance.lastStageCount; i++ )
         {
-            Stage stage = stagelist[i];
+            Stage stage = stages[i];
             LoadData.LoadStageHistoryAddPlus(stage.stage_id, "0");
         }
 

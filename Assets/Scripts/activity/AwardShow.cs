@@ -148,18 +148,18 @@ public class AwardShow : MonoBehaviour {
     void InitNewInfo(bool isFace = true)
     {
 
-        string ss = string.Empty;
+        string prefabName = string.Empty;
         if (isFace)
         {
-            ss = "AwardGetInfo";
+            prefabName = "AwardGetInfo";
             Debug.Log("AwardGetInfo");
         }
         else
         {
-            ss = "AwardInfo";
+            prefabName = "AwardInfo";
             Debug.Log("AwardInfo");
         }
-        _Info_Obj = NGUITools.AddChild(awardGame, (GameObject)NetworkResources.GetInstance().UIBundle.Load(ss));
+        _Info_Obj = NGUITools.AddChild(awardGame, (GameObject)NetworkResources.GetInstance().UIBundle.Load(prefabName));
         AwardInfo getInfo = _Info_Obj.GetComponent<AwardInfo>();      //领取后的奖励信息
 
         List<AwardBonus> list = (List<AwardBonus>)PlayerConfig.AwardBonusList[awardInfo.task_id];

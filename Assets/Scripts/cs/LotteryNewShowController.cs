@@ -70,14 +70,14 @@ public class LotteryNewShowController : MonoBehaviour
 		Destroy (gameObject);
 	}
 
-	public void SetCurrentNewPetDetail (string AutoID)
+	public void SetCurrentNewPetDetail (string petId)
 	{
-		PlayerStruct.Pet a = new PlayerStruct.Pet ();
-		a.AutoPetID = "0";
-		a.PetID = AutoID;
-		a.Level = "1";
-		a.Exp = "0";
-		curentActionPet = GlobalPetsController.GetCurrentPetDetail (a);
+		PlayerStruct.Pet pet = new PlayerStruct.Pet ();
+		pet.AutoPetID = "0";
+		pet.PetID = petId;
+		pet.Level = "1";
+		pet.Exp = "0";
+		curentActionPet = GlobalPetsController.GetCurrentPetDetail (pet);
 		Name.text = curentActionPet.Name;
 		NewShowName.text = curentActionPet.Name;
 		PropertyIcon.spriteName = GlobalPetsController.GetCurrentMainPropName (curentActionPet.MainProperty);
