@@ -306,9 +306,9 @@ public class MainSceneContoller : MonoBehaviour
     public void TiLiDaoJiTime()
     {
         SystemStruct.UserLevelProperty propertyChargeProperty = (SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level];
-        int temp = (int.Parse(propertyChargeProperty.MaxEnergy) - int.Parse(PlayerConfig.UserBasic.energy) - 1) * SystemConfig.ConfigInfo.energy_auto_add_times + int.Parse(PlayerConfig.UserBasic.energy_update_time);
+        int secondsToFull = (int.Parse(propertyChargeProperty.MaxEnergy) - int.Parse(PlayerConfig.UserBasic.energy) - 1) * SystemConfig.ConfigInfo.energy_auto_add_times + int.Parse(PlayerConfig.UserBasic.energy_update_time);
         NeedTime_Next = System.DateTime.Now.AddSeconds(int.Parse(PlayerConfig.UserBasic.energy_update_time));
-        NeedTime_All = System.DateTime.Now.AddSeconds(temp);
+        NeedTime_All = System.DateTime.Now.AddSeconds(secondsToFull);
     }
 
     public void BuyBag(GameObject go = null)
@@ -423,20 +423,20 @@ public class MainSceneContoller : MonoBehaviour
             }
 
             tempgo.layer = 8;
-            foreach (Transform tempRender in tempgo.GetComponentsInChildren<Transform>())
+            foreach (Transform child in tempgo.GetComponentsInChildren<Transform>())
             {
 
-                tempRender.gameObject.layer = 5;//UI层
+                child.gameObject.layer = 5;//UI层
 
-                if (tempRender.name.Contains("fx_") || tempRender.name.Contains("FX_"))
+                if (child.name.Contains("fx_") || child.name.Contains("FX_"))
                 {
-                    NGUITools.SetActive(tempRender.gameObject, false);
+                    NGUITools.SetActive(child.gameObject, false);
                 }
             }
 
-            BoxCollider _go = tempgo.AddComponent<BoxCollider>();
-            _go.center = new Vector3(0f, 0.01f, 0f);
-            _go.size = new Vector3(0.04f, 0.05f, 0.03f);
+            BoxCollider boxCollider = tempgo.AddComponent<BoxCollider>();
+            boxCollider.center = new Vector3(0f, 0.01f, 0f);
+            boxCollider.size = new Vector3(0.04f, 0.05f, 0.03f);
             tempgo.AddComponent<UIEventListener>().onDrag = PetOnDrag;
             tempgo.GetComponent<UIEventListener>().onPress = PetOnPress;
             tempgo.GetComponent<UIEventListener>().onClick = ShowPetDetail;
@@ -614,16 +614,15 @@ public class MainSceneContoller : MonoBehaviour
             tempColor += "[4EFD9E]";
         }
         lblstamina.text = tempColor + (int.Parse(PlayerConfig.UserBasic.energy) + UIClass.AddVal).ToString() + "[FFFFFF]/" + propertyChargeProperty.MaxEnergy;
-        int i = int.Parse(PlayerConfig.UserBasic.energy) + UIClass.AddVal;
-        float temp = int.Parse(propertyChargeProperty.MaxEnergy);
-        if (i / temp >= 1)
+        int currentEnergy = int.Parse(PlayerConfig.UserBasic.energy) + UIClass.AddVal;
+        float maxEnergy = int.Parse(propertyChargeProperty.MaxEnergy);
+        if (currentEnergy / maxEnergy >= 1)
         {
             spcurrentstamina.fillAmount = 1;
         }
         else
         {
-            float j = i / temp;
-            spcurrentstamina.fillAmount = j;
+            spcurrentstamina.fillAmount = currentEnergy / maxEnergy;
         }
     }
 
@@ -1055,17 +1054,17 @@ public class MainSceneContoller : MonoBehaviour
             NGUITools.SetActive(EnergyRed, false);
         }
 
-        string temp = MusicController.Instance.DaoJiTime(NeedTime_Next);
-        string temp2 = MusicController.Instance.DaoJiTime(NeedTime_All);
-        if (temp2 == "0")
+        string nextCountdown = MusicController.Instance.DaoJiTime(NeedTime_Next);
+        string fullCountdown = MusicController.Instance.DaoJiTime(NeedTime_All);
+        if (fullCountdown == "0")
         {
             ShowTiLiSence.transform.FindChild("lblAll").GetComponent<UILabel>().text = ChineseConfig.StaminaRefresh[UIClass.LanguangType][2];
             ShowTiLiSence.transform.FindChild("lblNext").GetComponent<UILabel>().text = ChineseConfig.StaminaRefresh[UIClass.LanguangType][2];
         }
         else
         {
-            ShowTiLiSence.transform.FindChild("lblAll").GetComponent<UILabel>().text = temp2;
-            if (temp == "0")
+            ShowTiLiSence.transform.FindChild("lblAll").GetComponent<UILabel>().text = fullCountdown;
+            if (nextCountdown == "0")
             {
                 NeedTime_Next = System.DateTime.Now.AddSeconds(SystemConfig.ConfigInfo.energy_auto_add_times);
                 UIClass.AddVal++;
@@ -1074,7 +1073,7 @@ public class MainSceneContoller : MonoBehaviour
             }
             else
             {
-                ShowTiLiSence.transform.FindChild("lblNext").GetComponent<UILabel>().text = temp;
+                ShowTiLiSence.transform.FindChild("lblNext").GetComponent<UILabel>().text = nextCountdown;
             }
         }
 

@@ -27,7 +27,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 	private List<GameObject> teampetlist = new List<GameObject > ();
 	private string[] lightbutton = new string[4] {"004_xiaoduiA_1","004_xiaoduiB_1","004_xiaoduiC_1","004_xiaoduiD_1"};
 	private string[] darkbutton = new string[4] {"004_xiaoduiA_2","004_xiaoduiB_2","004_xiaoduiC_2","004_xiaoduiD_2",};
-    private GameObject AllTk;
+    private GameObject ticketAlert;
     private bool UseTickets = false;
 
 	// Use this for initialization
@@ -169,10 +169,10 @@ public class BossTiaoZhanControlls : MonoBehaviour {
 		{
 			if(PlayerConfig.UserItemList.ContainsKey("50010"))
 			{
-				PlayerStruct.Item ses = PlayerConfig.UserItemList["50010"] as PlayerStruct.Item;
-				if(int.Parse(ses.Amount)>0)
+				PlayerStruct.Item ticketItem = PlayerConfig.UserItemList["50010"] as PlayerStruct.Item;
+				if(int.Parse(ticketItem.Amount)>0)
 				{
-                    AllTk= AlertController.ErrorTwoBtn(string.Format(ChineseConfig.ActivityTips[UIClass.LanguangType][3], ses.Amount), ShowUseJuan, null, null, null);
+                    ticketAlert= AlertController.ErrorTwoBtn(string.Format(ChineseConfig.ActivityTips[UIClass.LanguangType][3], ticketItem.Amount), ShowUseJuan, null, null, null);
 				}
 				else
 				{
@@ -232,7 +232,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
         Debug.LogError("UIClass.CurrentMoney=" + UIClass.CurrentMoney);
         if (loadingclose == null)
         {
-            loadingclose = NGUITools.AddChild((gameObject.transform.parent as Transform).gameObject, NetworkResources.GetInstance().UIBundle.Load("UILoadingClose") as GameObject);
+            loadingclose = NGUITools.AddChild(gameObject.transform.parent.gameObject, NetworkResources.GetInstance().UIBundle.Load("UILoadingClose") as GameObject);
             loadingclose.transform.localPosition = new Vector3(0, 0, -1500);
             loadingclose.GetComponent<UILoading>().ScenesID = 2;
         }
@@ -240,7 +240,7 @@ public class BossTiaoZhanControlls : MonoBehaviour {
     void ShowUseJuan(GameObject go)
     {
         UseTickets = true;
-        Destroy(AllTk);
+        Destroy(ticketAlert);
         StartCoroutine("BossTiaozhan");
     }
 }
