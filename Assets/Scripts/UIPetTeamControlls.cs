@@ -1092,7 +1092,7 @@ public class UIPetTeamControlls : MonoBehaviour
 		}
 	}
 
-	private string CreatNewJason ()
+	private string CreatNewJson ()
 	{
 		JSONArray jsonObj = new JSONArray ();
 		int keyIndex = 0;
@@ -1134,7 +1134,7 @@ public class UIPetTeamControlls : MonoBehaviour
 
 	private IEnumerator TeamUpDate ()
 	{
-		string postString = "userid=" + PlayerConfig.UserID + "&team=" + CreatNewJason ();
+		string postString = "userid=" + PlayerConfig.UserID + "&team=" + CreatNewJson ();
 		string[] HttpParame = HttpClass.FilterPostString (BasicConfig.ClientBagApi + "/team", postString, false);
 		string requsetText = string.Empty;
 		yield return StartCoroutine (WebAsync.CheckForMissingURL (HttpParame [0], value => requsetText = value, HttpParame [1], true));

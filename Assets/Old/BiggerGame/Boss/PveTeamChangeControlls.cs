@@ -1364,7 +1364,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
         }
     }
 
-    private string CreatNewJason()
+    private string CreatNewJson()
     {
         JSONArray allTeamMessage = new JSONArray();
         int i = 0;
@@ -1410,7 +1410,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
     /// </summary>
     public IEnumerator TeamUpDate()
     {
-        string postString = "userid=" + PlayerConfig.UserID + "&team=" + CreatNewJason();
+        string postString = "userid=" + PlayerConfig.UserID + "&team=" + CreatNewJson();
         string[] HttpParame = HttpClass.FilterPostString(BasicConfig.ClientBagApi + "/team", postString, false);
         string requsetText = string.Empty;
         yield return StartCoroutine(WebAsync.CheckForMissingURL(HttpParame[0], (string value) =>
