@@ -19,7 +19,7 @@ public class UIPetTeamControlls : MonoBehaviour
 
 	public GameObject UIpetmakeZZ;
 	public GameObject RepacePetLIst;
-	private GameObject IsChoosePet;
+	private GameObject ChosenPet;
 	private bool IsNullOrNot;
 	public Hashtable PetTeamAutoIds = new Hashtable ();
 	private int leaderValue;
@@ -123,16 +123,16 @@ public class UIPetTeamControlls : MonoBehaviour
 	void MoveEveryThree ()
 	{
 		FinilPos = mScrollView.transform.localPosition;
-		List<WagnerPet> star3List = GlobalPetsController.TurnPlayerPetBeWagnerPet (true);
-        List<WagnerPet> star4List = new List<WagnerPet>();
-		star4List.Clear ();
-		foreach (WagnerPet uwp in star3List) {
+		List<WagnerPet> allPets = GlobalPetsController.TurnPlayerPetBeWagnerPet (true);
+        List<WagnerPet> nowPets = new List<WagnerPet>();
+		nowPets.Clear ();
+		foreach (WagnerPet uwp in allPets) {
 			if (uwp.MaxLevel != "1" && IsNotInNowTeam (uwp.AutoPetID)) {
-				star4List.Add (uwp);
+				nowPets.Add (uwp);
 			}
 		} 
 
-		int allnums = star4List.Count;
+		int allnums = nowPets.Count;
 		int number = 0;
 		int refPos = 0;
 		if (IsNullOrNot) {
@@ -160,15 +160,15 @@ public class UIPetTeamControlls : MonoBehaviour
 				if (PageNum >= 2) {
 					List<GameObject> pageMessageGo = new List<GameObject> ();
 					int currentNums = 0;
-					if (star4List.Count < ((PageNum + 1) * number)) {
-						currentNums = star4List.Count;
+					if (nowPets.Count < ((PageNum + 1) * number)) {
+						currentNums = nowPets.Count;
 					} else {
 						currentNums = (PageNum + 1) * number;
 					}
 					for (int i = PageNum * number; i < currentNums; i++) {
 						GameObject obj = UIClass.GenerateCurrentObj ("MemberLongDetail", RepacePetLIst.transform);
 						obj.transform.localPosition = new Vector3 (0, refPos - 140 * i, 0);
-						obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (star4List [i]);
+						obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (nowPets [i]);
 						obj.GetComponent<UIEventListener> ().onClick = ReplacePetTeamMember;
 						pageMessageGo.Add (obj);
 					}		
@@ -189,8 +189,8 @@ public class UIPetTeamControlls : MonoBehaviour
 			}
 			if (PageNum >= 2) {
 				int currentNums = 0;
-				if (star4List.Count < ((PageNum - 1) * number)) {
-					currentNums = star4List.Count;
+				if (nowPets.Count < ((PageNum - 1) * number)) {
+					currentNums = nowPets.Count;
 				} else {
 					currentNums = (PageNum - 1) * number;
 				}
@@ -198,7 +198,7 @@ public class UIPetTeamControlls : MonoBehaviour
 				for (int i = (PageNum - 2) * number; i < currentNums; i++) {
 					GameObject obj = UIClass.GenerateCurrentObj ("MemberLongDetail", RepacePetLIst.transform);
 					obj.transform.localPosition = new Vector3 (0, refPos - 140 * i, 0);
-					obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (star4List [i]);
+					obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (nowPets [i]);
 					obj.GetComponent<UIEventListener> ().onClick = ReplacePetTeamMember;
 					pageMessageGo.Add (obj);
 				}		
@@ -525,8 +525,8 @@ public class UIPetTeamControlls : MonoBehaviour
 
 	public void ChangeTeamMember (GameObject go)
 	{
-		IsChoosePet = go;
-		if (IsChoosePet.name == "EmptyMember(Clone)") {
+		ChosenPet = go;
+		if (ChosenPet.name == "EmptyMember(Clone)") {
 			IsNullOrNot = true;
 		} else {
 			IsNullOrNot = false;
@@ -568,15 +568,15 @@ public class UIPetTeamControlls : MonoBehaviour
 			Destroy (ShowNowPet);
 		}
 
-		List<WagnerPet> star3List = GlobalPetsController.TurnPlayerPetBeWagnerPet (true);
-		List<WagnerPet> star4List = new List<WagnerPet> ();
+		List<WagnerPet> allPets = GlobalPetsController.TurnPlayerPetBeWagnerPet (true);
+		List<WagnerPet> nowPets = new List<WagnerPet> ();
 
 
 
-		star4List.Clear ();
-		foreach (WagnerPet uwp in star3List) {
+		nowPets.Clear ();
+		foreach (WagnerPet uwp in allPets) {
 			if (uwp.MaxLevel != "1" && IsNotInNowTeam (uwp.AutoPetID)) {
-				star4List.Add (uwp);
+				nowPets.Add (uwp);
 			}
 		}
 		List<GameObject> showRestOne = new List<GameObject> ();
@@ -588,15 +588,15 @@ public class UIPetTeamControlls : MonoBehaviour
 			RepacePetLIst.transform.parent.gameObject.GetComponent<UIPanel> ().baseClipRegion = new Vector4 (0, 17, 534, 498);
 			UIPetMakeUpTeam.transform.FindChild ("replaceAncle").gameObject.SetActive (false);
 			int showallnums = 6;
-			if (star4List.Count > 6) {
+			if (nowPets.Count > 6) {
 				showallnums = 6;
 			} else {
-				showallnums = star4List.Count;
+				showallnums = nowPets.Count;
 			}
 			for (int i = 0; i < showallnums; i++) {
 				GameObject obj = UIClass.GenerateCurrentObj ("MemberLongDetail", RepacePetLIst.transform);
 				obj.transform.localPosition = new Vector3 (0, 195 - 140 * i, 0);
-				obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (star4List [i]);
+				obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (nowPets [i]);
 				obj.GetComponent<UIEventListener> ().onClick = ReplacePetTeamMember;
 
 
@@ -614,9 +614,9 @@ public class UIPetTeamControlls : MonoBehaviour
 			UIPetMakeUpTeam.transform.FindChild ("replaceAncle").gameObject.SetActive (true);
 			ShowNowPet = UIClass.GenerateCurrentObj ("MemberLongDetail", UIPetMakeUpTeam.transform);
 			ShowNowPet.transform.localPosition = new Vector3 (-222, 155, 0);
-			ShowNowPet.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember);
+			ShowNowPet.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember);
 			ShowNowPet.GetComponent<UIMemberDetails> ().BgSprite.UispName = "004_di2";
-			if (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader != "1") {
+			if (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader != "1") {
 				ShowNowPet.GetComponent<UIEventListener> ().onClick = DownPetTeamMember;
 			}
 			RepacePetLIst.transform.parent.gameObject.GetComponent<UIPanel> ().clipOffset = new Vector2 (0.0f, 9);
@@ -624,15 +624,15 @@ public class UIPetTeamControlls : MonoBehaviour
 			RepacePetLIst.transform.parent.gameObject.GetComponent<UIPanel> ().baseClipRegion = new Vector4 (0, 22, 540, 318);
 			UIPetMakeUpTeam.transform.FindChild ("replaceAncle").gameObject.SetActive (true);
 			int showallnums = 4;
-			if (star4List.Count > 4) {
+			if (nowPets.Count > 4) {
 				showallnums = 4;
 			} else {
-				showallnums = star4List.Count;
+				showallnums = nowPets.Count;
 			}
 			for (int i = 0; i < showallnums; i++) {
 				GameObject obj = UIClass.GenerateCurrentObj ("MemberLongDetail", RepacePetLIst.transform);
 				obj.transform.localPosition = new Vector3 (0, 117 - 140 * i, 0);
-				obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (star4List [i]);
+				obj.GetComponent<UIMemberDetails> ().SetCurrentMemberPetInfo (nowPets [i]);
 				obj.GetComponent<UIEventListener> ().onClick = ReplacePetTeamMember;
 
 				if (NewbieController.Instance != null) {
@@ -661,12 +661,12 @@ public class UIPetTeamControlls : MonoBehaviour
 	public void ReplacePetTeamMember (GameObject go)
 	{
 		if (IsNullOrNot && leaderValue + int.Parse (go.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue) <= int.Parse (((UserLevelProperty)SystemConfig.PlayerLevelTable [PlayerConfig.UserBasic.user_level]).MaxLeadership)
-		    || IsNullOrNot == false && leaderValue + int.Parse (go.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue) - int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue) <= int.Parse (((UserLevelProperty)SystemConfig.PlayerLevelTable [PlayerConfig.UserBasic.user_level]).MaxLeadership)) {
+		    || IsNullOrNot == false && leaderValue + int.Parse (go.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue) - int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue) <= int.Parse (((UserLevelProperty)SystemConfig.PlayerLevelTable [PlayerConfig.UserBasic.user_level]).MaxLeadership)) {
 			if (IsNullOrNot) {
 				List<UIMemberDetails> TeamForAdjust = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];			
 				go.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder = TeamOrderNum ().ToString ();
 				GameObject detailController = UIClass.GenerateCurrentObj ("MemberDetail", PetTeamList.transform);
-				detailController.transform.localPosition = IsChoosePet.transform.localPosition;
+				detailController.transform.localPosition = ChosenPet.transform.localPosition;
 				detailController.GetComponent<UIMemberDetails> ().SetCurrentReplaceMemberInfo (go.GetComponent<UIMemberDetails> ());
 				detailController.GetComponent<UIMemberDetails> ().XiaBiao.spriteName = "004_di2." + PetsTeamNum.ToString ();
 				if (NewbieController.Instance == null) {
@@ -675,7 +675,7 @@ public class UIPetTeamControlls : MonoBehaviour
 					detailController.GetComponent<UIEventListener> ().onPress = PressMembers;
 				}
 				TeamForAdjust.Add (detailController.GetComponent<UIMemberDetails> ());
-				Destroy (IsChoosePet);
+				Destroy (ChosenPet);
 				BackToTeamPanel (go);	
  
 				fightValue += int.Parse (detailController.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
@@ -692,13 +692,13 @@ public class UIPetTeamControlls : MonoBehaviour
 			} else {
 				BackToTeamPanel (go);
 				fightValue += int.Parse (go.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
-				fightValue -= int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
+				fightValue -= int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
 				leaderValue += int.Parse (go.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue);
-				leaderValue -= int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue);
+				leaderValue -= int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue);
 				string MaxLeader = ((UserLevelProperty)SystemConfig.PlayerLevelTable [PlayerConfig.UserBasic.user_level]).MaxLeadership;
 				PlayerLadder.text = leaderValue.ToString () + "/" + MaxLeader;
 				TeamFight.text = fightValue.ToString ();
-				if (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader == "1") {
+				if (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader == "1") {
 					
 					if (go.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID != "0") {
 						StateProperty spp = (StateProperty)SystemConfig.StateTable [go.GetComponent<UIMemberDetails> ().CurrentActionMember.SkillID];
@@ -714,12 +714,12 @@ public class UIPetTeamControlls : MonoBehaviour
 				} else {
 					go.GetComponent<UIMemberDetails> ().CurrentActionMember.IsLeader = "0";
 				}
-				go.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder = IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder;
-                go.GetComponent<UIMemberDetails>().CurrentOrder = int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
+				go.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder = ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder;
+                go.GetComponent<UIMemberDetails>().CurrentOrder = int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
 				List<UIMemberDetails> TeamForAdjust = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];
 				for (int i = 0; i < TeamForAdjust.Count; i++) {
 					UnityEngine.Debug.Log (TeamForAdjust [i].CurrentActionMember.AutoPetID);
-					if (TeamForAdjust [i].CurrentActionMember.AutoPetID == IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.AutoPetID) {
+					if (TeamForAdjust [i].CurrentActionMember.AutoPetID == ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.AutoPetID) {
 						TeamForAdjust [i] = go.GetComponent<UIMemberDetails> ();
 					}
 				}
@@ -727,7 +727,7 @@ public class UIPetTeamControlls : MonoBehaviour
 				for (int i = 0; i < TeamForAdjust.Count; i++) {
 					UnityEngine.Debug.Log (TeamForAdjust [i].CurrentActionMember.AutoPetID);
 				}
-				IsChoosePet.GetComponent<UIMemberDetails> ().SetCurrentReplaceMemberInfo (go.GetComponent<UIMemberDetails> ());
+				ChosenPet.GetComponent<UIMemberDetails> ().SetCurrentReplaceMemberInfo (go.GetComponent<UIMemberDetails> ());
 			}
 			SaveTeamChange.gameObject.SetActive (true);
 		} else {
@@ -741,24 +741,24 @@ public class UIPetTeamControlls : MonoBehaviour
 		List<UIMemberDetails> TeamForAdjust = (List<UIMemberDetails>)PetTeamAutoIds [PetsTeamNum.ToString ()];
 		int petIndex = -1;
 		for (int i = 0; i < TeamForAdjust.Count; i++) {
-			if (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.AutoPetID == TeamForAdjust [i].CurrentActionMember.AutoPetID) {
+			if (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.AutoPetID == TeamForAdjust [i].CurrentActionMember.AutoPetID) {
 				petIndex = i;
 			}
 		}
 		TeamForAdjust.RemoveAt (petIndex);
 		PetTeamAutoIds [PetsTeamNum.ToString ()] = TeamForAdjust;
-		currentTeamOrderList.Remove (int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder));
+		currentTeamOrderList.Remove (int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.TeamOrder));
 		GameObject go1 = UIClass.GenerateCurrentObj ("EmptyMember", PetTeamList.transform);
-		go1.transform.localPosition = IsChoosePet.transform.localPosition;
+		go1.transform.localPosition = ChosenPet.transform.localPosition;
 		go1.GetComponent<UIEventListener> ().onClick = ChangeTeamMember;
 		go1.GetComponent<CHangeXIaBiao> ().XiaBiao.spriteName = "004_di2." + PetsTeamNum.ToString ();
-		fightValue -= int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
-		leaderValue -= int.Parse (IsChoosePet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue);
+		fightValue -= int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.FightValue);
+		leaderValue -= int.Parse (ChosenPet.GetComponent<UIMemberDetails> ().CurrentActionMember.LeaderValue);
 		string MaxLeader = ((UserLevelProperty)SystemConfig.PlayerLevelTable [PlayerConfig.UserBasic.user_level]).MaxLeadership;
 		PlayerLadder.text = leaderValue.ToString () + "/" + MaxLeader;
 		TeamFight.text = fightValue.ToString ();
 
-		Destroy (IsChoosePet);
+		Destroy (ChosenPet);
 		SaveTeamChange.gameObject.SetActive (true);
 	}
 

@@ -26,28 +26,28 @@ public class WindowsCauthControls : MonoBehaviour
     }
     void DraggeButt(GameObject go, Vector2 xy)
     {
-        Vector3 v33 = Vector3.zero;
+        Vector3 buttonPos = Vector3.zero;
         
-        v33 = new Vector3((Input.mousePosition.x - Screen.width / 2) / (Screen.height / 640F), (Input.mousePosition.y - Screen.height / 2) / (Screen.height / 640F), Input.mousePosition.z);
+        buttonPos = new Vector3((Input.mousePosition.x - Screen.width / 2) / (Screen.height / 640F), (Input.mousePosition.y - Screen.height / 2) / (Screen.height / 640F), Input.mousePosition.z);
 
-        if (v33.x >= (Screen.width / 2) / (Screen.height / 640F) - 30)
+        if (buttonPos.x >= (Screen.width / 2) / (Screen.height / 640F) - 30)
         {
-            v33.x = (Screen.width / 2) / (Screen.height / 640F) - 30;
+            buttonPos.x = (Screen.width / 2) / (Screen.height / 640F) - 30;
         }
-        if (v33.x <= -(Screen.width / 2) / (Screen.height / 640F) + 30)
+        if (buttonPos.x <= -(Screen.width / 2) / (Screen.height / 640F) + 30)
         {
-            v33.x = -(Screen.width / 2) / (Screen.height / 640F) + 30;
+            buttonPos.x = -(Screen.width / 2) / (Screen.height / 640F) + 30;
         }
-        if (v33.y > (Screen.height / 2) / (Screen.height / 640F) - 30)
+        if (buttonPos.y > (Screen.height / 2) / (Screen.height / 640F) - 30)
         {
-            v33.y = (Screen.height / 2) / (Screen.height / 640F) - 30;
+            buttonPos.y = (Screen.height / 2) / (Screen.height / 640F) - 30;
         }
-        if (v33.y <= -(Screen.height / 2) / (Screen.height / 640F) + 30)
+        if (buttonPos.y <= -(Screen.height / 2) / (Screen.height / 640F) + 30)
         {
-            v33.y = -(Screen.height / 2) / (Screen.height / 640F) + 30;
+            buttonPos.y = -(Screen.height / 2) / (Screen.height / 640F) + 30;
         }
-        Debug.Log(v33);
-        CauthButton.gameObject.transform.localPosition = v33;
+        Debug.Log(buttonPos);
+        CauthButton.gameObject.transform.localPosition = buttonPos;
     }
     void PandunTimes(GameObject go)
     {

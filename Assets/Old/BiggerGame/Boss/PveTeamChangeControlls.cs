@@ -39,7 +39,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
     public Hashtable PetTeamAutoIds = new Hashtable();
     private int xiabiao;
     private List<UIMemberDetails> Pet_AdJust = new List<UIMemberDetails>();
-    private GameObject IsChoosePet;//选上来的宠物
+    private GameObject ChosenPet;//选上来的宠物
     private bool IsNullOrNot;
     private int leaderValue;//总领导力
     private int fightValue; //总战力
@@ -683,7 +683,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
     /// <param name="go"></param>
     public void ChangeTeamMember(GameObject go)
     {
-        IsChoosePet = go;
+        ChosenPet = go;
         if (go.name == "EmptyMember(Clone)")
         {
             IsNullOrNot = true;
@@ -796,9 +796,9 @@ public class PveTeamChangeControlls : MonoBehaviour {
             UIPetMakeUpTeam.transform.FindChild("replaceAncle").gameObject.SetActive(true);
             ShowNowPet = UIClass.GenerateCurrentObj("MemberLongDetail", UIPetMakeUpTeam.transform);
             ShowNowPet.transform.localPosition = new Vector3(-222, 155, 0);
-            ShowNowPet.GetComponent<UIMemberDetails>().SetCurrentMemberPetInfo(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember);
+            ShowNowPet.GetComponent<UIMemberDetails>().SetCurrentMemberPetInfo(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember);
             ShowNowPet.GetComponent<UIMemberDetails>().BgSprite.UispName = "004_di2";
-            if (IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader != "1") //如果当前点上来的不一领导的话，当前宠物可下阵
+            if (ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader != "1") //如果当前点上来的不一领导的话，当前宠物可下阵
             {
                 ShowNowPet.GetComponent<UIEventListener>().onClick = DownPetTeamMember;
             }
@@ -848,14 +848,14 @@ public class PveTeamChangeControlls : MonoBehaviour {
     public void ReplacePetTeamMember(GameObject go) //宠物替换上阵
     {
         //判断替换上去是否是领导
-        if ((IsNullOrNot && (leaderValue + int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) <= int.Parse(((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership))) || (!IsNullOrNot && leaderValue + int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) - int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) <= int.Parse(((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership)))
+        if ((IsNullOrNot && (leaderValue + int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) <= int.Parse(((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership))) || (!IsNullOrNot && leaderValue + int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) - int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue) <= int.Parse(((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership)))
         {
             if (IsNullOrNot)
             {
                 List<UIMemberDetails> uiL = (List<UIMemberDetails>)PetTeamAutoIds[PetsTeamNum.ToString()];
                 go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder = TeamOrderNum().ToString();
                 GameObject go1 = UIClass.GenerateCurrentObj("MemberDetail", PetTeamList.transform);
-                go1.transform.localPosition = IsChoosePet.transform.localPosition;
+                go1.transform.localPosition = ChosenPet.transform.localPosition;
                 go1.GetComponent<UIMemberDetails>().SetCurrentReplaceMemberInfo(go.GetComponent<UIMemberDetails>());
                 go1.GetComponent<UIMemberDetails>().XiaBiao.spriteName = "004_di2." + PetsTeamNum;
                 go1.GetComponent<UIMemberDetails>().PetIcon.collider.enabled = false;
@@ -864,7 +864,7 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 go1.GetComponent<UIEventListener>().onPress = PressMembers;
                 uiL.Add(go1.GetComponent<UIMemberDetails>());
                 //添加完毕后。然后销毁当前的这个宠物
-                Destroy(IsChoosePet);
+                Destroy(ChosenPet);
                 BackToTeamPanel(go);
                 fightValue += int.Parse(go1.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
                 leaderValue += int.Parse(go1.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
@@ -876,13 +876,13 @@ public class PveTeamChangeControlls : MonoBehaviour {
             {
                 BackToTeamPanel(go);
                 fightValue += int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
-                fightValue -= int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
+                fightValue -= int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
                 leaderValue += int.Parse(go.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
-                leaderValue -= int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
+                leaderValue -= int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
                 string LevelMaxLeaderShip = ((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership;
                 PlayerLadder.text = leaderValue.ToString() + "/" + LevelMaxLeaderShip;
                 TeamFight.text = fightValue.ToString();
-                if (IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader == "1")//如果替换的是领导的话，然后删除被换掉的领导信息，同时增加新的领导信息
+                if (ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader == "1")//如果替换的是领导的话，然后删除被换掉的领导信息，同时增加新的领导信息
                 {
                     if (go.GetComponent<UIMemberDetails>().CurrentActionMember.SkillID != "0")
                     {
@@ -903,13 +903,13 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 {
                     go.GetComponent<UIMemberDetails>().CurrentActionMember.IsLeader = "0";
                 }
-                go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder = IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder;//技能替换
-                go.GetComponent<UIMemberDetails>().CurrentOrder = int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
+                go.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder = ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder;//技能替换
+                go.GetComponent<UIMemberDetails>().CurrentOrder = int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder);
                 List<UIMemberDetails> uiL = (List<UIMemberDetails>)PetTeamAutoIds[PetsTeamNum.ToString()];
                 for (int i = 0; i < uiL.Count; i++)
                 {
                     Debug.Log(uiL[i].CurrentActionMember.AutoPetID);
-                    if (uiL[i].CurrentActionMember.AutoPetID == IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID)
+                    if (uiL[i].CurrentActionMember.AutoPetID == ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID)
                     {
                         uiL[i] = go.GetComponent<UIMemberDetails>();
                     }
@@ -919,8 +919,8 @@ public class PveTeamChangeControlls : MonoBehaviour {
                 {
                     Debug.Log(uiL[i].CurrentActionMember.AutoPetID);
                 }
-                IsChoosePet.GetComponent<UIMemberDetails>().SetCurrentReplaceMemberInfo(go.GetComponent<UIMemberDetails>());
-                IsChoosePet.GetComponent<UIMemberDetails>().PetIcon.collider.enabled = false;
+                ChosenPet.GetComponent<UIMemberDetails>().SetCurrentReplaceMemberInfo(go.GetComponent<UIMemberDetails>());
+                ChosenPet.GetComponent<UIMemberDetails>().PetIcon.collider.enabled = false;
             }
             SaveTeamChange.gameObject.SetActive(true);
         }
@@ -941,25 +941,25 @@ public class PveTeamChangeControlls : MonoBehaviour {
         int i = -1;
         for (int x = 0; x < uiL.Count; x++)
         {
-            if (IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID == uiL[x].CurrentActionMember.AutoPetID)
+            if (ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.AutoPetID == uiL[x].CurrentActionMember.AutoPetID)
             {
                 i = x;
             }
         }
         uiL.RemoveAt(i);
         PetTeamAutoIds[PetsTeamNum.ToString()] = uiL;
-        currentTeamOrderList.Remove(int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder));
+        currentTeamOrderList.Remove(int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.TeamOrder));
         GameObject NewMember = UIClass.GenerateCurrentObj("EmptyMember", PetTeamList.transform);
-        NewMember.transform.localPosition = IsChoosePet.transform.localPosition;
+        NewMember.transform.localPosition = ChosenPet.transform.localPosition;
         NewMember.GetComponent<UIEventListener>().onClick = ChangeTeamMember;
 
         NewMember.GetComponent<CHangeXIaBiao>().XiaBiao.spriteName = "004_di2." + PetsTeamNum;
-        fightValue -= int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
-        leaderValue -= int.Parse(IsChoosePet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
+        fightValue -= int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.FightValue);
+        leaderValue -= int.Parse(ChosenPet.GetComponent<UIMemberDetails>().CurrentActionMember.LeaderValue);
         string LevelMaxLeaderShip = ((SystemStruct.UserLevelProperty)SystemConfig.PlayerLevelTable[PlayerConfig.UserBasic.user_level]).MaxLeadership;
         PlayerLadder.text = leaderValue.ToString() + "/" + LevelMaxLeaderShip;
         TeamFight.text = fightValue.ToString();
-        Destroy(IsChoosePet);
+        Destroy(ChosenPet);
         SaveTeamChange.gameObject.SetActive(true);
     }
 
